@@ -1,0 +1,10 @@
+/// <summary>
+//  LOADING_TYPE.cs: what PANLoading shows.
+/// </summary>
+
+public enum LOADING_TYPE
+{
+    CONNECTING,
+    ONLY_CIRCLE,
+    LOADING,
+}
