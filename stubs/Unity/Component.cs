@@ -1,0 +1,136 @@
+// Stand-in for Unity 4's Component, Behaviour and MonoBehaviour (enabled, Invoke, coroutines).
+using System;
+using System.Collections;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        public GameObject gameObject { get; internal set; }
+
+        public Transform transform
+        {
+            get { return gameObject.transform; }
+        }
+
+        public override string name
+        {
+            get { return gameObject.name; }
+            set { gameObject.name = value; }
+        }
+
+        /// <summary>Unity 4's legacy shortcut: the Animation on this object, or null.</summary>
+        public Animation animation
+        {
+            get { return GetComponent<Animation>(); }
+        }
+
+        public T GetComponent<T>() where T : Component
+        {
+            return gameObject.GetComponent<T>();
+        }
+
+        public T[] GetComponents<T>() where T : Component
+        {
+            return gameObject.GetComponents<T>();
+        }
+
+        public T GetComponentInChildren<T>() where T : Component
+        {
+            return gameObject.GetComponentInChildren<T>();
+        }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : Component
+        {
+            return gameObject.GetComponentsInChildren<T>(includeInactive);
+        }
+
+        public void SendMessage(string methodName)
+        {
+            gameObject.SendMessage(methodName);
+        }
+
+        public void SendMessage(string methodName, object value)
+        {
+            gameObject.SendMessage(methodName, value);
+        }
+    }
+
+    public class Behaviour : Component
+    {
+        [SerializeField] bool mEnabled = true;
+
+        public bool enabled
+        {
+            get { return mEnabled; }
+            set
+            {
+                if (value != mEnabled)
+                {
+                    mEnabled = value;
+                    if (this is MonoBehaviour b && b.awoken && gameObject.activeInHierarchy)
+                    {
+                        Player.Call(b, value ? "OnEnable" : "OnDisable", null, false);
+                    }
+                }
+            }
+        }
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        internal bool awoken;
+        internal bool started;
+
+        internal bool Live
+        {
+            get { return this && enabled && gameObject.activeInHierarchy; }
+        }
+
+        /// <summary>Awake the first time the object is active, then OnEnable when enabled.</summary>
+        internal void Wake()
+        {
+            if (!awoken)
+            {
+                awoken = true;
+                Player.Call(this, "Awake", null, false);
+            }
+            if (Live)
+            {
+                Player.Call(this, "OnEnable", null, false);
+            }
+        }
+
+        /// <summary>Calls the method by name after that many seconds of game time.</summary>
+        public void Invoke(string methodName, float time)
+        {
+            Player.invokes.Add(new Player.Pending { owner = this, method = methodName, at = Time.time + time });
+        }
+
+        /// <summary>Runs the routine at once up to its first yield, then on from frame to frame.</summary>
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            var co = new Coroutine(this, routine);
+            if (!gameObject.activeInHierarchy)
+            {
+                Debug.Log("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+                co.done = true;
+                return co;
+            }
+            Player.routines.Add(co);
+            co.Step();
+            return co;
+        }
+
+        public void StopAllCoroutines()
+        {
+            foreach (Coroutine co in Player.routines)
+            {
+                if (co.owner == this)
+                {
+                    co.done = true;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,211 @@
+// Stand-in for Unity 4's static services: Time, Input, KeyCode, Screen, Application, Debug, Resources, Handheld,
+// and the Android bridge (AndroidJavaObject/Class), which only prints its calls.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    /// <summary>A fixed step of 1/30 s per frame; real time advances by the same step.</summary>
+    public static class Time
+    {
+        public static int frameCount { get; private set; }
+
+        public static float deltaTime
+        {
+            get { return 1f / 30f; }
+        }
+
+        public static float time
+        {
+            get { return (float)(frameCount / 30.0); }
+        }
+
+        public static float realtimeSinceStartup
+        {
+            get { return time; }
+        }
+
+        internal static void Advance()
+        {
+            frameCount++;
+        }
+
+        internal static void Reset()
+        {
+            frameCount = 0;
+        }
+    }
+
+    public enum KeyCode
+    {
+        None = 0,
+        Backspace = 8,
+        Return = 13,
+        Escape = 27,
+        Space = 32,
+        Menu = 319,
+    }
+
+    /// <summary>What the player's typed commands set; the up/down flags last one frame.</summary>
+    public static class Input
+    {
+        internal static readonly HashSet<KeyCode> keysUp = new HashSet<KeyCode>();
+        internal static bool mouseDown, mouseUp, mouseHeld;
+
+        public static Vector3 mousePosition { get; internal set; }
+
+        public static bool GetKeyUp(KeyCode key)
+        {
+            return keysUp.Contains(key);
+        }
+
+        public static bool GetMouseButtonDown(int button)
+        {
+            return button == 0 && mouseDown;
+        }
+
+        public static bool GetMouseButtonUp(int button)
+        {
+            return button == 0 && mouseUp;
+        }
+
+        public static bool GetMouseButton(int button)
+        {
+            return button == 0 && mouseHeld;
+        }
+
+        internal static void EndFrame()
+        {
+            keysUp.Clear();
+            mouseDown = mouseUp = false;
+        }
+
+        internal static void Reset()
+        {
+            EndFrame();
+            mouseHeld = false;
+            mousePosition = Vector3.zero;
+        }
+    }
+
+    /// <summary>Always 640 x 960, the size the board maths assume.</summary>
+    public static class Screen
+    {
+        public static int width
+        {
+            get { return 640; }
+        }
+
+        public static int height
+        {
+            get { return 960; }
+        }
+
+        /// <summary>Ignored: the stand-in's screen stays 640 x 960.</summary>
+        public static void SetResolution(int width, int height, bool fullscreen)
+        {
+        }
+    }
+
+    public enum RuntimePlatform
+    {
+        OSXEditor = 0,
+        OSXPlayer = 1,
+        WindowsPlayer = 2,
+        OSXWebPlayer = 3,
+        WindowsWebPlayer = 5,
+        WindowsEditor = 7,
+        IPhonePlayer = 8,
+        Android = 11,
+    }
+
+    public static class Application
+    {
+        public static string loadedLevelName { get; internal set; } = "";
+
+        /// <summary>From the setting GAME_PLATFORM (a RuntimePlatform name), Android by default.</summary>
+        public static RuntimePlatform platform
+        {
+            get
+            {
+                RuntimePlatform p;
+                return Enum.TryParse(Environment.GetEnvironmentVariable("GAME_PLATFORM"), true, out p) ? p : RuntimePlatform.Android;
+            }
+        }
+
+        /// <summary>At the end of the frame (at once when no frame is running): see Player.</summary>
+        public static void LoadLevel(string name)
+        {
+            Player.LoadLevel(name);
+        }
+
+        public static void OpenURL(string url)
+        {
+            Player.Out.WriteLine("OpenURL: " + url);
+        }
+
+        public static void Quit()
+        {
+            Player.Quitting = true;
+        }
+    }
+
+    public static class Debug
+    {
+        public static void Log(object message)
+        {
+            Player.Out.WriteLine(message == null ? "Null" : message.ToString());
+        }
+    }
+
+    /// <summary>No assets: a blank placeholder named after the path.</summary>
+    public static class Resources
+    {
+        /// <summary>A blank AudioClip: sounds are the only assets the game loads by path alone.</summary>
+        public static Object Load(string path)
+        {
+            return new AudioClip { name = path };
+        }
+
+        public static Object Load(string path, Type type)
+        {
+            var o = (Object)Activator.CreateInstance(type);
+            o.name = path;
+            return o;
+        }
+    }
+
+    public static class Handheld
+    {
+        public static void Vibrate()
+        {
+            Player.Out.WriteLine("Handheld.Vibrate");
+        }
+    }
+
+    /// <summary>The phone's Java side: calls are printed.</summary>
+    public class AndroidJavaObject
+    {
+        public AndroidJavaObject(string className, params object[] args)
+        {
+        }
+
+        public void Call(string methodName, params object[] args)
+        {
+            Player.Out.WriteLine("AndroidJavaObject.Call: " + methodName + "(" + string.Join(", ", args) + ")");
+        }
+    }
+
+    public class AndroidJavaClass : AndroidJavaObject
+    {
+        public AndroidJavaClass(string className) : base(className)
+        {
+        }
+
+        /// <summary>A static field of the Java class; an object field (e.g. "currentActivity") is a new AndroidJavaObject.</summary>
+        public T GetStatic<T>(string fieldName)
+        {
+            return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(fieldName) : default(T);
+        }
+    }
+}
