@@ -203,7 +203,8 @@ namespace UnityEngine
             RunFrame(() => input.text = text);
         }
 
-        /// <summary>NGUI's OnPress: the nearest active enabled button message (of an enabled button) sends its message.</summary>
+        /// <summary>NGUI's OnPress: the nearest active enabled button message with a function name (and no disabled
+        /// UIButton beside it) sends its message.</summary>
         static void Press(float x, float y)
         {
             UIButtonMessage best = null;
@@ -212,7 +213,7 @@ namespace UnityEngine
             {
                 UIButton button = go.GetComponent<UIButton>();
                 UIButtonMessage message = go.GetComponent<UIButtonMessage>();
-                if (message != null && message.enabled && (button == null || button.isEnabled))
+                if (message != null && message.enabled && !string.IsNullOrEmpty(message.functionName) && (button == null || button.isEnabled))
                 {
                     Vector3 at = Vector3.zero;
                     for (Transform t = go.transform; t != null; t = t.parent)
