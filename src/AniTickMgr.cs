@@ -986,6 +986,10 @@ public class AniTickMgr : MonoBehaviour
     {
         SetActiveMode(FindObjectIndex(serial), onOff, flagOR);
     }
+    public void EnableActiveMode(GameObject _obj, bool onOff, ulong flagOR)
+    {
+        EnableActiveMode(_obj, onOff, (uint)flagOR);
+    }
 
     void SetActiveMode(int index, bool onOff, uint flagOR)
     {

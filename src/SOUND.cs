@@ -231,7 +231,7 @@ public class SOUND : MonoBehaviour
 	/// Returns false for an index out of range or a clip that is not loaded. Returns true when
 	/// effects are off, even though nothing plays.
 	/// </summary>
-	public bool play(int ch, SOUNDIDX idx, float delay, bool loop)
+	public bool play(int ch, SOUNDIDX idx, float delay = 0.0f, bool loop = false)
 	{
 		if(idx < 0 || idx >= SOUNDIDX.MAX_COUNT)
 		{

@@ -1,0 +1,11 @@
+/// <summary>
+/// SOUND's channels by use. Effects also play on channels 0, 2 and 3 directly, and play stops a channel
+/// first, so the music has a channel of its own.
+/// </summary>
+public class SOUNDCH
+{
+    public const int SYSTEM_VOICE       = 1;
+    public const int EFFECT_VOICE       = 2;
+    public const int EFFECT2_VOICE      = 3;
+    public const int BACKGROUND_MUSIC   = 4;
+}

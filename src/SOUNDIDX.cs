@@ -1,0 +1,55 @@
+/// <summary>
+/// The sound clips SOUND plays. The basic clips come before BASIC_SOUND_END and the game clips after it;
+/// VS_BS_0..6 follow the block colours 0..6 (colour + 9). The NS_ names are the basic clips under the names
+/// the screens use.
+/// </summary>
+public enum SOUNDIDX
+{
+    BASIC_CLICK = 0,
+    BASIC_LOBBY,
+    BASIC_RECEIVE_GOLD,
+    BASIC_GAMERESULT,
+    BASIC_STARTGAME,
+    BASIC_ITEM_ADD,
+    BASIC_ITEM_DEL,
+    BASIC_SOUND_END,
+
+    VS_BLOCK_MOVE,
+    VS_BS_0,
+    VS_BS_1,
+    VS_BS_2,
+    VS_BS_3,
+    VS_BS_4,
+    VS_BS_5,
+    VS_BS_6,
+    VS_COMBO1,
+    VS_COMBO2,
+    VS_COMBO3,
+    VS_COMBO4,
+    VS_COMBO5,
+    VS_COMBO6,
+    VS_HINT,
+    VS_CRE_POWER,
+    VS_CRE_MEGA,
+    VS_CRE_BUBBLE,
+    VS_HIT_BUBBLE,
+    VS_HIT_MEGA,
+    VS_HIT_POWER,
+    VS_V_FEVER,
+    VS_V_HURRY,
+    VS_V_LBONUS,
+    VS_V_LPANG,
+    VS_V_GO,
+    VS_V_TIMEOV,
+    VS_V_TIMEVOICE,
+    VS_R_SCORE,
+    VS_R_BESTSCORE,
+    VS_RANKUP,
+    VS_LEVELUP,
+    MAX_COUNT,
+
+    NS_GAME_BGM     = BASIC_GAMERESULT,
+    NS_START_GAME   = BASIC_STARTGAME,
+    NS_ITEM_ADD     = BASIC_ITEM_ADD,
+    NS_ITEM_DEL     = BASIC_ITEM_DEL,
+}
