@@ -1,0 +1,102 @@
+// Part of the stand-in game/web server (stubs/GameServer): the web server core. HTTP GET
+// <base><path>?query answered with "key=value" lines; areas add paths to webPaths in their Init.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+
+namespace GameServer
+{
+    public partial class Server
+    {
+        /// <summary>Path (without the leading '/') → handler of the query's parameters, giving the answer text.</summary>
+        private Dictionary<string, Func<Dictionary<string, string>, string>> webPaths =
+            new Dictionary<string, Func<Dictionary<string, string>, string>>();
+        private TcpListener webListener;
+
+        private void InitWeb()
+        {
+            webPaths["serverstate"] = ServerState;
+        }
+
+        /// <summary>
+        /// serverstate: the game server's address and port, and every entry of [serverstate]
+        /// (the addresses and numbers the game's WEBURL names).
+        /// </summary>
+        private string ServerState(Dictionary<string, string> query)
+        {
+            StringBuilder sb = new StringBuilder();
+            sb.Append("result=1\nip=127.0.0.1\nport=").Append(GamePort).Append('\n');
+            foreach (Record r in Data("serverstate"))
+            {
+                foreach (KeyValuePair<string, string> kv in r)
+                {
+                    sb.Append(kv.Key).Append('=').Append(kv.Value).Append('\n');
+                }
+            }
+            return sb.ToString();
+        }
+
+        private void StartWeb(int port)
+        {
+            webListener = new TcpListener(IPAddress.Loopback, port);
+            webListener.Start();
+            WebPort = ((IPEndPoint)webListener.LocalEndpoint).Port;
+            Background(() => AcceptLoop(webListener, ServeWeb));
+        }
+
+        private void ServeWeb(Socket client)
+        {
+            client.ReceiveTimeout = 30000;
+            using (NetworkStream stream = new NetworkStream(client))
+            {
+                StreamReader reader = new StreamReader(stream, Encoding.ASCII);
+                string first = reader.ReadLine();
+                string line;
+                while ((line = reader.ReadLine()) != null && line.Length > 0)
+                {
+                }
+                string[] parts = (first ?? string.Empty).Split(' ');
+                string target = parts.Length > 1 ? parts[1] : "/";
+                int qm = target.IndexOf('?');
+                string path = (qm < 0 ? target : target.Substring(0, qm)).TrimStart('/');
+                Dictionary<string, string> query = new Dictionary<string, string>();
+                if (qm >= 0)
+                {
+                    foreach (string pair in target.Substring(qm + 1).Split('&'))
+                    {
+                        int eq = pair.IndexOf('=');
+                        string key = eq < 0 ? pair : pair.Substring(0, eq);
+                        string value = eq < 0 ? string.Empty : pair.Substring(eq + 1);
+                        query[Uri.UnescapeDataString(key.Replace('+', ' '))] = Uri.UnescapeDataString(value.Replace('+', ' '));
+                    }
+                }
+
+                string status = "200 OK";
+                string answer;
+                Func<Dictionary<string, string>, string> handler;
+                lock (this)
+                {
+                    if (parts[0] == "GET" && webPaths.TryGetValue(path, out handler))
+                    {
+                        answer = handler(query);
+                    }
+                    else
+                    {
+                        status = "404 Not Found";
+                        answer = "result=0\nmsg=unknown path " + path + "\n";
+                    }
+                }
+                Log.WriteLine("GameServer: GET " + target + " -> " + status);
+
+                byte[] body = Encoding.UTF8.GetBytes(answer);
+                byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 " + status + "\r\nContent-Type: text/plain; charset=utf-8\r\n"
+                    + "Content-Length: " + body.Length + "\r\nConnection: close\r\n\r\n");
+                stream.Write(head, 0, head.Length);
+                stream.Write(body, 0, body.Length);
+            }
+        }
+    }
+}
