@@ -245,8 +245,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The console program: both servers on GAME_WEB_PORT / GAME_SERVER_PORT until standard input
-        /// closes or Ctrl+C.
+        /// The console program: both servers on GAME_WEB_PORT / GAME_SERVER_PORT until Ctrl+C (or the
+        /// process is ended), or until standard input closes when it is a pipe.
         /// </summary>
         public static void Main(string[] args)
         {
@@ -255,7 +255,12 @@ namespace GameServer
             Console.WriteLine("GameServer: web http://127.0.0.1:" + s.WebPort + "/  game 127.0.0.1:" + s.GamePort);
             ManualResetEventSlim done = new ManualResetEventSlim();
             Console.CancelKeyPress += (o, e) => { e.Cancel = true; done.Set(); };
-            Background(() => { while (Console.In.Read() >= 0) { } done.Set(); });
+            // Only a pipe on standard input ends the server: a background start has /dev/null or a terminal there.
+            string stdin = new FileInfo("/proc/self/fd/0").LinkTarget;
+            if (stdin != null && stdin.StartsWith("pipe:"))
+            {
+                Background(() => { while (Console.In.Read() >= 0) { } done.Set(); });
+            }
             done.Wait();
             s.Stop();
         }

@@ -1,0 +1,139 @@
+extern alias server;
+using System.Net;
+using System.Net.Sockets;
+using Xunit;
+using GameServer = server::GameServer.Server;
+
+public class ProtocolTests
+{
+    private int[] iData = new int[2];
+    private ByteBuffer[] buf = { new ByteBuffer() };
+
+    [Fact]
+    public void CardRoomPacketsAreReadBackAsWritten()
+    {
+        TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        Assert.True(GameSocket.Connect("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port));
+        using (Socket peer = listener.AcceptSocket())
+        {
+            S_EMOTICONSEND emoticon = new S_EMOTICONSEND();
+            emoticon.szID = "Alice";
+            emoticon.nEINDEX = 7;
+            emoticon.send();
+            R_EMOTICONSEND emoticonRead = new R_EMOTICONSEND(Capture(peer, 1551));
+            Assert.Equal("Alice", emoticonRead.szID);
+            Assert.Equal(7, emoticonRead.nEINDEX);
+
+            S_KICKOUT kick = new S_KICKOUT();
+            foreach (string nick in new[] { "Bob", "Carol" })
+            {
+                stUSERIDLIST unit = new stUSERIDLIST();
+                unit.szSZID = nick;
+                kick.lUID.Add(unit);
+            }
+            kick.nITEMSEQ = 12;
+            kick.nITEMCODE = 34;
+            kick.send();
+            ByteBuffer[] b = Capture(peer, 1547);
+            Assert.Equal(2, PKMAKER.get_Long(b));
+            Assert.Equal("Bob", new R_KICKOUT(b).szID);         // each name as the kicked-out notice carries it
+            Assert.Equal("Carol", new R_KICKOUT(b).szID);
+            Assert.Equal(12, PKMAKER.get_Long(b));
+            Assert.Equal(34, PKMAKER.get_Long(b));
+
+            S_CARDINFO card = new S_CARDINFO();
+            card.szUSERID = "Bob";
+            card.nSTEP = 2;
+            foreach (int bits in new[] { 0x21, 0x35 })
+            {
+                stCARDINFO unit = new stCARDINFO();
+                unit.nBITDATA = bits;
+                card.lCARD.Add(unit);
+            }
+            card.send();
+            b = Capture(peer, 1550);
+            Assert.Equal("Bob", PKMAKER.get_String(b));          // R_CARDINFO skips the ID and the step
+            Assert.Equal(2, PKMAKER.get_Byte(b));
+            Assert.Equal(new[] { 0x21, 0x35 }, new R_CARDINFO(b).lCARD.ConvertAll(c => c.nBITDATA));
+        }
+        GameSocket.End();
+        listener.Stop();
+    }
+
+    [Fact]
+    public void LoginAnswersTheRankingOrRefusesAWrongPassword()
+    {
+        GameServer server = GameServer.Start(webPort: 0, gamePort: 0);
+        try
+        {
+            Login(server.GamePort, "tester", "1234");
+            Assert.Equal((int)IK.CONNECTREQ, iData[0]);
+            R_INFO_CONNECTREQ info = new R_INFO_CONNECTREQ(buf);
+            Assert.Equal("127.0.0.1", info.stNOTICEINFO.szUSERIP);
+            Assert.Equal(1, info.stMYOPTION.nISCONFIRMPHONENUM);
+            Assert.Equal(new[] { "alice", "tester", "bob" }, info.lRANKLIST.ConvertAll(r => r.szID));
+            stINFO_RANKINFO me = info.lRANKLIST[1];
+            Assert.Equal(2, me.nRANK);
+            Assert.Equal(1250000L, gPTBuffer.__INT64(me.nPOINT_H, me.nPOINT_L));
+            ExpectEnd();
+
+            Login(server.GamePort, "tester", "wrong");
+            Assert.Equal((int)IK.REQERR, iData[0]);
+            R_INFO_REQERR err = new R_INFO_REQERR(buf);
+            Assert.Equal((int)IK.CONNECTREQ, err.nPACKETNUM);
+            Assert.Equal("Wrong ID or password.", err.szERRMSG);
+            ExpectEnd();
+        }
+        finally
+        {
+            server.Stop();
+        }
+    }
+
+    /// <summary>The login connection as LoginSocketProcess makes it, up to the server's answer.</summary>
+    private void Login(int port, string id, string password)
+    {
+        Assert.True(GameSocket.Connect("127.0.0.1", port));
+        Assert.True(GameSocket.GetPacket(iData, buf));
+        Assert.Equal((int)IK.CONNECTED, iData[0]);
+        S_INFO_CONNECTREQ request = new S_INFO_CONNECTREQ();
+        request.szID = id;
+        request.szSID = password;
+        request.send();
+        Assert.True(GameSocket.GetPacket(iData, buf));
+    }
+
+    /// <summary>CONNECTEDEND, then the server has closed: nothing more, and the socket is no longer active.</summary>
+    private void ExpectEnd()
+    {
+        Assert.True(GameSocket.GetPacket(iData, buf));
+        Assert.Equal((int)IK.CONNECTEDEND, iData[0]);
+        Assert.False(GameSocket.GetPacket(iData, buf));
+        Assert.False(GameSocket.isActive);
+    }
+
+    /// <summary>The body of the next packet the game wrote to the peer, checked to have that id.</summary>
+    private static ByteBuffer[] Capture(Socket peer, int id)
+    {
+        ByteBuffer[] b = { new ByteBuffer() };
+        b[0].put(ReadExact(peer, 8), 0, 8);
+        Assert.Equal(id, PKMAKER.get_Long(b));
+        int len = PKMAKER.get_Long(b);
+        b[0].clear();
+        b[0].put(ReadExact(peer, len), 0, len);
+        return b;
+    }
+
+    private static byte[] ReadExact(Socket peer, int n)
+    {
+        byte[] data = new byte[n];
+        for (int got = 0; got < n; )
+        {
+            int r = peer.Receive(data, got, n - got, SocketFlags.None);
+            Assert.True(r > 0);
+            got += r;
+        }
+        return data;
+    }
+}
