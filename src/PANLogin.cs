@@ -12,6 +12,11 @@ public class PANLogin : MonoBehaviour
     public UIInput uiID;
     public UIInput uiPW;
 
+    public UILabel ulTitle;
+    public UILabel ulID;
+    public UILabel ulOk;
+    public UILabel ulCancel;
+
     void Awake()
     {
         Instance = this;
@@ -22,8 +27,20 @@ public class PANLogin : MonoBehaviour
         EnableWindow(false);
     }
 
+    void SetUIText()
+    {
+        ulTitle .text = LTEXTUI.get(LTEXTUIIDX.LOGIN_B_LOGIN    );
+        ulID    .text = LTEXTUI.get(LTEXTUIIDX.COMMON_T_ID      ) + " :";
+        ulOk    .text = LTEXTUI.get(LTEXTUIIDX.COMMON_B_OK      );
+        ulCancel.text = LTEXTUI.get(LTEXTUIIDX.COMMON_B_CANCEL  );
+    }
+
     public void EnableWindow(bool onOff)
     {
+        if ( onOff )
+        {
+            SetUIText();
+        }
         this.transform.localPosition = new Vector3(0, 0, onOff ? -10 : 10);
         this.gameObject.SetActive(onOff);
     }
