@@ -1573,9 +1573,9 @@ public class BlockScrollManager : MonoBehaviour
 
 
 		//---3x2---
-		for (int i = 0; i < 5; i++)
+		for (int i = 0; i < 6; i++)
 		{
-			for (int j = 0; j < 4; j++)
+			for (int j = 0; j < 5; j++)
 			{
 				PeekGemIndexFromeMatrixUpRight(aiCheckGemIndexs, i, j);
 				int ret = GetIndexHitableFrom3x2(aiCheckGemIndexs);
@@ -1590,9 +1590,9 @@ public class BlockScrollManager : MonoBehaviour
 				}
 			}
 		}
-		for (int i = 0; i < 4; i++)
+		for (int i = 0; i < 5; i++)
 		{
-			for (int j = 0; j < 5; j++)
+			for (int j = 0; j < 6; j++)
 			{
 				PeekGemIndexFromeMatrixRightUp(aiCheckGemIndexs, i, j);
 				int ret = GetIndexHitableFrom3x2(aiCheckGemIndexs);
@@ -1664,7 +1664,7 @@ public class BlockScrollManager : MonoBehaviour
 
 		
 
-		return 0;
+		return results;
 	}
 	
 	public int GetHitablePos()
@@ -2556,7 +2556,7 @@ public class BlockScrollManager : MonoBehaviour
 			// Goes from the back, so removing at index a does not move the items still to visit.
 			int a = specialList.Count - 1;
 
-			for (int c = 0; c < specialList.Count; c++)
+			for (int c = 0, n = specialList.Count; c < n; c++)
 			{
 				int index = specialList[a].aiMatrixPos[0] / 7;
 				if (index == nBlock)

@@ -355,6 +355,8 @@ public class SOUND : MonoBehaviour
 			return;
 		
 		isClipLoaded_Game = true;
+		if(_clip == null)
+			BasicLoad();	// allocates the clip array
 		
 		// Game clips start just after BASIC_SOUND_END and go up to MAX_COUNT, not including
 		// MAX_COUNT.
