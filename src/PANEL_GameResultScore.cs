@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// The result window of a round: its score, the pieces hit and the best combo. OK goes on to the
-/// rank-up popup, or, when that does not show, to the level-up popup or out of the round as
-/// PANEL_GameRankUp's own OK would.
+/// The result window of a round: its score, the pieces hit and the matches made in a combo. OK
+/// goes on to the rank-up popup, or, when that does not show, to the level-up popup or out of the
+/// round as PANEL_GameRankUp's own OK would.
 /// </summary>
 public class PANEL_GameResultScore : MonoBehaviour
 {
@@ -11,7 +11,7 @@ public class PANEL_GameResultScore : MonoBehaviour
 
     public UILabel ulScore;
     public UILabel ulHitCount;
-    public UILabel ulMaxCombo;
+    public UILabel ulComboCount;
     public UIButton ubOK;           // UIButtonMessage -> "OnOk"
     public UILabel ulBtnOk;
 
@@ -30,7 +30,8 @@ public class PANEL_GameResultScore : MonoBehaviour
     {
         if (onOff)
         {
-            // The hit list holds the pieces of each match; the combo list the combo level at it.
+            // The hit list holds the pieces of each match; the combo list the combo level each match
+            // found running, 0 for a match that started none.
             int nHit = 0;
             int nCombo = 0;
             foreach (int n in SceneMain.Instance.GetHitList())
@@ -39,12 +40,12 @@ public class PANEL_GameResultScore : MonoBehaviour
             }
             foreach (int n in SceneMain.Instance.GetComboList())
             {
-                if (n > nCombo)
-                    nCombo = n;
+                if (n > 0)
+                    nCombo++;
             }
             ulScore.text = gPTBuffer.GetMoneyString(SceneMain.Instance.GetGameScore());
             ulHitCount.text = nHit.ToString();
-            ulMaxCombo.text = nCombo.ToString();
+            ulComboCount.text = nCombo.ToString();
             SOUND.Instance.play(SOUNDCH.EFFECT2_VOICE, SOUNDIDX.VS_R_SCORE, 0f, false);
         }
         gameObject.SetActive(onOff);
