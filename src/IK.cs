@@ -53,4 +53,11 @@ public enum IK
     INFO_PURCHASINGREQ      = 4122,
     INFO_PLAYITEMINFOREQ    = 4123,
     INFO_IABPENDINGCHECK    = 4124,
+
+    // main home
+    INFO_MAINHOMEREQ        = 4130,
+    INFO_PLAYITEMREQ        = 4131,
+    INFO_GAMESTART          = 4132,
+    INFO_GAMERESULT         = 4133,
+    INFO_GOLDBOXREC         = 4134,
 }

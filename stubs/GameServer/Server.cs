@@ -75,6 +75,7 @@ namespace GameServer
             data = Record.Load(dataFile);
             InitWeb();
             InitLogin();
+            InitMainHome();
         }
 
         public void Stop()
