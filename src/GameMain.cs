@@ -24,10 +24,13 @@ public static class GameMain
         LTEXTMSG.Reset();
 
         Player.RegisterScene("Login", BuildLogin);
+        Player.RegisterScene("MainHome", BuildMainHome);
+        Player.RegisterScene("TestGame", BuildTestGame);
 
         Keep<AniTickMgr>("AniTickMgr");
         Keep<SOUND>("SOUND");
         Keep<SoundBGM>("SoundBGM");
+        Keep<webContryCode>("webContryCode");
 
         Application.LoadLevel(scene);
         Player.Frame();
@@ -45,5 +48,87 @@ public static class GameMain
 
     static void BuildLogin()
     {
+    }
+
+    /// <summary>
+    /// count widgets of that type under parent, named name0, name1, ...
+    /// </summary>
+    static T[] Widgets<T>(GameObject parent, string name, int count) where T : Component
+    {
+        T[] list = new T[count];
+        for (int i = 0; i < count; i++)
+        {
+            list[i] = Player.Place<T>(name + i, parent);
+        }
+        return list;
+    }
+
+    /// <summary>
+    /// What a ranking or gift row's prefab holds besides its widget fields: the ten score digits and
+    /// the take button's sprite.
+    /// </summary>
+    static void RankingRow(MainHomeRankingInfoItem row)
+    {
+        row.ausScore = Widgets<UISprite>(row.gameObject, "ausScore", 10);
+        row.ubTake.gameObject.AddComponent<UISlicedSprite>();
+    }
+
+    /// <summary>
+    /// The main home: hearts, weekly ranking (a row for each entry of the login's ranking), the item
+    /// picker, the gift box, the top and bottom bars and their dialogs. The socket process sits on
+    /// the MainHomeInterface object, which the phone confirm calls back by name.
+    /// </summary>
+    static void BuildMainHome()
+    {
+        MainHomeInterface home = Player.Place<MainHomeInterface>("MainHome", null, false);
+        home.usHeart = Widgets<UISprite>(home.gameObject, "usHeart", 5);
+        for (int i = 0; i < 5; i++)
+        {
+            home.usHeart[i].transform.localPosition = new Vector3(-260f + i * 72f, 314f, 0f);
+        }
+        MainHomeSocketProcess process = home.gameObject.AddComponent<MainHomeSocketProcess>();
+        GameObject ranking = Player.Place<Transform>("Ranking", home.gameObject).gameObject;
+        process.aRankItems = new MainHomeRankingInfoItem[gPTBuffer.INFO_CONNECT.lRANKLIST.Count];
+        for (int i = 0; i < process.aRankItems.Length; i++)
+        {
+            MainHomeRankingInfoItem row = Player.Place<MainHomeRankingInfoItem>("RankItem" + i, ranking, false);
+            RankingRow(row);
+            row.transform.localPosition = new Vector3(0f, 200f - i * 100f, 0f);
+            row.gameObject.SetActive(true);
+            process.aRankItems[i] = row;
+        }
+        home.gameObject.SetActive(true);
+
+        MainHomeSelectItem picker = Player.Place<MainHomeSelectItem>("MainHomeSelectItem", null, false);
+        picker.usSlotItems = Widgets<UISprite>(picker.gameObject, "usSlotItems", 3);
+        picker.usGameItems = Widgets<UISprite>(picker.gameObject, "usGameItems", 4);
+        picker.usGameItemFocus = Widgets<UISprite>(picker.gameObject, "usGameItemFocus", 4);
+        picker.ulGameItemCost = Widgets<UILabel>(picker.gameObject, "ulGameItemCost", 4);
+        for (int i = 0; i < 4; i++)
+        {
+            picker.usGameItems[i].spriteName = "item_back";
+        }
+        picker.gameObject.SetActive(true);
+
+        MainHomeGoldBox box = Player.Place<MainHomeGoldBox>("MainHomeGoldBox", null, false);
+        MainHomeRankingInfoItem giftRow = Player.Prefab<MainHomeRankingInfoItem>("GiftItem");
+        RankingRow(giftRow);
+        box.pfITEM = giftRow.gameObject;
+        box.ugRoot.arrangement = UIGrid.Arrangement.Vertical;
+        box.ugRoot.cellHeight = 100f;
+        box.gameObject.SetActive(true);
+
+        Player.Place<PANEL_LayerTop>("PANEL_LayerTop");
+        Player.Place<PANEL_LayerBottom>("PANEL_LayerBottom");
+        Player.Place<PANEL_PhoneConfirm>("PANEL_PhoneConfirm");
+        Player.Place<PANExit>("PANExit");
+    }
+
+    /// <summary>
+    /// The debug scene that logs the last mission round's start info.
+    /// </summary>
+    static void BuildTestGame()
+    {
+        Player.Place<TestGameScene>("TestGameScene");
     }
 }

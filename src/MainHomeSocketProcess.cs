@@ -355,6 +355,7 @@ public class MainHomeSocketProcess : MonoBehaviour
         MainHomeInterface.Instance.ShowStartApple();
 
         gPTBuffer.GameHeartInfo.iCurGameCount = rinfo.nCURGAMECNT;
+        gPTBuffer.GameHeartInfo.iChargeTime = rinfo.nCHARGETIME;
         MainHomeInterface.Instance.UpdateGameHeartInfo();
     }
 

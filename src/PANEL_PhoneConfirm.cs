@@ -22,7 +22,7 @@ public class PANEL_PhoneConfirm : MonoBehaviour
 
     void Start()
     {
-        ulMessage.text = LTEXTUI.get(LTEXTUIIDX.MAINHOME_RANK_BTN_AUTH);
+        ulMessage.text = LTEXTMSG.get(LTEXTMSGIDX.HEART_AUTH_INFO);
         ulOk.text = LTEXTUI.get(LTEXTUIIDX.COMMON_B_OK);
         ulCancel.text = LTEXTUI.get(LTEXTUIIDX.COMMON_B_CANCEL);
         EnableWindow(false);

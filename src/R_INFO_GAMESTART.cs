@@ -15,6 +15,7 @@ public class R_INFO_GAMESTART
     public int nSETVALUE2;      // combo bonus per cent x10
     public int nSETVALUE6;      // combo limit
     public List<stINFO_EQUIPPLAYITEM> lEQUIPITEM;
+    public int nCHARGETIME;     // seconds until the next heart
 
     public R_INFO_GAMESTART(ByteBuffer[] bBuffer)
     {
@@ -35,5 +36,6 @@ public class R_INFO_GAMESTART
             unit.set(bBuffer);
             lEQUIPITEM.Add(unit);
         }
+        nCHARGETIME = PKMAKER.get_Long(bBuffer);
     }
 }

@@ -26,6 +26,7 @@ public static class gPTBuffer
 
     //  Player
     public static stMYINFO  stMyInfo;
+    public static HEART_INFO GameHeartInfo  = new HEART_INFO();
 
     //  Language
     public static LANGUAGE  curLanguage     = (LANGUAGE)Config.getInt(CONFIGIDX.LANGUAGE);

@@ -146,7 +146,7 @@ namespace GameServer
             }
             a.Set("hearts", a.Int("hearts") - 1);
             a.Set("coins", a.Long("coins") - price);
-            ChargeHearts(a);
+            int charge = ChargeHearts(a);
             a.Set("round", ++nLastGameIdx);
 
             Record mission = Data("mission").Count > 0 ? Data("mission")[0] : new Record();
@@ -164,6 +164,7 @@ namespace GameServer
             {
                 PKMAKER.make_String(r, code);
             }
+            PKMAKER.make_Long(r, charge);                            // nCHARGETIME
         }
 
         /// <summary>
