@@ -27,6 +27,9 @@ public static class gPTBuffer
     //  Player
     public static stMYINFO  stMyInfo;
     public static HEART_INFO GameHeartInfo  = new HEART_INFO();
+    public static R_INFO_CONNECTREQ INFO_CONNECT;
+    public static R_INFO_GAMESTART GameStartInfo;
+    public static R_INFO_GAMERESULT GameResultInfo;
 
     //  Language
     public static LANGUAGE  curLanguage     = (LANGUAGE)Config.getInt(CONFIGIDX.LANGUAGE);
