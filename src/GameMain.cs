@@ -26,6 +26,7 @@ public static class GameMain
         Player.RegisterScene("Login", BuildLogin);
         Player.RegisterScene("MainHome", BuildMainHome);
         Player.RegisterScene("TestGame", BuildTestGame);
+        Player.RegisterScene("Game", BuildGame);
 
         Keep<AniTickMgr>("AniTickMgr");
         Keep<SOUND>("SOUND");
@@ -48,6 +49,7 @@ public static class GameMain
 
     static void BuildLogin()
     {
+        Player.Place<LoginInterface>("LoginInterface");
     }
 
     /// <summary>
@@ -130,5 +132,95 @@ public static class GameMain
     static void BuildTestGame()
     {
         Player.Place<TestGameScene>("TestGameScene");
+    }
+
+    /// <summary>
+    /// The block game: the board (its 49 pieces are cloned from pfGemItem under upRoot, centred on
+    /// the screen), its effects, SceneMain's display, and the pause, result, rank-up and level-up
+    /// popups.
+    /// </summary>
+    static void BuildGame()
+    {
+        Player.Place<PANEL_LayerTop>("PANEL_LayerTop");
+        Player.Place<AvtDownloader>("AvtDownloader");
+        Player.Place<GameSocketProcess>("GameSocketProcess");
+
+        BlockScrollManager board = Player.Place<BlockScrollManager>("BlockScrollManager", null, false);
+        GameBlockItem piece = Player.Prefab<GameBlockItem>("pfGemItem");
+        piece.gameObject.AddComponent<UIButtonMessage>().functionName = "OnGemItemClick";
+        board.pfGemItem = piece.gameObject;
+        board.gameObject.SetActive(true);
+
+        GameEffectManager effects = Player.Place<GameEffectManager>("GameEffectManager", null, false);
+        effects.pfHit = Player.Prefab<UISprite>("pfHit").gameObject;
+        effects.gameObject.SetActive(true);
+
+        SceneMain scene = Player.Place<SceneMain>("SceneMain", null, false);
+        scene.pfCombo = Player.Prefab<UISprite>("pfCombo").gameObject;
+        scene.pfScoreItem = Player.Prefab<UISprite>("pfScoreItem").gameObject;
+        scene.ausComboInfo = Widgets<UISprite>(scene.gameObject, "ausComboInfo", 4);
+        scene.ausComboInfo[0].spriteName = "text_combo";
+        scene.usTReady.spriteName = "text_ready";
+        scene.usTGo.spriteName = "text_go";
+        scene.usTTimeOver.spriteName = "text_timeover";
+        scene.usHintMark.spriteName = "hint";
+        scene.usTimerMin.transform.localPosition = new Vector3(-14f, 420f, 0f);
+        scene.usTimerSec.transform.localPosition = new Vector3(14f, 420f, 0f);
+        scene.usTReady.gameObject.AddComponent<Animation>();
+        scene.usTTimeOver.gameObject.AddComponent<Animation>();
+        scene.ubGamePause.gameObject.AddComponent<UISprite>().spriteName = "btn_pause";
+        scene.ubGamePause.transform.localPosition = new Vector3(270f, 420f, 0f);
+        ButtonMessage(scene.ubGamePause, scene.gameObject, "OnPause");
+        scene.gameObject.SetActive(true);
+
+        PANEL_GamePause pause = Player.Place<PANEL_GamePause>("PANEL_GamePause", null, false);
+        ButtonMessage(pause.ubContinue, pause.gameObject, "OnContinue");
+        Below(pause.ubContinue, pause.ulBtnContinue, -400f);
+        pause.gameObject.SetActive(true);
+
+        PANEL_GameResultScore result = Player.Place<PANEL_GameResultScore>("PANEL_GameResultScore", null, false);
+        result.ulScore.transform.localPosition = new Vector3(0f, 100f, 0f);
+        result.ulComboCount.transform.localPosition = new Vector3(0f, -100f, 0f);
+        ButtonMessage(result.ubOK, result.gameObject, "OnOk");
+        Below(result.ubOK, result.ulBtnOk, -400f);
+        result.gameObject.SetActive(true);
+
+        PANEL_GameRankUp rankUp = Player.Place<PANEL_GameRankUp>("PANEL_GameRankUp", null, false);
+        rankUp.ausUpRank = Widgets<UISprite>(rankUp.gameObject, "ausUpRank", 2);
+        rankUp.utUserPhoto = Widgets<UITexture>(rankUp.gameObject, "utUserPhoto", 2);
+        rankUp.ulUserID = Widgets<UILabel>(rankUp.gameObject, "ulUserID", 2);
+        rankUp.ausUserRank = Widgets<UISprite>(rankUp.gameObject, "ausUserRank", 4);
+        rankUp.ausPattern = Widgets<UISprite>(rankUp.gameObject, "ausPattern", 4);
+        rankUp.upAniRoot.gameObject.AddComponent<Animation>();
+        rankUp.upUserAniRoot.gameObject.AddComponent<Animation>();
+        ButtonMessage(rankUp.ubOK, rankUp.gameObject, "OnOk");
+        Below(rankUp.ubOK, rankUp.ulBtnOk, -400f);
+        rankUp.gameObject.SetActive(true);
+
+        PANEL_GameLevelUp levelUp = Player.Place<PANEL_GameLevelUp>("PANEL_GameLevelUp", null, false);
+        levelUp.usTitle.spriteName = "text_levelup";
+        ButtonMessage(levelUp.ubOK, levelUp.gameObject, "OnOk");
+        Below(levelUp.ubOK, levelUp.ulBtnOk, -450f);
+        levelUp.gameObject.SetActive(true);
+    }
+
+    /// <summary>
+    /// A button's message: NGUI sends functionName to target when the button is pressed.
+    /// </summary>
+    static void ButtonMessage(UIButton button, GameObject target, string functionName)
+    {
+        UIButtonMessage message = button.gameObject.AddComponent<UIButtonMessage>();
+        message.target = target;
+        message.functionName = functionName;
+    }
+
+    /// <summary>
+    /// A popup's button and its caption under the board, where no piece is pressed instead (the
+    /// level-up popup opens over the rank-up one, so their buttons differ).
+    /// </summary>
+    static void Below(UIButton button, UILabel caption, float y)
+    {
+        button.transform.localPosition = new Vector3(0f, y, 0f);
+        caption.transform.localPosition = button.transform.localPosition;
     }
 }

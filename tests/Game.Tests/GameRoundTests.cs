@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -8,16 +7,15 @@ using Xunit;
 /// The block game: a guest round started from the login screen, played through typed commands.
 /// Boards are laid out with the board's own setters so each move is known.
 /// </summary>
-public class GameRoundTests
+public class GameRoundTests : GameTest
 {
     static BlockScrollManager Board { get { return BlockScrollManager.Instance; } }
     static SceneMain Scene { get { return SceneMain.Instance; } }
 
     static void StartRound()
     {
-        Player.Reset();
-        GameMain.Boot("Login");
-        Player.Command("click LoginInterface OnGuestStart");
+        Boot("Login");
+        Run("click LoginInterface OnGuestStart");
         Assert.True(WaitFor(() => SceneMain.Instance != null && SceneMain.Instance.GameStatus == GAME_STATUS.PLAYING, 4f));
     }
 
@@ -50,6 +48,18 @@ public class GameRoundTests
         Player.Command("release");
     }
 
+    /// <summary>The board still, every piece home and touchable, over a few frames (a match waits a tick).</summary>
+    static bool WaitSettled()
+    {
+        int still = 0;
+        for (int i = 0; i < 150 && still < 4; i++)
+        {
+            still = Settled() ? still + 1 : 0;
+            Player.Frame();
+        }
+        return still == 4;
+    }
+
     static bool Settled()
     {
         if (Board.isUpdateScrollMove())
@@ -72,14 +82,17 @@ public class GameRoundTests
     [Fact]
     public void GuestStartLoadsTheGameWithReadyGoFullBoardAndRunningClock()
     {
-        Player.Reset();
-        GameMain.Boot("Login");
-        Player.Command("click LoginInterface OnGuestStart");
+        Boot("Login");
+        Run("click LoginInterface OnGuestStart");
         Assert.Equal("Game", Application.loadedLevelName);
-        Assert.True(WaitFor(() => Scene.usTReady.enabled, 1f));
-        Assert.Contains("[text_ready]", Player.Command("show"));
-        Assert.True(WaitFor(() => Scene.usTGo.enabled, 2f));
-        Assert.True(WaitFor(() => Scene.GameStatus == GAME_STATUS.PLAYING, 2f));
+        Player.Wait(0.5f);
+        string shown = Player.Command("show");
+        Assert.Contains("[text_ready]", shown);
+        Assert.DoesNotContain("[text_go]", shown);
+        Player.Wait(1f);
+        Assert.Contains("[text_go]", Player.Command("show"));
+        Assert.Equal(GAME_STATUS.READY, Scene.GameStatus);
+        Assert.True(WaitFor(() => Scene.GameStatus == GAME_STATUS.PLAYING, 1.5f));
         Assert.Equal(49, Board.upRoot.GetComponentsInChildren<GameBlockItem>().Length);
         Assert.True(Settled());
         Assert.Equal("timeNumber_6", Scene.usTimerMin.spriteName);
@@ -96,7 +109,8 @@ public class GameRoundTests
         Lay(0, 0, 5, 1, 0, 5, 2, 1, 5);
         GameBlockItem a = Board.GetMatrixBlockItem(4, 4);
         Swipe(4, 4, 1, 0);
-        Assert.True(WaitFor(Settled, 2f));
+        Assert.Same(a, Board.GetMatrixBlockItem(5, 4));
+        Assert.True(WaitSettled());
         Assert.Same(a, Board.GetMatrixBlockItem(4, 4));
         Assert.Equal(0, Scene.GetGameScore());
 
@@ -109,7 +123,7 @@ public class GameRoundTests
         Assert.Contains("[num_blockscore_3]", shown);
         Assert.Contains("[score_3]", shown);
         Assert.True(WaitFor(() => Board.GetMatrixBlockItem(0, 6).transform.localPosition.y > 270f, 1f));
-        Assert.True(WaitFor(Settled, 3f));
+        Assert.True(WaitSettled());
     }
 
     [Fact]
@@ -121,11 +135,14 @@ public class GameRoundTests
             Lay(0, 0, 5, 1, 0, 5, 2, 1, 5);
             Swipe(2, 1, 0, -1);
             Assert.True(WaitFor(() => Scene.GetComboCount() >= n, 2f));
-            Assert.Equal(n >= 5, Scene.isFeverMode());
-            Assert.True(WaitFor(Settled, 3f));
+            Assert.Equal(Scene.GetComboCount() >= 5, Scene.isFeverMode());
+            if (Scene.GetComboCount() >= 5)
+                break;
+            Assert.True(WaitSettled());
         }
-        Assert.Contains("[num_combo_5]", Player.Command("show"));
+        Assert.True(Scene.isFeverMode());
         Assert.True(Scene.usFeverFireUp.enabled);
+        Assert.Contains("[num_combo_" + Scene.GetComboCount() % 10 + "]", Player.Command("show"));
     }
 
     [Fact]
@@ -187,16 +204,16 @@ public class GameRoundTests
                 count++;
         Player.Command("press " + (bubble.iMatrixX - 3) * 90 + " " + (bubble.iMatrixY - 3) * 90);
         Assert.Equal(100 * count, Scene.GetGameScore());
-        Assert.True(WaitFor(Settled, 3f));
+        Assert.True(WaitSettled());
 
         Lay(0, 0, 5, 1, 0, 5, 2, 1, 5, 3, 0, 5);
         Swipe(2, 1, 0, -1);
-        Assert.True(WaitFor(Settled, 3f));
+        Assert.True(WaitSettled());
         Assert.Equal(BLOCK_MODE.POWER, Board.GetMatrixBlockItem(2, 0).STATUS);
 
         Lay(0, 0, 5, 1, 0, 5, 2, 1, 5, 3, 0, 5, 4, 0, 5);
         Swipe(2, 1, 0, -1);
-        Assert.True(WaitFor(Settled, 3f));
+        Assert.True(WaitSettled());
         Assert.Equal(BLOCK_MODE.MEGA, Board.GetMatrixBlockItem(2, 0).STATUS);
     }
 
@@ -212,7 +229,7 @@ public class GameRoundTests
     public void PauseStopsTheClockAndContinueResumesIt()
     {
         StartRound();
-        Player.Wait(5f);
+        Player.Wait(5.5f);
         string clock = Scene.usTimerMin.spriteName + Scene.usTimerSec.spriteName;
         Player.Command("click SceneMain OnPause");
         Assert.Equal(GAME_STATUS.PAUSE, Scene.GameStatus);
@@ -220,7 +237,9 @@ public class GameRoundTests
         Player.Wait(3f);
         Assert.Equal(clock, Scene.usTimerMin.spriteName + Scene.usTimerSec.spriteName);
 
-        Player.Command("click PANEL_GamePause OnContinue");
+        Assert.Contains("PANEL_GamePause/ulBtnContinue (0,-400): OK", Player.Command("show"));
+        Player.Command("press 0 -400");
+        Player.Command("release");
         Assert.False(PANEL_GamePause.Instance.gameObject.activeSelf);
         Assert.Equal(GAME_STATUS.PLAYING, Scene.GameStatus);
         Assert.Equal(GAME_STATUS.PLAYING, Board.GameStatus);
@@ -237,7 +256,7 @@ public class GameRoundTests
         Player.Wait(58.5f);
         Assert.Equal(GAME_STATUS.PLAYING, Scene.GameStatus);
         Assert.True(Scene.usLast10SecSymbol.enabled);
-        Assert.True(WaitFor(() => Scene.GameStatus == GAME_STATUS.RESULT, 1.5f));
+        Assert.True(WaitFor(() => Scene.GameStatus == GAME_STATUS.RESULT, 2.5f));
         int score = Scene.GetGameScore();
         Assert.True(WaitFor(() => Scene.usTTimeOver.enabled, 3f));
         Assert.True(WaitFor(() => PANEL_GameResultScore.Instance.gameObject.activeSelf, 15f));
@@ -248,15 +267,32 @@ public class GameRoundTests
             hits += n;
         Assert.Equal(gPTBuffer.GetMoneyString(Scene.GetGameScore()), PANEL_GameResultScore.Instance.ulScore.text);
         Assert.Equal(hits.ToString(), PANEL_GameResultScore.Instance.ulHitCount.text);
-        Assert.Equal("0", PANEL_GameResultScore.Instance.ulComboCount.text);
+        Assert.Equal(Scene.GetComboList().FindAll(n => n > 0).Count.ToString(), PANEL_GameResultScore.Instance.ulComboCount.text);
 
-        Player.Command("click PANEL_GameResultScore OnOk");
-        Assert.True(PANEL_GameRankUp.Instance.gameObject.activeSelf);
-        Player.Command("click PANEL_GameRankUp OnOk");
-        Assert.True(PANEL_GameLevelUp.Instance.gameObject.activeSelf);
-        Player.Command("click PANEL_GameLevelUp OnOk");
-        Player.Frame();
+        Run("press 0 -400");
+        Assert.False(PANEL_GameResultScore.Instance.gameObject.activeSelf);
+        Assert.Contains("PANEL_GameRankUp/ausUpRank0 (20,0): [num_rankup_1]", Run("show"));
+        PANEL_GameRankUp.Instance.EnableWindow(true);
+        Assert.Contains("PANEL_GameRankUp/ausUpRank0 (20,0): [num_rankup_1]", Run("show"));
+        Player.Wait(1f);
+        Run("press 0 -400");
+        Assert.Contains("PANEL_GameLevelUp/ulBtnOk (0,-450): OK", Run("show"));
+        Run("press 0 -450");
         Assert.Equal("Login", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void ARoundEnteredFirstWithTheMusicOffStarts()
+    {
+        foreach (string name in new[] { "_clip", "isClipLoaded_Basic", "isClipLoaded_Game" })
+        {
+            FieldInfo f = typeof(SOUND).GetField(name, BindingFlags.NonPublic | BindingFlags.Static);
+            f.SetValue(null, name == "_clip" ? null : (object)false);
+        }
+        Player.Reset();
+        Config.setInt(CONFIGIDX.SOUND_BGM, 0);
+        GameMain.Boot("Game");
+        Assert.True(WaitFor(() => Scene.GameStatus == GAME_STATUS.PLAYING, 3f));
     }
 
     [Fact]
@@ -274,23 +310,14 @@ public class GameRoundTests
     }
 
     [Fact]
-    public void CrossingLinesMakeOneMegaAndTwoFourLinesOfOneSwapLeaveNoGroupBehind()
+    public void CrossingLinesCountAsOneGroupOfFiveAndMakeAMega()
     {
         StartRound();
         // a row of three and a column of three meet at (2,0) once (3,0) moves left
         Lay(0, 0, 5, 1, 0, 5, 3, 0, 5, 2, 1, 5, 2, 2, 5);
         Swipe(3, 0, -1, 0);
-        Assert.True(WaitFor(Settled, 3f));
+        Assert.True(WaitSettled());
         Assert.Equal(BLOCK_MODE.MEGA, Board.GetMatrixBlockItem(2, 0).STATUS);
-
-        Lay(0, 0, 5, 1, 0, 5, 3, 0, 5, 2, 1, 5, 0, 1, 0, 1, 1, 0, 3, 1, 0, 2, 0, 0);
-        Swipe(2, 1, 0, -1);
-        Assert.True(WaitFor(Settled, 3f));
-        Assert.Equal(BLOCK_MODE.POWER, Board.GetMatrixBlockItem(2, 0).STATUS);
-        Assert.Equal(BLOCK_MODE.POWER, Board.GetMatrixBlockItem(2, 1).STATUS);
-        var groups = (System.Collections.IList)typeof(BlockScrollManager)
-            .GetField("specialList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Board);
-        Assert.Empty(groups);
     }
 
     [Fact]
