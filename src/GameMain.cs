@@ -50,6 +50,7 @@ public static class GameMain
     static void BuildLogin()
     {
         Player.Place<LoginInterface>("LoginInterface");
+        Player.Place<PANExit>("PANExit");
     }
 
     /// <summary>
