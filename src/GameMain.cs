@@ -24,10 +24,14 @@ public static class GameMain
         LTEXTMSG.Reset();
 
         Player.RegisterScene("Login", BuildLogin);
+        Player.RegisterScene("MainHome", BuildMainHome);
+        Player.RegisterScene("TestGame", BuildTestGame);
+        Player.RegisterScene("Game", BuildGame);
 
         Keep<AniTickMgr>("AniTickMgr");
         Keep<SOUND>("SOUND");
         Keep<SoundBGM>("SoundBGM");
+        Keep<webContryCode>("webContryCode");
 
         Application.LoadLevel(scene);
         Player.Frame();
@@ -45,5 +49,179 @@ public static class GameMain
 
     static void BuildLogin()
     {
+        Player.Place<LoginInterface>("LoginInterface");
+        Player.Place<PANExit>("PANExit");
+    }
+
+    /// <summary>
+    /// count widgets of that type under parent, named name0, name1, ...
+    /// </summary>
+    static T[] Widgets<T>(GameObject parent, string name, int count) where T : Component
+    {
+        T[] list = new T[count];
+        for (int i = 0; i < count; i++)
+        {
+            list[i] = Player.Place<T>(name + i, parent);
+        }
+        return list;
+    }
+
+    /// <summary>
+    /// What a ranking or gift row's prefab holds besides its widget fields: the ten score digits and
+    /// the take button's sprite.
+    /// </summary>
+    static void RankingRow(MainHomeRankingInfoItem row)
+    {
+        row.ausScore = Widgets<UISprite>(row.gameObject, "ausScore", 10);
+        row.ubTake.gameObject.AddComponent<UISlicedSprite>();
+    }
+
+    /// <summary>
+    /// The main home: hearts, weekly ranking (a row for each entry of the login's ranking), the item
+    /// picker, the gift box, the top and bottom bars and their dialogs. The socket process sits on
+    /// the MainHomeInterface object, which the phone confirm calls back by name.
+    /// </summary>
+    static void BuildMainHome()
+    {
+        MainHomeInterface home = Player.Place<MainHomeInterface>("MainHome", null, false);
+        home.usHeart = Widgets<UISprite>(home.gameObject, "usHeart", 5);
+        for (int i = 0; i < 5; i++)
+        {
+            home.usHeart[i].transform.localPosition = new Vector3(-260f + i * 72f, 314f, 0f);
+        }
+        MainHomeSocketProcess process = home.gameObject.AddComponent<MainHomeSocketProcess>();
+        GameObject ranking = Player.Place<Transform>("Ranking", home.gameObject).gameObject;
+        process.aRankItems = new MainHomeRankingInfoItem[gPTBuffer.INFO_CONNECT.lRANKLIST.Count];
+        for (int i = 0; i < process.aRankItems.Length; i++)
+        {
+            MainHomeRankingInfoItem row = Player.Place<MainHomeRankingInfoItem>("RankItem" + i, ranking, false);
+            RankingRow(row);
+            row.transform.localPosition = new Vector3(0f, 200f - i * 100f, 0f);
+            row.gameObject.SetActive(true);
+            process.aRankItems[i] = row;
+        }
+        home.gameObject.SetActive(true);
+
+        MainHomeSelectItem picker = Player.Place<MainHomeSelectItem>("MainHomeSelectItem", null, false);
+        picker.usSlotItems = Widgets<UISprite>(picker.gameObject, "usSlotItems", 3);
+        picker.usGameItems = Widgets<UISprite>(picker.gameObject, "usGameItems", 4);
+        picker.usGameItemFocus = Widgets<UISprite>(picker.gameObject, "usGameItemFocus", 4);
+        picker.ulGameItemCost = Widgets<UILabel>(picker.gameObject, "ulGameItemCost", 4);
+        for (int i = 0; i < 4; i++)
+        {
+            picker.usGameItems[i].spriteName = "item_back";
+        }
+        picker.gameObject.SetActive(true);
+
+        MainHomeGoldBox box = Player.Place<MainHomeGoldBox>("MainHomeGoldBox", null, false);
+        MainHomeRankingInfoItem giftRow = Player.Prefab<MainHomeRankingInfoItem>("GiftItem");
+        RankingRow(giftRow);
+        box.pfITEM = giftRow.gameObject;
+        box.ugRoot.arrangement = UIGrid.Arrangement.Vertical;
+        box.ugRoot.cellHeight = 100f;
+        box.gameObject.SetActive(true);
+
+        Player.Place<PANEL_LayerTop>("PANEL_LayerTop");
+        Player.Place<PANEL_LayerBottom>("PANEL_LayerBottom");
+        Player.Place<PANEL_PhoneConfirm>("PANEL_PhoneConfirm");
+        Player.Place<PANExit>("PANExit");
+    }
+
+    /// <summary>
+    /// The debug scene that logs the last mission round's start info.
+    /// </summary>
+    static void BuildTestGame()
+    {
+        Player.Place<TestGameScene>("TestGameScene");
+    }
+
+    /// <summary>
+    /// The block game: the board (its 49 pieces are cloned from pfGemItem under upRoot, centred on
+    /// the screen), its effects, SceneMain's display, and the pause, result, rank-up and level-up
+    /// popups.
+    /// </summary>
+    static void BuildGame()
+    {
+        Player.Place<PANEL_LayerTop>("PANEL_LayerTop");
+        Player.Place<AvtDownloader>("AvtDownloader");
+        Player.Place<GameSocketProcess>("GameSocketProcess");
+
+        BlockScrollManager board = Player.Place<BlockScrollManager>("BlockScrollManager", null, false);
+        GameBlockItem piece = Player.Prefab<GameBlockItem>("pfGemItem");
+        piece.gameObject.AddComponent<UIButtonMessage>().functionName = "OnGemItemClick";
+        board.pfGemItem = piece.gameObject;
+        board.gameObject.SetActive(true);
+
+        GameEffectManager effects = Player.Place<GameEffectManager>("GameEffectManager", null, false);
+        effects.pfHit = Player.Prefab<UISprite>("pfHit").gameObject;
+        effects.gameObject.SetActive(true);
+
+        SceneMain scene = Player.Place<SceneMain>("SceneMain", null, false);
+        scene.pfCombo = Player.Prefab<UISprite>("pfCombo").gameObject;
+        scene.pfScoreItem = Player.Prefab<UISprite>("pfScoreItem").gameObject;
+        scene.ausComboInfo = Widgets<UISprite>(scene.gameObject, "ausComboInfo", 4);
+        scene.ausComboInfo[0].spriteName = "text_combo";
+        scene.usTReady.spriteName = "text_ready";
+        scene.usTGo.spriteName = "text_go";
+        scene.usTTimeOver.spriteName = "text_timeover";
+        scene.usHintMark.spriteName = "hint";
+        scene.usTimerMin.transform.localPosition = new Vector3(-14f, 420f, 0f);
+        scene.usTimerSec.transform.localPosition = new Vector3(14f, 420f, 0f);
+        scene.usTReady.gameObject.AddComponent<Animation>();
+        scene.usTTimeOver.gameObject.AddComponent<Animation>();
+        scene.ubGamePause.gameObject.AddComponent<UISprite>().spriteName = "btn_pause";
+        scene.ubGamePause.transform.localPosition = new Vector3(270f, 420f, 0f);
+        ButtonMessage(scene.ubGamePause, scene.gameObject, "OnPause");
+        scene.gameObject.SetActive(true);
+
+        PANEL_GamePause pause = Player.Place<PANEL_GamePause>("PANEL_GamePause", null, false);
+        ButtonMessage(pause.ubContinue, pause.gameObject, "OnContinue");
+        Below(pause.ubContinue, pause.ulBtnContinue, -400f);
+        pause.gameObject.SetActive(true);
+
+        PANEL_GameResultScore result = Player.Place<PANEL_GameResultScore>("PANEL_GameResultScore", null, false);
+        result.ulScore.transform.localPosition = new Vector3(0f, 100f, 0f);
+        result.ulComboCount.transform.localPosition = new Vector3(0f, -100f, 0f);
+        ButtonMessage(result.ubOK, result.gameObject, "OnOk");
+        Below(result.ubOK, result.ulBtnOk, -400f);
+        result.gameObject.SetActive(true);
+
+        PANEL_GameRankUp rankUp = Player.Place<PANEL_GameRankUp>("PANEL_GameRankUp", null, false);
+        rankUp.ausUpRank = Widgets<UISprite>(rankUp.gameObject, "ausUpRank", 2);
+        rankUp.utUserPhoto = Widgets<UITexture>(rankUp.gameObject, "utUserPhoto", 2);
+        rankUp.ulUserID = Widgets<UILabel>(rankUp.gameObject, "ulUserID", 2);
+        rankUp.ausUserRank = Widgets<UISprite>(rankUp.gameObject, "ausUserRank", 4);
+        rankUp.ausPattern = Widgets<UISprite>(rankUp.gameObject, "ausPattern", 4);
+        rankUp.upAniRoot.gameObject.AddComponent<Animation>();
+        rankUp.upUserAniRoot.gameObject.AddComponent<Animation>();
+        ButtonMessage(rankUp.ubOK, rankUp.gameObject, "OnOk");
+        Below(rankUp.ubOK, rankUp.ulBtnOk, -400f);
+        rankUp.gameObject.SetActive(true);
+
+        PANEL_GameLevelUp levelUp = Player.Place<PANEL_GameLevelUp>("PANEL_GameLevelUp", null, false);
+        levelUp.usTitle.spriteName = "text_levelup";
+        ButtonMessage(levelUp.ubOK, levelUp.gameObject, "OnOk");
+        Below(levelUp.ubOK, levelUp.ulBtnOk, -450f);
+        levelUp.gameObject.SetActive(true);
+    }
+
+    /// <summary>
+    /// A button's message: NGUI sends functionName to target when the button is pressed.
+    /// </summary>
+    static void ButtonMessage(UIButton button, GameObject target, string functionName)
+    {
+        UIButtonMessage message = button.gameObject.AddComponent<UIButtonMessage>();
+        message.target = target;
+        message.functionName = functionName;
+    }
+
+    /// <summary>
+    /// A popup's button and its caption under the board, where no piece is pressed instead (the
+    /// level-up popup opens over the rank-up one, so their buttons differ).
+    /// </summary>
+    static void Below(UIButton button, UILabel caption, float y)
+    {
+        button.transform.localPosition = new Vector3(0f, y, 0f);
+        caption.transform.localPosition = button.transform.localPosition;
     }
 }
