@@ -32,6 +32,13 @@ public static class GameMain
         Keep<SOUND>("SOUND");
         Keep<SoundBGM>("SoundBGM");
         Keep<webContryCode>("webContryCode");
+        Keep<JavaCallTest>("JavaCallTest");
+        Keep<PANLoading>("PANLoading");
+        Keep<PANMsgBox>("PANMsgBox");
+        Keep<PANEL_ScrollMessage>("PANEL_ScrollMessage");
+        Keep<PANEL_NetReconnector>("PANEL_NetReconnector");
+        Keep<webServerSet>("webServerSet");
+        Keep<webFindPassword>("webFindPassword");
 
         Application.LoadLevel(scene);
         Player.Frame();
@@ -47,10 +54,23 @@ public static class GameMain
         return component;
     }
 
+    /// <summary>
+    /// The login screen, its windows and its socket process; the server state is asked as it loads.
+    /// </summary>
     static void BuildLogin()
     {
         Player.Place<LoginInterface>("LoginInterface");
         Player.Place<PANExit>("PANExit");
+        Player.Place<LoginSocketProcess>("LoginSocketProcess");
+        Player.Place<PANLogin>("PANLogin");
+        Player.Place<PANRegister>("PANRegister");
+        Player.Place<PANFindPwd>("PANFindPwd");
+        Player.Place<PANEL_QAReconnect>("PANEL_QAReconnect");
+
+        if ( !ServerSetProcess.bChecked )
+        {
+            webServerSet.Instance.Get_ServerState(QA_ACK.NO);
+        }
     }
 
     /// <summary>

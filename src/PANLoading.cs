@@ -8,10 +8,6 @@ public class PANLoading : MonoBehaviour
 {
     public static PANLoading Instance;
 
-    public UISprite usCircle;
-
-    LOADING_TYPE loadingType;
-
     void Awake()
     {
         Instance = this;
@@ -22,9 +18,11 @@ public class PANLoading : MonoBehaviour
         EnableWindow(false);
     }
 
+    /// <summary>
+    /// The kinds differ only in their art; here each one just shows or hides the window.
+    /// </summary>
     public void EnableShow(LOADING_TYPE type, bool onOff)
     {
-        loadingType = type;
         EnableWindow(onOff);
     }
 

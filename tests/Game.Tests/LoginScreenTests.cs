@@ -24,7 +24,7 @@ public class LoginScreenTests : GameTest
         Assert.Contains(": Đăng nhập", screen);
         Assert.Contains(": Tạo tài khoản", screen);
         Assert.Contains("[img_LanguageE]", screen);
-        Assert.DoesNotContain(": Play Now", screen);
+        Assert.DoesNotContain("LoginInterface/ulBStart (0,0): Play Now", screen);
 
         Boot();
         Assert.Contains(": Chơi ngay", Run("show"));

@@ -1,0 +1,91 @@
+extern alias server;
+using System;
+using UnityEngine;
+using Xunit;
+using StubServer = server::GameServer.Server;
+
+/// <summary>
+/// Logging in from the login screen, against the stand-in servers started here.
+/// </summary>
+public class LoginTests : GameTest
+{
+    StubServer server = StubServer.Start(0, 0);
+
+    public LoginTests()
+    {
+        Environment.SetEnvironmentVariable("GAME_WEB_URL", "http://127.0.0.1:" + server.WebPort + "/");
+        // What a fresh start of the program has.
+        ServerSetProcess.bChecked = false;
+    }
+
+    public override void Dispose()
+    {
+        base.Dispose();
+        server.Stop();
+    }
+
+    [Fact]
+    public void AWrongPasswordShowsTheServersMessageAndTheRightOneLeadsToTheMainHome()
+    {
+        Boot();
+        Run("click LoginInterface OnLogin");
+        Run("type PANLogin.uiID tester");
+        Run("type PANLogin.uiPW wrong");
+        Run("click PANLogin OnOK");
+        Run("wait 0.5");
+        string shown = Run("show");
+        Assert.Contains("PANMsgBox/ulMsg (0,0): Wrong ID or password.", shown);
+        Assert.Contains("PANLogin/ulTitle", shown);
+        Assert.Equal("Login", Application.loadedLevelName);
+
+        Run("click PANMsgBox OnOk");
+        Run("type PANLogin.uiPW 1234");
+        Run("click PANLogin OnOK");
+        Run("wait 0.5");
+        Assert.Equal("MainHome", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void WithTheWebServerStoppedTheLoginAsksAndTryingAgainGoesOn()
+    {
+        int webPort = server.WebPort;
+        server.Stop();
+        Boot();
+        Run("click LoginInterface OnLogin");
+        string shown = Run("show");
+        Assert.Contains("PANEL_ScrollMessage/ulMessage (0,0): " + LTEXTMSG.get(LTEXTMSGIDX.LOGIN_RELOAD_SERVERSET), shown);
+        Assert.Contains("PANEL_QAReconnect/ulMessage (0,0): " + LTEXTMSG.get(LTEXTMSGIDX.LOGIN_SVRFAIL_GUESTPLAY), shown);
+        Assert.Contains("PANEL_QAReconnect/ulBtnGuestPlay (0,0): " + LTEXTUI.get(LTEXTUIIDX.LOGIN_B_GUEST_START), shown);
+        Assert.Contains("PANEL_QAReconnect/ulBtnTry (0,0): " + LTEXTUI.get(LTEXTUIIDX.LOGIN_B_TRY), shown);
+
+        server = StubServer.Start(webPort, 0);
+        Run("click PANEL_QAReconnect OnTry");
+        Run("wait 0.1");
+        Run("click LoginInterface OnLogin");
+        Run("type PANLogin.uiID alice");
+        Run("type PANLogin.uiPW alice1");
+        Run("click PANLogin OnOK");
+        Run("wait 0.5");
+        Assert.Equal("MainHome", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void FindPasswordChecksTheIdAndPutsAKnownOneIntoTheLoginWindow()
+    {
+        Boot();
+        Run("click LoginInterface OnLogin");
+        Run("click PANLogin OnFindPwd");
+        Run("type PANFindPwd._scEditID test");
+        Run("click PANFindPwd OnOk");
+        Assert.Contains("PANMsgBox/ulMsg (0,0): " + LTEXTMSG.get(LTEXTMSGIDX.REGISTER_ERR_INPUT_ID), Run("show"));
+
+        Run("click PANMsgBox OnOk");
+        Run("type PANFindPwd._scEditID tester");
+        Run("click PANFindPwd OnOk");
+        Run("wait 0.1");
+        string shown = Run("show");
+        Assert.Contains("PANMsgBox/ulMsg (0,0): " + LTEXTMSG.get(LTEXTMSGIDX.SEND_PW_TO_EMAIL), shown);
+        Assert.Contains("PANLogin/uiID/label (0,0): tester", shown);
+        Assert.DoesNotContain("PANFindPwd/", shown);
+    }
+}
