@@ -1,0 +1,198 @@
+extern alias GameServerStub;
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+using StubServer = GameServerStub::GameServer.Server;
+
+/// <summary>
+/// The main home after a login through the login window, against the stand-in servers started here.
+/// </summary>
+public class MainHomeTests : GameTest
+{
+    readonly StubServer server = StubServer.Start(0, 0);
+    readonly StringWriter log = new StringWriter();
+
+    public MainHomeTests()
+    {
+        Environment.SetEnvironmentVariable("GAME_WEB_URL", "http://127.0.0.1:" + server.WebPort + "/");
+        // What a fresh start of the program has.
+        ServerSetProcess.bChecked = false;
+        gPTBuffer.countryCode = string.Empty;
+        gPTBuffer.GameStartInfo = null;
+    }
+
+    public override void Dispose()
+    {
+        base.Dispose();
+        server.Stop();
+    }
+
+    GameServerStub::GameServer.Record Account(string id)
+    {
+        return server.FindAccount(id);
+    }
+
+    void LogIn(string id, string password)
+    {
+        Boot();
+        Player.Out = log;
+        Run("click LoginInterface OnLogin");
+        Run("wait 0.5");
+        Run("click LoginInterface OnLogin");
+        Run("type PANLogin.uiID " + id);
+        Run("type PANLogin.uiPW " + password);
+        Run("click PANLogin OnOK");
+        Run("wait 1.5");
+        Assert.Equal("MainHome", Application.loadedLevelName);
+    }
+
+    static int Count(string text, string part)
+    {
+        return text.Split(part).Length - 1;
+    }
+
+    [Fact]
+    public void HeartsShowTheServersCountAndTheCountdownAddsOneAtZero()
+    {
+        LogIn("bob", "bob1");
+        string shown = Run("show");
+        Assert.Equal(3, Count(shown, "[heart]"));
+        Assert.Contains("ulHeartMax (0,0): 0:04", shown);
+
+        Run("wait 5");
+        shown = Run("show");
+        Assert.Equal(4, Count(shown, "[heart]"));
+        Assert.Contains("ulHeartMax (0,0): 8:00", shown);
+    }
+
+    [Fact]
+    public void RankingRowsShowRankNickScoreAndMarkTheOwnRow()
+    {
+        LogIn("tester", "1234");
+        string shown = Run("show");
+        Assert.Contains("ulHeartMax (0,0): MAX", shown);
+        Assert.Contains("RankItem0/usNum_0 (-222,200): [no1_p]", shown);
+        Assert.Contains("RankItem0/ulRankID (0,200): Alice", shown);
+        Assert.Contains("RankItem1/ulRankID (0,100): Tester", shown);
+        Assert.Contains("RankItem1/usFocus (0,100): [img_InnerPadMy]", shown);
+        Assert.Contains("RankItem2/usFocus (0,0): [img_InnerPad]", shown);
+        Assert.Contains("RankItem1/ausScore1 (0,100): [nrs_1]", shown);
+        Assert.Contains("RankItem1/ausScore4 (0,100): [nrs_5]", shown);
+        Assert.Equal(1, Count(shown, "[img_InnerPadMy]"));
+    }
+
+    [Fact]
+    public void ItemPickerPutsItemsInSlotsWithTheirCostAndTakesThemOut()
+    {
+        LogIn("tester", "1234");
+        Run("click MainHomeInterface OnGameStart");
+        Run("wait 0.5");
+        string shown = Run("show");
+        Assert.Contains("usGameItems0 (0,0): [item_time]", shown);
+        Assert.Contains("ulGameItemCost2 (0,0): 2000", shown);
+
+        Run("click MainHomeSelectItem OnSelItem_0");
+        Run("click MainHomeSelectItem OnSelItem_2");
+        shown = Run("show");
+        Assert.Contains("usSlotItems0 (0,0): [item_time]", shown);
+        Assert.Contains("usSlotItems1 (0,0): [item_fever]", shown);
+        Assert.Contains("ulTotalGold (0,0): 3,500", shown);
+
+        Run("click MainHomeSelectItem OnSlot_1");
+        shown = Run("show");
+        Assert.Contains("usSlotItems1 (0,0): [item_back]", shown);
+        Assert.Contains("ulTotalGold (0,0): 1,500", shown);
+    }
+
+    [Fact]
+    public void WithoutHeartsTheServerRefusesTheRound()
+    {
+        Account("bob").Set("hearts", 0);
+        LogIn("bob", "bob1");
+        Run("click MainHomeInterface OnGameStart");
+        Run("wait 0.5");
+        Run("click MainHomeInterface OnGameStart");
+        Run("wait 2");
+        Assert.Contains("PANMsgBox/ulMsg (0,0): No hearts left.", Run("show"));
+        Assert.Equal("MainHome", Application.loadedLevelName);
+        Assert.Null(gPTBuffer.GameStartInfo);
+    }
+
+    [Fact]
+    public void GiftBoxReceivesAllWhenThePhoneIsConfirmed()
+    {
+        LogIn("tester", "1234");
+        Assert.Contains("ulGiftBoxCnt (0,0): 2", Run("show"));
+        Run("click MainHomeInterface OnGiftBox");
+        Run("wait 0.5");
+        string shown = Run("show");
+        Assert.Contains("ulRankID (-40,0): Alice sent you a heart.", shown);
+        Assert.Contains("ulRankID (-40,-100): Welcome to the weekly ranking!", shown);
+
+        Run("click MainHomeInterface OnGoldBoxAllReceive");
+        Run("wait 0.5");
+        shown = Run("show");
+        Assert.DoesNotContain("GiftItem", shown);
+        Assert.DoesNotContain("ulGiftBoxCnt", shown);
+        Assert.Contains("ulHeartMax (0,0): +1", shown);
+    }
+
+    [Fact]
+    public void GiftBoxAsksForThePhoneFirstAndReceivesOnConfirm()
+    {
+        LogIn("bob", "bob1");
+        Run("click MainHomeInterface OnGiftBox");
+        Run("wait 0.5");
+        Run("click MainHomeInterface OnGoldBoxAllReceive");
+        Assert.Contains("PANEL_PhoneConfirm/ulMessage", Run("show"));
+        Assert.Equal(2, server.Data("giftbox").FindAll(g => g.Str("id") == "bob").Count);
+
+        Run("click PANEL_PhoneConfirm OnOk");
+        Run("wait 0.5");
+        string shown = Run("show");
+        Assert.DoesNotContain("PANEL_PhoneConfirm", shown);
+        Assert.DoesNotContain("GiftItem", shown);
+        Assert.Equal(5, Count(shown, "[heart]"));
+    }
+
+    [Fact]
+    public void ShopAsksTheStoreSceneOnceTheCountryCodeIsKnown()
+    {
+        LogIn("tester", "1234");
+        Player.RegisterScene("Store", () => { });
+        Run("click MainHomeInterface OnHeartPlus");
+        Run("wait 0.5");
+        Assert.Equal("VN", gPTBuffer.countryCode);
+        Assert.Equal(SHOP_ITEM.eHEART, PANEL_LayerTop.StoreOpenMode);
+        Assert.Equal("Store", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void ShopShowsTheStoreFailedMessageWithoutACountryCode()
+    {
+        server.Data("countries").Clear();
+        LogIn("tester", "1234");
+        Run("click MainHomeInterface OnChangeShopScene");
+        Run("wait 0.5");
+        Assert.Contains("PANMsgBox/ulMsg (0,0): " + LTEXTMSG.get(LTEXTMSGIDX.IAP_FAILED_LOAD_STORE), Run("show"));
+        Assert.Equal("MainHome", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void TestGameLogsTheGuestNoticeWithoutAMissionRound()
+    {
+        Boot();
+        Player.Out = log;
+        Run("scene TestGame");
+        Assert.Contains("GUEST GAME...", log.ToString());
+    }
+
+    [Fact]
+    public void EscapeOpensTheExitDialog()
+    {
+        LogIn("tester", "1234");
+        Run("key Escape");
+        Assert.Contains("PANExit/lMsg (0,0): " + LTEXTUI.get(LTEXTUIIDX.EXIT_T_EXITCONFIRM), Run("show"));
+    }
+}
