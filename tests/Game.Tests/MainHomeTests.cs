@@ -105,6 +105,67 @@ public class MainHomeTests : GameTest
         Assert.Contains("ulTotalGold (0,0): 1,500", shown);
     }
 
+    static bool WaitFor(Func<bool> cond, float seconds)
+    {
+        for (int i = 0; i < seconds * 30 && !cond(); i++)
+        {
+            Player.Frame();
+        }
+        return cond();
+    }
+
+    [Fact]
+    public void MissionRoundSpendsAHeartPlaysWithTheItemAndItsResultGoesToTheServer()
+    {
+        // Tester last with no points and Bob just above; Tester one point short of the next level.
+        server.Data("ranking").Find(r => r.Str("id") == "tester").Set("points", 0);
+        server.Data("ranking").Find(r => r.Str("id") == "bob").Set("points", 100);
+        Account("tester").Set("exp", 299999);
+        LogIn("tester", "1234");
+        Run("click MainHomeInterface OnGameStart");
+        Run("wait 0.5");
+        Run("click MainHomeSelectItem OnSelItem_0");
+        Run("click MainHomeInterface OnGameStart");
+        Run("wait 0.5");
+        Assert.Equal(4, Account("tester").Int("hearts"));
+        Assert.Equal(50000 - 1500, Account("tester").Int("coins"));
+        Assert.True(WaitFor(() => SceneMain.Instance && SceneMain.Instance.GameStatus == GAME_STATUS.PLAYING, 5f));
+        Assert.Contains("ITEM 5 SEC !", log.ToString());
+
+        // One line of three: 300 points.
+        BlockScrollManager board = BlockScrollManager.Instance;
+        for (int x = 0; x < 7; x++)
+            for (int y = 0; y < 7; y++)
+                board.SetBlockFaceInMatrix(x, y, (x + 2 * y) % 7, 1);
+        board.SetBlockFaceInMatrix(0, 0, 5, 1);
+        board.SetBlockFaceInMatrix(1, 0, 5, 1);
+        board.SetBlockFaceInMatrix(2, 1, 5, 1);
+        Run("press -90 -180");
+        Run("move -90 -270");
+        Run("release");
+        Assert.True(WaitFor(() => SceneMain.Instance.GetGameScore() == 300, 2f));
+
+        Assert.True(WaitFor(() => PANEL_GameResultScore.Instance.gameObject.activeSelf, 90f));
+        int score = SceneMain.Instance.GetGameScore();
+        Assert.Equal(score, gPTBuffer.GameResultInfo.nGAMESCORE);
+        Assert.Equal(score, server.Data("ranking").Find(r => r.Str("id") == "tester").Long("points"));
+        Run("click PANEL_GameResultScore OnOk");
+        Assert.Contains("PANEL_GameRankUp/ausUpRank0", Run("show"));
+        Assert.Equal("num_rankup_2", PANEL_GameRankUp.Instance.ausUpRank[0].spriteName);
+        Run("click PANEL_GameRankUp OnOk");
+        Assert.True(PANEL_GameLevelUp.Instance.gameObject.activeSelf);
+        Run("click PANEL_GameLevelUp OnOk");
+        Run("wait 1");
+
+        Assert.Equal("MainHome", Application.loadedLevelName);
+        string shown = Run("show");
+        Assert.Equal(4, Count(shown, "[heart]"));
+        Assert.Contains("RankItem1/ulRankID (0,100): Tester", shown);
+
+        Run("scene TestGame");
+        Assert.Contains("GameCount = 4\nGame index = 1\nGame item = CID0007\nGame item = NONE", log.ToString());
+    }
+
     [Fact]
     public void WithoutHeartsTheServerRefusesTheRound()
     {
