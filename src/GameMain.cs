@@ -103,7 +103,8 @@ public static class GameMain
         }
         MainHomeSocketProcess process = home.gameObject.AddComponent<MainHomeSocketProcess>();
         GameObject ranking = Player.Place<Transform>("Ranking", home.gameObject).gameObject;
-        process.aRankItems = new MainHomeRankingInfoItem[gPTBuffer.INFO_CONNECT.lRANKLIST.Count];
+        // None before a login (the scene named at the start): the server then asks to log in.
+        process.aRankItems = new MainHomeRankingInfoItem[gPTBuffer.INFO_CONNECT == null ? 0 : gPTBuffer.INFO_CONNECT.lRANKLIST.Count];
         for (int i = 0; i < process.aRankItems.Length; i++)
         {
             MainHomeRankingInfoItem row = Player.Place<MainHomeRankingInfoItem>("RankItem" + i, ranking, false);
