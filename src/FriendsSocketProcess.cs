@@ -290,8 +290,8 @@ public class FriendsSocketProcess : MonoBehaviour
   public void reConnection(string pIP, int nPort, int nCh_No)
   {
     Debug.Log("reConnection, ip=" + pIP + ", Port=" + nPort + ", ChNo=" + nCh_No);
-    gPTBuffer.stMyInfo.szHostIp   = pIP;
-    gPTBuffer.stMyInfo.nPort      = nPort;
+    gPTBuffer.serverIP            = pIP;
+    gPTBuffer.serverPort          = nPort;
     gPTBuffer.stMyInfo.nChannel   = nCh_No;
 
     PANLoading.Instance.EnableShow(LOADING_TYPE.CONNECTING, true);

@@ -1,0 +1,18 @@
+/// <summary>
+/// Asks for the player's block list (INFO_BLOCKLISTREQ).
+/// </summary>
+public class S_INFO_BLOCKLISTREQ
+{
+    public string szID;
+    public string szSID;
+    public int nLANG;
+
+    public void send()
+    {
+        ByteBuffer stream = new ByteBuffer();
+        PKMAKER.make_String(stream, szID);
+        PKMAKER.make_String(stream, szSID);
+        PKMAKER.make_Long(stream, nLANG);
+        GameSocket.WritePacket((int)IK.INFO_BLOCKLISTREQ, stream.array(), stream._nAddPos);
+    }
+}
