@@ -78,7 +78,7 @@ public class PANChangePW : MonoBehaviour {
 			// The reply message is always shown. Only a nonzero code stores the password saved in
 			// OnOK and closes the window.
 			if(webChangePassword.Instance.iResultCode != 0) {
-				gPTBuffer.stMyInfo.szPwd = saveNewPassword;
+				gPTBuffer.szLoginPW = saveNewPassword;
 				EnableWindow(false);
 			}
 		}

@@ -249,7 +249,7 @@ public class SOUND : MonoBehaviour
 				GameLoad();
 		}
 
-		if(bEffect == false)
+		if(Config.getInt(CONFIGIDX.SOUND_EFFECT) != 1)
 		{
 			return true;
 		}
