@@ -231,7 +231,7 @@ public class SOUND : MonoBehaviour
 	/// Returns false for an index out of range or a clip that is not loaded. Returns true when
 	/// effects are off, even though nothing plays.
 	/// </summary>
-	public bool play(int ch, SOUNDIDX idx, float delay, bool loop)
+	public bool play(int ch, SOUNDIDX idx, float delay = 0.0f, bool loop = false)
 	{
 		if(idx < 0 || idx >= SOUNDIDX.MAX_COUNT)
 		{
@@ -355,6 +355,8 @@ public class SOUND : MonoBehaviour
 			return;
 		
 		isClipLoaded_Game = true;
+		if(_clip == null)
+			BasicLoad();	// allocates the clip array
 		
 		// Game clips start just after BASIC_SOUND_END and go up to MAX_COUNT, not including
 		// MAX_COUNT.
