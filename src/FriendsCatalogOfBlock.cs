@@ -50,6 +50,7 @@ public class FriendsCatalogOfBlock : MonoBehaviour
         {
             stINFO_BLOCKFRIEND block = info.lBLOCKLIST[i];
             GameObject child = NGUITools.AddChild(ugRoot.gameObject, pfITEM);
+            child.GetComponent<UIButtonMessage>().target = gameObject;
             child.name = block.stPROFILE.szID;
             child.GetComponent<FriendsListItem>().SetItemData(block.stPROFILE.szNICK, block.stPROFILE.szID);
             lINFO.Add(block);

@@ -53,6 +53,7 @@ public class FriendsCatalogOfFriends : MonoBehaviour
     public void AddInfo(stINFO_FRIENDINFO info, bool bReposition)
     {
         GameObject child = NGUITools.AddChild(ugRoot.gameObject, pfITEM);
+        child.GetComponent<UIButtonMessage>().target = gameObject;
         child.name = info.stFRIENDPROFILE.szID;
         child.GetComponent<FriendsListItem>().SetItemData(info.stFRIENDPROFILE.szNICK,
             LTEXTUI.get(info.stCONNECTINFO.nISCONNECTED == 1 ? LTEXTUIIDX.COMMON_T_ON : LTEXTUIIDX.COMMON_T_OFF));

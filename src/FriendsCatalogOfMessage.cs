@@ -56,6 +56,7 @@ public class FriendsCatalogOfMessage : MonoBehaviour
         {
             stINFO_MESSAGE msg = info.lMESSAGELIST[i];
             GameObject child = NGUITools.AddChild(ugRoot.gameObject, pfITEM);
+            child.GetComponent<UIButtonMessage>().target = gameObject;
             child.name = "MSG" + msg.nLMSGIDX;
             child.GetComponent<FriendsListItem>().SetItemData(msg.stPROFILE.szNICK, msg.szMSG);
             lINFO.Add(msg);

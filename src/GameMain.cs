@@ -26,6 +26,7 @@ public static class GameMain
         Player.RegisterScene("Login", BuildLogin);
         Player.RegisterScene("MainHome", BuildMainHome);
         Player.RegisterScene("TestGame", BuildTestGame);
+        Player.RegisterScene("Friends", BuildFriends);
 
         Keep<AniTickMgr>("AniTickMgr");
         Keep<SOUND>("SOUND");
@@ -130,5 +131,43 @@ public static class GameMain
     static void BuildTestGame()
     {
         Player.Place<TestGameScene>("TestGameScene");
+    }
+
+    /// <summary>
+    /// The friends screen: the tabs' three lists (their rows cloned from one prefab whose button
+    /// message sends OnSelectItem; each list makes itself the target), the profile and message
+    /// panels, the bottom bar and the socket process.
+    /// </summary>
+    static void BuildFriends()
+    {
+        Player.Place<FriendsSocketProcess>("FriendsSocketProcess");
+
+        GameObject row = Player.Prefab<FriendsListItem>("FriendsListItem").gameObject;
+        row.AddComponent<UIButtonMessage>().functionName = "OnSelectItem";
+        FriendsCatalogOfFriends friends = Player.Place<FriendsCatalogOfFriends>("FriendsCatalogOfFriends");
+        friends.pfITEM = row;
+        FriendsList(friends.ugRoot);
+        FriendsCatalogOfMessage messages = Player.Place<FriendsCatalogOfMessage>("FriendsCatalogOfMessage");
+        messages.pfITEM = row;
+        FriendsList(messages.ugRoot);
+        FriendsCatalogOfBlock blocks = Player.Place<FriendsCatalogOfBlock>("FriendsCatalogOfBlock");
+        blocks.pfITEM = row;
+        FriendsList(blocks.ugRoot);
+
+        Player.Place<FriendsInterface>("FriendsInterface");
+        PANEL_UserProfile profile = Player.Place<PANEL_UserProfile>("PANEL_UserProfile");
+        profile.ubAddFriend.gameObject.AddComponent<UISprite>().spriteName = "b_addfriend";
+        Player.Place<PANEL_MessageView>("PANEL_MessageView");
+        Player.Place<PANEL_MessageReply>("PANEL_MessageReply");
+        Player.Place<PANEL_LayerBottom>("PANEL_LayerBottom");
+    }
+
+    /// <summary>
+    /// A list of the friends screen: rows one under another.
+    /// </summary>
+    static void FriendsList(UIGrid grid)
+    {
+        grid.arrangement = UIGrid.Arrangement.Vertical;
+        grid.cellHeight = 80f;
     }
 }

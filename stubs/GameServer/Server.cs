@@ -20,6 +20,8 @@ namespace GameServer
         public ByteBuffer[] body;
         public string szIP;
         public List<KeyValuePair<int, ByteBuffer>> replies = new List<KeyValuePair<int, ByteBuffer>>();
+        /// <summary>Set by a handler whose client sends its next request on the same connection (a next page).</summary>
+        public bool bMore;
 
         public ByteBuffer Reply(int id)
         {
@@ -76,12 +78,14 @@ namespace GameServer
             InitWeb();
             InitLogin();
             InitMainHome();
+            InitFriends();
         }
 
         public void Stop()
         {
             gameListener.Stop();
             webListener.Stop();
+            StopFriends();
         }
 
         /// <summary>A section of the state (created empty when data.txt has none).</summary>
@@ -141,7 +145,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// One connection: CONNECTED, one request, its replies (or REQERR), CONNECTEDEND, close.
+        /// One connection: CONNECTED, one request (more while a handler sets bMore), its replies (or REQERR),
+        /// CONNECTEDEND, close.
         /// </summary>
         private void ServeGame(Socket client)
         {
@@ -149,6 +154,7 @@ namespace GameServer
             client.ReceiveTimeout = 30000;
             Send(client, (int)IK.CONNECTED, new ByteBuffer());
 
+        next:
             byte[] head = ReadExact(client, 8);
             if (head == null)
             {
@@ -200,6 +206,10 @@ namespace GameServer
             foreach (KeyValuePair<int, ByteBuffer> p in q.replies)
             {
                 Send(client, p.Key, p.Value);
+            }
+            if (q.bMore)
+            {
+                goto next;
             }
             Send(client, (int)IK.CONNECTEDEND, new ByteBuffer());
             client.Shutdown(SocketShutdown.Send);
