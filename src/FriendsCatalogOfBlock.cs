@@ -95,6 +95,7 @@ public class FriendsCatalogOfBlock : MonoBehaviour
         int idx = lITEM.IndexOf(goItem);
         if (idx < 0) return;
         stINFO_BLOCKFRIEND block = lINFO[idx];
-        FriendsSocketProcess.Instance.PP_BlockFriend(0, block.stPROFILE, block.stFRIENDTYPE, block.nHIDX, block.nLIDX, 1);
+        FriendsSocketProcess.Instance.PP_BlockFriend(0, block.stPROFILE, block.stFRIENDTYPE,
+            block.nHIDX, block.nLIDX, 1);
     }
 }

@@ -1,5 +1,6 @@
 /// <summary>
-/// Sends a message to a user (INFO_SENDMESSAGE): its type (0: text), the text, and the index of the message it answers (0, 0 for none).
+/// Sends a message to a user (INFO_SENDMESSAGE): its type (0: text), the text, and the index of the
+/// message it answers (0, 0 for none).
 /// </summary>
 public class S_INFO_SENDMESSAGE2
 {

@@ -125,7 +125,8 @@ namespace GameServer
             PKMAKER.get_String(q.body);                     // szTONICK
             PKMAKER.get_Long(q.body);                       // nMSGTYPE
             string msg = PKMAKER.get_String(q.body);
-            if (Data("blocks").Exists(b => b.Str("id") == to.Str("id") && b.Str("blocked") == account.Str("id")))
+            if (Data("blocks").Exists(b => b.Str("id") == to.Str("id")
+                && b.Str("blocked") == account.Str("id")))
             {
                 throw new Refusal(1, to.Str("nick") + " does not take your messages.");
             }
@@ -228,7 +229,8 @@ namespace GameServer
         {
             MainHomeAccount(q);
             string nick = PKMAKER.get_String(q.body);
-            List<Record> found = Data("accounts").FindAll(a => string.Equals(a.Str("nick"), nick, StringComparison.OrdinalIgnoreCase));
+            List<Record> found = Data("accounts").FindAll(a =>
+                string.Equals(a.Str("nick"), nick, StringComparison.OrdinalIgnoreCase));
             if (found.Count == 0)
             {
                 throw new Refusal(1, "No user has the nickname " + nick + ".");
@@ -259,7 +261,7 @@ namespace GameServer
             }
             ByteBuffer r = q.Reply((int)IK.INFO_SENDUSERLIKE);
             PKMAKER.make_Long(r, done ? 1 : 0);
-            PKMAKER.make_String(r, done ? "You like " + user.Str("nick") + "." : "You like " + user.Str("nick") + " already.");
+            PKMAKER.make_String(r, "You like " + user.Str("nick") + (done ? "." : " already."));
         }
 
         /// <summary>

@@ -1,33 +1,46 @@
+extern alias GameServerStub;
 using System;
-using GameServer;
 using UnityEngine;
 using Xunit;
+using StubServer = GameServerStub::GameServer.Server;
 
 /// <summary>
-/// The friends screen against the stand-in server (data.txt: tester's friends are bob, offline, and
-/// alice, online; bob has none; tester has six messages).
+/// The friends screen after a login through the login window, against the stand-in servers started
+/// here (data.txt: tester's friends are bob, offline, and alice, online; bob has none; tester has six
+/// messages).
 /// </summary>
 public class FriendsTests : GameTest
 {
-    readonly Server server = Server.Start(0, 0);
+    readonly StubServer server = StubServer.Start(0, 0);
+
+    public FriendsTests()
+    {
+        Environment.SetEnvironmentVariable("GAME_WEB_URL", "http://127.0.0.1:" + server.WebPort + "/");
+        ServerSetProcess.bChecked = false;
+    }
 
     /// <summary>
-    /// On the friends screen, logged in as id, its friend list answered.
+    /// Logged in as id, then the bottom bar's friends button: the friends screen with its list.
     /// </summary>
     void Friends(string id, string password)
     {
-        gPTBuffer.szLoginID = id;
-        gPTBuffer.szLoginPW = password;
-        gPTBuffer.serverIP = "127.0.0.1";
-        gPTBuffer.serverPort = server.GamePort;
-        Boot("Friends");
+        Boot();
+        Run("click LoginInterface OnLogin");
         Run("wait 0.5");
+        Run("click LoginInterface OnLogin");
+        Run("type PANLogin.uiID " + id);
+        Run("type PANLogin.uiPW " + password);
+        Run("click PANLogin OnOK");
+        Run("wait 1.5");
+        Run("click PANEL_LayerBottom OnFriends");
+        Run("wait 0.5");
+        Assert.Equal("Friends", Application.loadedLevelName);
     }
 
     public override void Dispose()
     {
-        server.Stop();
         base.Dispose();
+        server.Stop();
     }
 
     [Fact]
@@ -142,8 +155,17 @@ public class FriendsTests : GameTest
     public void AFailedConnectionAsksToTryAgain()
     {
         Friends("tester", "1234");
-        server.Stop();
+        gPTBuffer.serverPort = 1;
         Run("click FriendsInterface OnTabMessage");
-        Assert.Contains("PANEL_NetReconnector/ulMessage (0,0): " + LTEXTMSG.get(LTEXTMSGIDX.T_FAILED_SVR_RECONNECT), Run("show"));
+        string asked = LTEXTMSG.get(LTEXTMSGIDX.T_FAILED_SVR_RECONNECT);
+        Assert.Contains("PANEL_NetReconnector/ulMessage (0,0): " + asked, Run("show"));
+    }
+
+    [Fact]
+    public void EscapeGoesBackToTheMainHome()
+    {
+        Friends("tester", "1234");
+        Run("key Escape");
+        Assert.Equal("MainHome", Application.loadedLevelName);
     }
 }
