@@ -24,10 +24,16 @@ public static class GameMain
         LTEXTMSG.Reset();
 
         Player.RegisterScene("Login", BuildLogin);
+        Player.RegisterScene("News", BuildNews);
+        Player.RegisterScene("Option", BuildOption);
+        Player.RegisterScene("MyInfo", BuildMyInfo);
+        Player.RegisterScene("OtherGames", BuildOtherGames);
 
         Keep<AniTickMgr>("AniTickMgr");
         Keep<SOUND>("SOUND");
         Keep<SoundBGM>("SoundBGM");
+        Keep<webAppInfos>("webAppInfos");
+        Keep<webChangePassword>("webChangePassword");
 
         Application.LoadLevel(scene);
         Player.Frame();
@@ -45,5 +51,71 @@ public static class GameMain
 
     static void BuildLogin()
     {
+    }
+
+    /// <summary>
+    /// The bottom bar; its my-info button asks socketProcess (the scene's socket process object) for my page.
+    /// </summary>
+    static void PlaceLayerBottom(GameObject socketProcess)
+    {
+        PANEL_LayerBottom bottom = Player.Place<PANEL_LayerBottom>("PANEL_LayerBottom", null, false);
+        bottom.goSocketProcess = socketProcess;
+        bottom.gameObject.SetActive(true);
+    }
+
+    /// <summary>
+    /// The news and events board: one page marker (a dot, checked on the current item) per item.
+    /// </summary>
+    static void BuildNews()
+    {
+        NewsSocketProcess process = Player.Place<NewsSocketProcess>("NewsSocketProcess");
+        NewsPagePosItem marker = Player.Prefab<NewsPagePosItem>("NewsPagePosItem");
+        marker.gameObject.AddComponent<UISprite>().spriteName = "page_dot";
+        marker.usCheck.spriteName = "page_check";
+        NewsInterface news = Player.Place<NewsInterface>("News", null, false);
+        news.pfITEM = marker.gameObject;
+        news.upRoot.transform.localPosition = new Vector3(0f, -300f, 0f);
+        news.gameObject.SetActive(true);
+        PlaceLayerBottom(process.gameObject);
+    }
+
+    /// <summary>
+    /// The options: the "new" version mark sits on the version button.
+    /// </summary>
+    static void BuildOption()
+    {
+        OptionSocketProcess process = Player.Place<OptionSocketProcess>("OptionSocketProcess");
+        OptionInterface option = Player.Place<OptionInterface>("Option", null, false);
+        UIButton version = Player.Place<UIButton>("ubVersion", option.gameObject);
+        option.usVersionNew.transform.parent = version.transform;
+        option.usVersionNew.spriteName = "i_new";
+        option.gameObject.SetActive(true);
+        PlaceLayerBottom(process.gameObject);
+    }
+
+    /// <summary>
+    /// My info, with the password change and logout dialogs.
+    /// </summary>
+    static void BuildMyInfo()
+    {
+        Player.Place<MyInfoInterface>("MyInfo");
+        Player.Place<PANChangePW>("PANChangePW");
+        Player.Place<PANExit>("PANExit");
+    }
+
+    /// <summary>
+    /// The other games: a row (name, icon; tapping it calls OnItemClick) per game of the web server's list.
+    /// </summary>
+    static void BuildOtherGames()
+    {
+        Player.Place<OtherGamesSocketProcess>("OtherGamesSocketProcess");
+        OtherGamesItem row = Player.Prefab<OtherGamesItem>("OtherGamesItem");
+        row.gameObject.AddComponent<UIButtonMessage>().functionName = "OnItemClick";
+        OtherGamesInterface other = Player.Place<OtherGamesInterface>("OtherGames", null, false);
+        other.pfITEM = row.gameObject;
+        other.ugRoot.arrangement = UIGrid.Arrangement.Vertical;
+        other.ugRoot.cellHeight = 120f;
+        other.gameObject.SetActive(true);
+        PlaceLayerBottom(null);
     }
 }

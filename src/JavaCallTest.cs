@@ -38,6 +38,17 @@ public class JavaCallTest : MonoBehaviour
     }
 
     /// <summary>
+    /// Called by the activity by name once RegPushMsg(true) has registered the phone for push messages:
+    /// the device id, which the options screen then sends to the game server.
+    /// </summary>
+    void SetPushDeviceId(string szId)
+    {
+        gPTBuffer.szPushDeviceId = szId;
+        if ( OptionSocketProcess.Instance )
+            OptionSocketProcess.Instance.PP_SetPushMessage();
+    }
+
+    /// <summary>
     /// Dials the number.
     /// </summary>
     public void JavaCALL(string szNumber)

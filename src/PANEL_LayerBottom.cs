@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The bottom bar of the portal scenes: its buttons move to the news, friends, store, options and
 /// other-games scenes (not while a request is on the line), with a "new" mark on the news and the
-/// other games.
+/// other games. The my-info button asks the scene's socket process for my page.
 /// </summary>
 public class PANEL_LayerBottom : MonoBehaviour
 {
@@ -14,8 +14,15 @@ public class PANEL_LayerBottom : MonoBehaviour
     public UISprite usStore = null;
     public UISprite usOption = null;
     public UISprite usOtherGames = null;
+    public UISprite usMyInfo = null;
     public UISprite usNoticeNew = null;
     public UISprite usOtherGamesNew = null;
+
+    /// <summary>
+    /// The object of the scene's socket process, whose PP_MyPageReq opens the my-info scene (none: the
+    /// button does nothing).
+    /// </summary>
+    public GameObject goSocketProcess = null;
 
     void Awake()
     {
@@ -41,6 +48,7 @@ public class PANEL_LayerBottom : MonoBehaviour
         usStore.spriteName = "b_store" + szLang;
         usOption.spriteName = "b_option" + szLang;
         usOtherGames.spriteName = "b_othergames" + szLang;
+        usMyInfo.spriteName = "b_myinfo" + szLang;
     }
 
     public void SetNoticeNewMark(bool onOff)
@@ -81,5 +89,11 @@ public class PANEL_LayerBottom : MonoBehaviour
     {
         if (GameSocket.isActive == false)
             gPTBuffer.SceneOtherGames();
+    }
+
+    void OnMyInfo()
+    {
+        if (GameSocket.isActive == false && goSocketProcess != null)
+            goSocketProcess.SendMessage("PP_MyPageReq");
     }
 }

@@ -1,5 +1,5 @@
 // Part of the stand-in game/web server (stubs/GameServer): the web server core. HTTP GET
-// <base><path>?query answered with "key=value" lines; areas add paths to webPaths in their Init.
+// <base><path>?query answered with "key=value" lines (webPaths) or an image (webFiles); areas add theirs in their Init.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -14,6 +14,9 @@ namespace GameServer
         /// <summary>Path (without the leading '/') → handler of the query's parameters, giving the answer text.</summary>
         private Dictionary<string, Func<Dictionary<string, string>, string>> webPaths =
             new Dictionary<string, Func<Dictionary<string, string>, string>>();
+        /// <summary>Path → handler giving an image (PNG) instead of a text answer; null = not found.</summary>
+        private Dictionary<string, Func<Dictionary<string, string>, byte[]>> webFiles =
+            new Dictionary<string, Func<Dictionary<string, string>, byte[]>>();
         private TcpListener webListener;
 
         private void InitWeb()
@@ -75,15 +78,21 @@ namespace GameServer
                 }
 
                 string status = "200 OK";
-                string answer;
+                string answer = null;
+                byte[] file = null;
                 Func<Dictionary<string, string>, string> handler;
+                Func<Dictionary<string, string>, byte[]> fileHandler;
                 lock (this)
                 {
                     if (parts[0] == "GET" && webPaths.TryGetValue(path, out handler))
                     {
                         answer = handler(query);
                     }
-                    else
+                    else if (parts[0] == "GET" && webFiles.TryGetValue(path, out fileHandler))
+                    {
+                        file = fileHandler(query);
+                    }
+                    if (answer == null && file == null)
                     {
                         status = "404 Not Found";
                         answer = "result=0\nmsg=unknown path " + path + "\n";
@@ -91,8 +100,9 @@ namespace GameServer
                 }
                 Log.WriteLine("GameServer: GET " + target + " -> " + status);
 
-                byte[] body = Encoding.UTF8.GetBytes(answer);
-                byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 " + status + "\r\nContent-Type: text/plain; charset=utf-8\r\n"
+                byte[] body = file ?? Encoding.UTF8.GetBytes(answer);
+                byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 " + status + "\r\nContent-Type: "
+                    + (file != null ? "image/png" : "text/plain; charset=utf-8") + "\r\n"
                     + "Content-Length: " + body.Length + "\r\nConnection: close\r\n\r\n");
                 stream.Write(head, 0, head.Length);
                 stream.Write(body, 0, body.Length);

@@ -76,6 +76,7 @@ namespace GameServer
             InitWeb();
             InitLogin();
             InitMainHome();
+            InitPortal();
         }
 
         public void Stop()

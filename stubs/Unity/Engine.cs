@@ -1,5 +1,5 @@
 // Stand-in for Unity 4's static services: Time, Input, KeyCode, Screen, Application, Debug, Resources, Handheld,
-// and the Android bridge (AndroidJavaObject/Class), which only prints its calls.
+// and the Android bridge (AndroidJavaObject/Class), which prints its calls (RegPushMsg(true) answers a device id).
 using System;
 using System.Collections.Generic;
 
@@ -183,7 +183,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>The phone's Java side: calls are printed.</summary>
+    /// <summary>The phone's Java side: calls are printed; RegPushMsg(true) answers a device id.</summary>
     public class AndroidJavaObject
     {
         public AndroidJavaObject(string className, params object[] args)
@@ -193,6 +193,15 @@ namespace UnityEngine
         public void Call(string methodName, params object[] args)
         {
             Player.Out.WriteLine("AndroidJavaObject.Call: " + methodName + "(" + string.Join(", ", args) + ")");
+            // Registering for push messages answers the phone's device id to the GameObject JavaCallTest.
+            if (methodName == "RegPushMsg" && args.Length == 1 && Equals(args[0], true))
+            {
+                GameObject target = GameObject.Find("JavaCallTest");
+                if (target)
+                {
+                    target.SendMessage("SetPushDeviceId", "device-0001");
+                }
+            }
         }
     }
 
