@@ -13,6 +13,7 @@ public class MainHomeSocketProcess : MonoBehaviour
 
     private const uint ActiveGameScene = 0x00000001;
     private const uint ActiveShopScene = 0x00000004;
+    private const uint ActiveMyInfoScene = 0x00000008;
 
     public delegate void ConnectedEventHandler(bool bRealease);
 
@@ -53,6 +54,7 @@ public class MainHomeSocketProcess : MonoBehaviour
         SetPEHandler((int)IK.INFO_PLAYITEMREQ, _rec_Info_PlayItemReq);
         SetPEHandler((int)IK.INFO_GAMESTART, _rec_Info_GameStart);
         SetPEHandler((int)IK.INFO_GOLDBOXREC, _rec_Info_GoldBoxRec);
+        SetPEHandler((int)IK.INFO_MYPAGEREQ, _rec_Info_MyPageReq);
     }
 
     void Start()
@@ -123,6 +125,10 @@ public class MainHomeSocketProcess : MonoBehaviour
         else if ((ActiveSceneChange & ActiveShopScene) != 0)
         {
             gPTBuffer.SceneStore();
+        }
+        else if ((ActiveSceneChange & ActiveMyInfoScene) != 0)
+        {
+            gPTBuffer.SceneMyInfo();
         }
     }
 
@@ -405,5 +411,39 @@ public class MainHomeSocketProcess : MonoBehaviour
         SetGameHeartInfo(rinfo.nCURGAMECNT, rinfo.nMAXGAMECNT, rinfo.nCHARGETIME);
         MainHomeGoldBox.Instance.SetInfos(rinfo.lGIFTBOXMSG);
         MainHomeInterface.Instance.SetGiftBoxCount(rinfo.lGIFTBOXMSG.Count);
+    }
+
+    // ------------------------------
+    // My page (the bottom bar's my-info button)
+    // ------------------------------
+    public void PP_MyPageReq()
+    {
+        ReqConnection(connectedForMyPageReq);
+    }
+
+    private void connectedForMyPageReq(bool bRealeaseEvent)
+    {
+        if (bRealeaseEvent == true)
+            OnConnectedEvent -= connectedForMyPageReq;
+
+        S_INFO_MYPAGEREQ sinfo = new S_INFO_MYPAGEREQ();
+        sinfo.szID = gPTBuffer.szLoginID;
+        sinfo.szSID = gPTBuffer.szLoginPW;
+        sinfo.nLANG = (int)gPTBuffer.curLanguage;
+        sinfo.szGAMECODE = gPTBuffer.GetGameCode();
+        sinfo.send();
+    }
+
+    /// <summary>
+    /// The my-info scene opens once the server ends the connection.
+    /// </summary>
+    private void _rec_Info_MyPageReq()
+    {
+        R_INFO_MYPAGEREQ rinfo = new R_INFO_MYPAGEREQ(m_bytebuffer);
+
+        PANLoading.Instance.EnableWindow(false);
+        MyInfoInterface.MYINFO = rinfo;
+        gPTBuffer.INFO_CONNECT.stMYOPTION = rinfo.stMYOPTION;
+        ActiveSceneChange |= ActiveMyInfoScene;
     }
 }
