@@ -27,11 +27,17 @@ public static class GameMain
         Player.RegisterScene("MainHome", BuildMainHome);
         Player.RegisterScene("TestGame", BuildTestGame);
         Player.RegisterScene("Friends", BuildFriends);
+        Player.RegisterScene("News", BuildNews);
+        Player.RegisterScene("Option", BuildOption);
+        Player.RegisterScene("MyInfo", BuildMyInfo);
+        Player.RegisterScene("OtherGames", BuildOtherGames);
 
         Keep<AniTickMgr>("AniTickMgr");
         Keep<SOUND>("SOUND");
         Keep<SoundBGM>("SoundBGM");
         Keep<webContryCode>("webContryCode");
+        Keep<webAppInfos>("webAppInfos");
+        Keep<webChangePassword>("webChangePassword");
 
         Application.LoadLevel(scene);
         Player.Frame();
@@ -120,7 +126,7 @@ public static class GameMain
         box.gameObject.SetActive(true);
 
         Player.Place<PANEL_LayerTop>("PANEL_LayerTop");
-        Player.Place<PANEL_LayerBottom>("PANEL_LayerBottom");
+        PlaceLayerBottom(home.gameObject);
         Player.Place<PANEL_PhoneConfirm>("PANEL_PhoneConfirm");
         Player.Place<PANExit>("PANExit");
     }
@@ -140,7 +146,7 @@ public static class GameMain
     /// </summary>
     static void BuildFriends()
     {
-        Player.Place<FriendsSocketProcess>("FriendsSocketProcess");
+        FriendsSocketProcess process = Player.Place<FriendsSocketProcess>("FriendsSocketProcess");
 
         GameObject row = Player.Prefab<FriendsListItem>("FriendsListItem").gameObject;
         row.AddComponent<UIButtonMessage>().functionName = "OnSelectItem";
@@ -159,7 +165,7 @@ public static class GameMain
         profile.ubAddFriend.gameObject.AddComponent<UISprite>().spriteName = "b_addfriend";
         Player.Place<PANEL_MessageView>("PANEL_MessageView");
         Player.Place<PANEL_MessageReply>("PANEL_MessageReply");
-        Player.Place<PANEL_LayerBottom>("PANEL_LayerBottom");
+        PlaceLayerBottom(process.gameObject);
     }
 
     /// <summary>
@@ -169,5 +175,71 @@ public static class GameMain
     {
         grid.arrangement = UIGrid.Arrangement.Vertical;
         grid.cellHeight = 80f;
+    }
+
+    /// <summary>
+    /// The bottom bar; its my-info button asks socketProcess (the scene's socket process object) for my page.
+    /// </summary>
+    static void PlaceLayerBottom(GameObject socketProcess)
+    {
+        PANEL_LayerBottom bottom = Player.Place<PANEL_LayerBottom>("PANEL_LayerBottom", null, false);
+        bottom.goSocketProcess = socketProcess;
+        bottom.gameObject.SetActive(true);
+    }
+
+    /// <summary>
+    /// The news and events board: one page marker (a dot, checked on the current item) per item.
+    /// </summary>
+    static void BuildNews()
+    {
+        NewsSocketProcess process = Player.Place<NewsSocketProcess>("NewsSocketProcess");
+        NewsPagePosItem marker = Player.Prefab<NewsPagePosItem>("NewsPagePosItem");
+        marker.gameObject.AddComponent<UISprite>().spriteName = "page_dot";
+        marker.usCheck.spriteName = "page_check";
+        NewsInterface news = Player.Place<NewsInterface>("News", null, false);
+        news.pfITEM = marker.gameObject;
+        news.upRoot.transform.localPosition = new Vector3(0f, -300f, 0f);
+        news.gameObject.SetActive(true);
+        PlaceLayerBottom(process.gameObject);
+    }
+
+    /// <summary>
+    /// The options: the "new" version mark sits on the version button.
+    /// </summary>
+    static void BuildOption()
+    {
+        OptionSocketProcess process = Player.Place<OptionSocketProcess>("OptionSocketProcess");
+        OptionInterface option = Player.Place<OptionInterface>("Option", null, false);
+        UIButton version = Player.Place<UIButton>("ubVersion", option.gameObject);
+        option.usVersionNew.transform.parent = version.transform;
+        option.usVersionNew.spriteName = "i_new";
+        option.gameObject.SetActive(true);
+        PlaceLayerBottom(process.gameObject);
+    }
+
+    /// <summary>
+    /// My info, with the password change and logout dialogs.
+    /// </summary>
+    static void BuildMyInfo()
+    {
+        Player.Place<MyInfoInterface>("MyInfo");
+        Player.Place<PANChangePW>("PANChangePW");
+        Player.Place<PANExit>("PANExit");
+    }
+
+    /// <summary>
+    /// The other games: a row (name, icon; tapping it calls OnItemClick) per game of the web server's list.
+    /// </summary>
+    static void BuildOtherGames()
+    {
+        Player.Place<OtherGamesSocketProcess>("OtherGamesSocketProcess");
+        OtherGamesItem row = Player.Prefab<OtherGamesItem>("OtherGamesItem");
+        row.gameObject.AddComponent<UIButtonMessage>().functionName = "OnItemClick";
+        OtherGamesInterface other = Player.Place<OtherGamesInterface>("OtherGames", null, false);
+        other.pfITEM = row.gameObject;
+        other.ugRoot.arrangement = UIGrid.Arrangement.Vertical;
+        other.ugRoot.cellHeight = 120f;
+        other.gameObject.SetActive(true);
+        PlaceLayerBottom(null);
     }
 }

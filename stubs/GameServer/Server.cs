@@ -79,6 +79,7 @@ namespace GameServer
             InitLogin();
             InitMainHome();
             InitFriends();
+            InitPortal();
         }
 
         public void Stop()
