@@ -1,8 +1,8 @@
-extern alias GameServerStub;
+extern alias server;
 using System;
 using UnityEngine;
 using Xunit;
-using StubServer = GameServerStub::GameServer.Server;
+using StubServer = server::GameServer.Server;
 
 /// <summary>
 /// The friends screen after a login through the login window, against the stand-in servers started
