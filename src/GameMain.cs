@@ -139,12 +139,15 @@ public static class GameMain
     }
 
     /// <summary>
-    /// The bottom bar; its my-info button asks socketProcess (the scene's socket process object) for my page.
+    /// The bottom bar with its "new" marks; its my-info button asks socketProcess (the scene's socket process
+    /// object) for my page.
     /// </summary>
     static void PlaceLayerBottom(GameObject socketProcess)
     {
         PANEL_LayerBottom bottom = Player.Place<PANEL_LayerBottom>("PANEL_LayerBottom", null, false);
         bottom.goSocketProcess = socketProcess;
+        bottom.usNoticeNew.spriteName = "i_new";
+        bottom.usOtherGamesNew.spriteName = "i_new";
         bottom.gameObject.SetActive(true);
     }
 

@@ -33,7 +33,7 @@ public class PANEL_LayerBottom : MonoBehaviour
     {
         SetUIText();
         SetNoticeNewMark(false);
-        SetOtherGamesNewMark(false);
+        SetOtherGamesNewMark(webAppInfos.Instance.GetOpenAppCount() > Config.getInt(CONFIGIDX.OTHER_GAMES));
     }
 
     /// <summary>
