@@ -26,17 +26,24 @@ public static class GameMain
         Player.RegisterScene("Login", BuildLogin);
         Player.RegisterScene("MainHome", BuildMainHome);
         Player.RegisterScene("TestGame", BuildTestGame);
+        Player.RegisterScene("Friends", BuildFriends);
         Player.RegisterScene("Game", BuildGame);
+        Player.RegisterScene("News", BuildNews);
+        Player.RegisterScene("Option", BuildOption);
+        Player.RegisterScene("MyInfo", BuildMyInfo);
+        Player.RegisterScene("OtherGames", BuildOtherGames);
 
         Keep<AniTickMgr>("AniTickMgr");
         Keep<SOUND>("SOUND");
         Keep<SoundBGM>("SoundBGM");
         Keep<webContryCode>("webContryCode");
-        Keep<JavaCallTest>("JavaCallTest");
+        Keep<webAppInfos>("webAppInfos");
+        Keep<webChangePassword>("webChangePassword");
         Keep<PANLoading>("PANLoading");
         Keep<PANMsgBox>("PANMsgBox");
         Keep<PANEL_ScrollMessage>("PANEL_ScrollMessage");
         Keep<PANEL_NetReconnector>("PANEL_NetReconnector");
+        Keep<JavaCallTest>("JavaCallTest");
         Keep<webServerSet>("webServerSet");
         Keep<webFindPassword>("webFindPassword");
 
@@ -60,10 +67,10 @@ public static class GameMain
     static void BuildLogin()
     {
         Player.Place<LoginInterface>("LoginInterface");
-        Player.Place<PANExit>("PANExit");
         Player.Place<LoginSocketProcess>("LoginSocketProcess");
         Player.Place<PANLogin>("PANLogin");
         Player.Place<PANRegister>("PANRegister");
+        Player.Place<PANExit>("PANExit");
         Player.Place<PANFindPwd>("PANFindPwd");
         Player.Place<PANEL_QAReconnect>("PANEL_QAReconnect");
 
@@ -111,7 +118,8 @@ public static class GameMain
         }
         MainHomeSocketProcess process = home.gameObject.AddComponent<MainHomeSocketProcess>();
         GameObject ranking = Player.Place<Transform>("Ranking", home.gameObject).gameObject;
-        process.aRankItems = new MainHomeRankingInfoItem[gPTBuffer.INFO_CONNECT.lRANKLIST.Count];
+        // None before a login (the scene named at the start): the server then asks to log in.
+        process.aRankItems = new MainHomeRankingInfoItem[gPTBuffer.INFO_CONNECT == null ? 0 : gPTBuffer.INFO_CONNECT.lRANKLIST.Count];
         for (int i = 0; i < process.aRankItems.Length; i++)
         {
             MainHomeRankingInfoItem row = Player.Place<MainHomeRankingInfoItem>("RankItem" + i, ranking, false);
@@ -142,7 +150,7 @@ public static class GameMain
         box.gameObject.SetActive(true);
 
         Player.Place<PANEL_LayerTop>("PANEL_LayerTop");
-        Player.Place<PANEL_LayerBottom>("PANEL_LayerBottom");
+        PlaceLayerBottom(home.gameObject);
         Player.Place<PANEL_PhoneConfirm>("PANEL_PhoneConfirm");
         Player.Place<PANExit>("PANExit");
     }
@@ -153,6 +161,44 @@ public static class GameMain
     static void BuildTestGame()
     {
         Player.Place<TestGameScene>("TestGameScene");
+    }
+
+    /// <summary>
+    /// The friends screen: the tabs' three lists (their rows cloned from one prefab whose button
+    /// message sends OnSelectItem; each list makes itself the target), the profile and message
+    /// panels, the bottom bar and the socket process.
+    /// </summary>
+    static void BuildFriends()
+    {
+        FriendsSocketProcess process = Player.Place<FriendsSocketProcess>("FriendsSocketProcess");
+
+        GameObject row = Player.Prefab<FriendsListItem>("FriendsListItem").gameObject;
+        row.AddComponent<UIButtonMessage>().functionName = "OnSelectItem";
+        FriendsCatalogOfFriends friends = Player.Place<FriendsCatalogOfFriends>("FriendsCatalogOfFriends");
+        friends.pfITEM = row;
+        FriendsList(friends.ugRoot);
+        FriendsCatalogOfMessage messages = Player.Place<FriendsCatalogOfMessage>("FriendsCatalogOfMessage");
+        messages.pfITEM = row;
+        FriendsList(messages.ugRoot);
+        FriendsCatalogOfBlock blocks = Player.Place<FriendsCatalogOfBlock>("FriendsCatalogOfBlock");
+        blocks.pfITEM = row;
+        FriendsList(blocks.ugRoot);
+
+        Player.Place<FriendsInterface>("FriendsInterface");
+        PANEL_UserProfile profile = Player.Place<PANEL_UserProfile>("PANEL_UserProfile");
+        profile.ubAddFriend.gameObject.AddComponent<UISprite>().spriteName = "b_addfriend";
+        Player.Place<PANEL_MessageView>("PANEL_MessageView");
+        Player.Place<PANEL_MessageReply>("PANEL_MessageReply");
+        PlaceLayerBottom(process.gameObject);
+    }
+
+    /// <summary>
+    /// A list of the friends screen: rows one under another.
+    /// </summary>
+    static void FriendsList(UIGrid grid)
+    {
+        grid.arrangement = UIGrid.Arrangement.Vertical;
+        grid.cellHeight = 80f;
     }
 
     /// <summary>
@@ -243,5 +289,74 @@ public static class GameMain
     {
         button.transform.localPosition = new Vector3(0f, y, 0f);
         caption.transform.localPosition = button.transform.localPosition;
+    }
+
+    /// <summary>
+    /// The bottom bar with its "new" marks; its my-info button asks socketProcess (the scene's socket process
+    /// object) for my page.
+    /// </summary>
+    static void PlaceLayerBottom(GameObject socketProcess)
+    {
+        PANEL_LayerBottom bottom = Player.Place<PANEL_LayerBottom>("PANEL_LayerBottom", null, false);
+        bottom.goSocketProcess = socketProcess;
+        bottom.usNoticeNew.spriteName = "i_new";
+        bottom.usOtherGamesNew.spriteName = "i_new";
+        bottom.gameObject.SetActive(true);
+    }
+
+    /// <summary>
+    /// The news and events board: one page marker (a dot, checked on the current item) per item.
+    /// </summary>
+    static void BuildNews()
+    {
+        NewsSocketProcess process = Player.Place<NewsSocketProcess>("NewsSocketProcess");
+        NewsPagePosItem marker = Player.Prefab<NewsPagePosItem>("NewsPagePosItem");
+        marker.gameObject.AddComponent<UISprite>().spriteName = "page_dot";
+        marker.usCheck.spriteName = "page_check";
+        NewsInterface news = Player.Place<NewsInterface>("News", null, false);
+        news.pfITEM = marker.gameObject;
+        news.upRoot.transform.localPosition = new Vector3(0f, -300f, 0f);
+        news.gameObject.SetActive(true);
+        PlaceLayerBottom(process.gameObject);
+    }
+
+    /// <summary>
+    /// The options: the "new" version mark sits on the version button.
+    /// </summary>
+    static void BuildOption()
+    {
+        OptionSocketProcess process = Player.Place<OptionSocketProcess>("OptionSocketProcess");
+        OptionInterface option = Player.Place<OptionInterface>("Option", null, false);
+        UIButton version = Player.Place<UIButton>("ubVersion", option.gameObject);
+        option.usVersionNew.transform.parent = version.transform;
+        option.usVersionNew.spriteName = "i_new";
+        option.gameObject.SetActive(true);
+        PlaceLayerBottom(process.gameObject);
+    }
+
+    /// <summary>
+    /// My info, with the password change and logout dialogs.
+    /// </summary>
+    static void BuildMyInfo()
+    {
+        Player.Place<MyInfoInterface>("MyInfo");
+        Player.Place<PANChangePW>("PANChangePW");
+        Player.Place<PANExit>("PANExit");
+    }
+
+    /// <summary>
+    /// The other games: a row (name, icon; tapping it calls OnItemClick) per game of the web server's list.
+    /// </summary>
+    static void BuildOtherGames()
+    {
+        Player.Place<OtherGamesSocketProcess>("OtherGamesSocketProcess");
+        OtherGamesItem row = Player.Prefab<OtherGamesItem>("OtherGamesItem");
+        row.gameObject.AddComponent<UIButtonMessage>().functionName = "OnItemClick";
+        OtherGamesInterface other = Player.Place<OtherGamesInterface>("OtherGames", null, false);
+        other.pfITEM = row.gameObject;
+        other.ugRoot.arrangement = UIGrid.Arrangement.Vertical;
+        other.ugRoot.cellHeight = 120f;
+        other.gameObject.SetActive(true);
+        PlaceLayerBottom(null);
     }
 }
