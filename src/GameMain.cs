@@ -38,6 +38,13 @@ public static class GameMain
         Keep<webContryCode>("webContryCode");
         Keep<webAppInfos>("webAppInfos");
         Keep<webChangePassword>("webChangePassword");
+        Keep<PANLoading>("PANLoading");
+        Keep<PANMsgBox>("PANMsgBox");
+        Keep<PANEL_ScrollMessage>("PANEL_ScrollMessage");
+        Keep<PANEL_NetReconnector>("PANEL_NetReconnector");
+        Keep<JavaCallTest>("JavaCallTest");
+        Keep<webServerSet>("webServerSet");
+        Keep<webFindPassword>("webFindPassword");
 
         Application.LoadLevel(scene);
         Player.Frame();
@@ -56,7 +63,12 @@ public static class GameMain
     static void BuildLogin()
     {
         Player.Place<LoginInterface>("LoginInterface");
+        Player.Place<LoginSocketProcess>("LoginSocketProcess");
+        Player.Place<PANLogin>("PANLogin");
+        Player.Place<PANRegister>("PANRegister");
         Player.Place<PANExit>("PANExit");
+        Player.Place<PANFindPwd>("PANFindPwd");
+        Player.Place<PANEL_QAReconnect>("PANEL_QAReconnect");
     }
 
     /// <summary>

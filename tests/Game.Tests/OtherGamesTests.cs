@@ -1,0 +1,57 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The other games (data.txt: three games, two of them open, with icons of 2, 3 and 4 pixels).
+/// </summary>
+public class OtherGamesTests : PortalTest
+{
+    [Fact]
+    public void OtherGamesListEveryAppWithItsIconAndClearTheNewMark()
+    {
+        LogIn();
+        Assert.Contains("PANEL_LayerBottom/usOtherGamesNew (0,0): [i_new]", Run("show"));
+        Run("click PANEL_LayerBottom OnOtherGames");
+        Run("wait 0.5");
+        string shown = Run("show");
+        Assert.Contains("/ulName (0,0): Gem Puzzle", shown);
+        Assert.Contains("/ulName (0,-120): Card Hall", shown);
+        Assert.Contains("/ulName (0,-240): Farm Days", shown);
+        OtherGamesItem[] rows = OtherGamesInterface.Instance.ugRoot.GetComponentsInChildren<OtherGamesItem>();
+        for (int i = 0; i < rows.Length; i++)
+        {
+            Assert.Equal(i + 2, rows[i].utIcon.mainTexture.width);
+        }
+        Assert.DoesNotContain("usOtherGamesNew", shown);
+        Assert.Equal(2, Config.getInt(CONFIGIDX.OTHER_GAMES));
+    }
+
+    [Fact]
+    public void TappingARowOpensThatGamesStorePage()
+    {
+        Open("OnOtherGames", "OtherGames");
+        Run("press 0 -120");
+        Run("release");
+        Assert.Contains("OpenURL: https://store.example/app/102", log.ToString());
+
+        Run("press 0 -240");
+        Run("release");
+        Assert.Contains("PANMsgBox/ulMsg (0,0): " + LTEXTMSG.get(LTEXTMSGIDX.ALL_ERR_PRE_SERVICE), Run("show"));
+    }
+
+    [Fact]
+    public void BackAndEscapeReturnToTheMainHome()
+    {
+        Open("OnOtherGames", "OtherGames");
+        Run("click OtherGamesInterface OnBack");
+        Run("wait 0.2");
+        Assert.Equal("MainHome", Application.loadedLevelName);
+
+        Run("wait 1");
+        Run("click PANEL_LayerBottom OnOtherGames");
+        Run("wait 0.2");
+        Run("key Escape");
+        Run("wait 0.2");
+        Assert.Equal("MainHome", Application.loadedLevelName);
+    }
+}
