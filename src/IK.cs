@@ -53,6 +53,7 @@ public enum IK
     INFO_PURCHASINGREQ      = 4122,
     INFO_PLAYITEMINFOREQ    = 4123,
     INFO_IABPENDINGCHECK    = 4124,
+    INFO_SAVETRANSACTION    = 4125,
 
     // main home
     INFO_MAINHOMEREQ        = 4130,

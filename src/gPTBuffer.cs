@@ -19,6 +19,7 @@ public static class gPTBuffer
     public static bool      freeAllinFlag   = false;
     public static bool      bSmsChargeOpen  = false;
     public static long      myCashMoney     = 0;
+    public static long      myCoinMoney     = 0;
     public static string    FacebookAppId   = string.Empty;
 
     public const int        GAMECODE        = 101;

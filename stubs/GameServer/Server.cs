@@ -76,6 +76,7 @@ namespace GameServer
             InitWeb();
             InitLogin();
             InitMainHome();
+            InitStore();
         }
 
         public void Stop()

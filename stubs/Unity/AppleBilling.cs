@@ -1,0 +1,35 @@
+// Stand-in for the Apple in-app purchase plug-in (StoreKitBinding, its event manager,
+// StoreKitTransaction): nothing is ever paid. A purchase fails at once ("not paid"), and calls are
+// printed.
+using System;
+using UnityEngine;
+
+public class StoreKitTransaction
+{
+    public string productIdentifier;
+    public string transactionIdentifier;
+    public int quantity;
+}
+
+public static class StoreKitManager
+{
+    public static event Action<StoreKitTransaction> purchaseSuccessfulEvent;
+    public static event Action<string> purchaseFailedEvent;
+
+    internal static void Answer(string productIdentifier)
+    {
+        if (purchaseFailedEvent != null)
+        {
+            purchaseFailedEvent("Purchase of " + productIdentifier + " failed: not paid.");
+        }
+    }
+}
+
+public static class StoreKitBinding
+{
+    public static void purchaseProduct(string productIdentifier, int quantity)
+    {
+        Player.Out.WriteLine("StoreKitBinding.purchaseProduct: " + productIdentifier);
+        StoreKitManager.Answer(productIdentifier);
+    }
+}

@@ -1,0 +1,63 @@
+// Stand-in for the Google in-app billing plug-in (GoogleIAB, its event manager and demo listener,
+// GooglePurchase): nothing is ever paid. A purchase fails at once ("not paid"), no purchase is
+// owned, and calls are printed.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class GooglePurchase
+{
+    public string orderId;
+    public string productId;
+}
+
+public static class GoogleIABManager
+{
+    public static event Action<GooglePurchase> purchaseSucceededEvent;
+    public static event Action<string> purchaseFailedEvent;
+
+    internal static void Answer(string sku)
+    {
+        if (purchaseFailedEvent != null)
+        {
+            purchaseFailedEvent("Purchase of " + sku + " failed: not paid.");
+        }
+    }
+}
+
+public static class GoogleIAB
+{
+    public static void purchaseProduct(string sku, string developerPayload)
+    {
+        Player.Out.WriteLine("GoogleIAB.purchaseProduct: " + sku);
+        GoogleIABManager.Answer(sku);
+    }
+
+    public static void consumeProduct(string sku)
+    {
+        Player.Out.WriteLine("GoogleIAB.consumeProduct: " + sku);
+    }
+}
+
+/// <summary>
+/// Keeps the purchases made (purchasesList) until the game consumes them.
+/// </summary>
+public class GoogleIABEventListener : MonoBehaviour
+{
+    public static List<GooglePurchase> purchasesList = new List<GooglePurchase>();
+
+    void OnEnable()
+    {
+        GoogleIABManager.purchaseSucceededEvent += purchaseSucceededEvent;
+    }
+
+    void OnDisable()
+    {
+        GoogleIABManager.purchaseSucceededEvent -= purchaseSucceededEvent;
+    }
+
+    void purchaseSucceededEvent(GooglePurchase purchase)
+    {
+        purchasesList.Add(purchase);
+    }
+}
