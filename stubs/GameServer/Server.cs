@@ -77,6 +77,7 @@ namespace GameServer
             InitLogin();
             InitMainHome();
             InitStore();
+            InitPortal();
         }
 
         public void Stop()
