@@ -30,6 +30,7 @@ public static class GameMain
         Player.RegisterScene("Option", BuildOption);
         Player.RegisterScene("MyInfo", BuildMyInfo);
         Player.RegisterScene("OtherGames", BuildOtherGames);
+        Player.RegisterScene("Store", BuildStore);
 
         Keep<AniTickMgr>("AniTickMgr");
         Keep<SOUND>("SOUND");
@@ -202,5 +203,46 @@ public static class GameMain
         other.ugRoot.cellHeight = 120f;
         other.gameObject.SetActive(true);
         PlaceLayerBottom(null);
+    }
+
+    /// <summary>
+    /// The store: cash and coins, the page's rows (a buy-row prefab in a grid), the heart page, the
+    /// SMS / prepaid-card page and its popups, the buying dialog, the top and bottom bars; the socket
+    /// process, the app-store purchase and the Google billing listener.
+    /// </summary>
+    static void BuildStore()
+    {
+        StoreSocketProcess process = Player.Place<StoreSocketProcess>("StoreSocketProcess");
+        Player.Place<GoogleIABEventListener>("GoogleIABEventListener");
+        Player.Place<StoreAppleIAP>("StoreAppleIAP");
+
+        StoreInterface store = Player.Place<StoreInterface>("Store", null, false);
+        StoreShopBuyItem row = Player.Prefab<StoreShopBuyItem>("BuyItem");
+        row.gameObject.AddComponent<UIButtonMessage>().functionName = "OnBtnBuy";
+        store.pfBuyItem = row.gameObject;
+        store.ugItems.arrangement = UIGrid.Arrangement.Vertical;
+        store.ugItems.cellHeight = 100f;
+        store.gameObject.SetActive(true);
+
+        StoreHeartShop hearts = Player.Place<StoreHeartShop>("StoreHeartShop", null, false);
+        hearts.usHeart = Widgets<UISprite>(hearts.gameObject, "usHeart", 5);
+        hearts.gameObject.SetActive(true);
+
+        StorePPCardSMS sms = Player.Place<StorePPCardSMS>("StorePPCardSMS", null, false);
+        sms.usHeart = Widgets<UISprite>(sms.gameObject, "usHeart", 5);
+        sms.gameObject.SetActive(true);
+
+        PANEL_SmsPop pop = Player.Place<PANEL_SmsPop>("PANEL_SmsPop", null, false);
+        StoreSmsItem offer = Player.Prefab<StoreSmsItem>("SmsItem");
+        offer.gameObject.AddComponent<UIButtonMessage>().functionName = "OnItem";
+        pop.pfSmsItem = offer.gameObject;
+        pop.ugItems.arrangement = UIGrid.Arrangement.Vertical;
+        pop.ugItems.cellHeight = 100f;
+        pop.gameObject.SetActive(true);
+
+        Player.Place<PANEL_PPCard>("PANEL_PPCard");
+        Player.Place<PANConfirm>("PANConfirm");
+        Player.Place<PANEL_LayerTop>("PANEL_LayerTop");
+        PlaceLayerBottom(process.gameObject);
     }
 }
