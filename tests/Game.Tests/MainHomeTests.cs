@@ -1,9 +1,9 @@
-extern alias GameServerStub;
+extern alias server;
 using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
-using StubServer = GameServerStub::GameServer.Server;
+using StubServer = server::GameServer.Server;
 
 /// <summary>
 /// The main home after a login through the login window, against the stand-in servers started here.
@@ -28,7 +28,7 @@ public class MainHomeTests : GameTest
         server.Stop();
     }
 
-    GameServerStub::GameServer.Record Account(string id)
+    server::GameServer.Record Account(string id)
     {
         return server.FindAccount(id);
     }
