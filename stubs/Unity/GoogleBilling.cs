@@ -13,7 +13,9 @@ public class GooglePurchase
 
 public static class GoogleIABManager
 {
+#pragma warning disable CS0067   // raised by a paid purchase only, which never happens here
     public static event Action<GooglePurchase> purchaseSucceededEvent;
+#pragma warning restore CS0067
     public static event Action<string> purchaseFailedEvent;
 
     internal static void Answer(string sku)
