@@ -1,7 +1,7 @@
 /// <summary>
 /// Reports an app-store transaction for the server to check and credit, sent under
 /// INFO_SAVETRANSACTION (no reply but CONNECTEDEND): ID, password (szSID), language, store kind
-/// (StoreAppleIAP.TRANSACTION_X) and the transaction id.
+/// (StoreAppleIAP.TRANSACTION_APPLE) and the transaction id.
 /// </summary>
 public class S_INFO_SAVETRANSACTION
 {
