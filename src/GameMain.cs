@@ -26,12 +26,13 @@ public static class GameMain
         Player.RegisterScene("Login", BuildLogin);
         Player.RegisterScene("MainHome", BuildMainHome);
         Player.RegisterScene("TestGame", BuildTestGame);
+        Player.RegisterScene("Friends", BuildFriends);
+        Player.RegisterScene("Game", BuildGame);
+        Player.RegisterScene("Store", BuildStore);
         Player.RegisterScene("News", BuildNews);
         Player.RegisterScene("Option", BuildOption);
         Player.RegisterScene("MyInfo", BuildMyInfo);
         Player.RegisterScene("OtherGames", BuildOtherGames);
-        Player.RegisterScene("Store", BuildStore);
-        Player.RegisterScene("Game", BuildGame);
 
         Keep<AniTickMgr>("AniTickMgr");
         Keep<SOUND>("SOUND");
@@ -110,7 +111,8 @@ public static class GameMain
         }
         MainHomeSocketProcess process = home.gameObject.AddComponent<MainHomeSocketProcess>();
         GameObject ranking = Player.Place<Transform>("Ranking", home.gameObject).gameObject;
-        process.aRankItems = new MainHomeRankingInfoItem[gPTBuffer.INFO_CONNECT.lRANKLIST.Count];
+        // None before a login (the scene named at the start): the server then asks to log in.
+        process.aRankItems = new MainHomeRankingInfoItem[gPTBuffer.INFO_CONNECT == null ? 0 : gPTBuffer.INFO_CONNECT.lRANKLIST.Count];
         for (int i = 0; i < process.aRankItems.Length; i++)
         {
             MainHomeRankingInfoItem row = Player.Place<MainHomeRankingInfoItem>("RankItem" + i, ranking, false);
@@ -155,12 +157,143 @@ public static class GameMain
     }
 
     /// <summary>
-    /// The bottom bar; its my-info button asks socketProcess (the scene's socket process object) for my page.
+    /// The friends screen: the tabs' three lists (their rows cloned from one prefab whose button
+    /// message sends OnSelectItem; each list makes itself the target), the profile and message
+    /// panels, the bottom bar and the socket process.
+    /// </summary>
+    static void BuildFriends()
+    {
+        FriendsSocketProcess process = Player.Place<FriendsSocketProcess>("FriendsSocketProcess");
+
+        GameObject row = Player.Prefab<FriendsListItem>("FriendsListItem").gameObject;
+        row.AddComponent<UIButtonMessage>().functionName = "OnSelectItem";
+        FriendsCatalogOfFriends friends = Player.Place<FriendsCatalogOfFriends>("FriendsCatalogOfFriends");
+        friends.pfITEM = row;
+        FriendsList(friends.ugRoot);
+        FriendsCatalogOfMessage messages = Player.Place<FriendsCatalogOfMessage>("FriendsCatalogOfMessage");
+        messages.pfITEM = row;
+        FriendsList(messages.ugRoot);
+        FriendsCatalogOfBlock blocks = Player.Place<FriendsCatalogOfBlock>("FriendsCatalogOfBlock");
+        blocks.pfITEM = row;
+        FriendsList(blocks.ugRoot);
+
+        Player.Place<FriendsInterface>("FriendsInterface");
+        PANEL_UserProfile profile = Player.Place<PANEL_UserProfile>("PANEL_UserProfile");
+        profile.ubAddFriend.gameObject.AddComponent<UISprite>().spriteName = "b_addfriend";
+        Player.Place<PANEL_MessageView>("PANEL_MessageView");
+        Player.Place<PANEL_MessageReply>("PANEL_MessageReply");
+        PlaceLayerBottom(process.gameObject);
+    }
+
+    /// <summary>
+    /// A list of the friends screen: rows one under another.
+    /// </summary>
+    static void FriendsList(UIGrid grid)
+    {
+        grid.arrangement = UIGrid.Arrangement.Vertical;
+        grid.cellHeight = 80f;
+    }
+
+    /// <summary>
+    /// The block game: the board (its 49 pieces are cloned from pfGemItem under upRoot, centred on
+    /// the screen), its effects, SceneMain's display, and the pause, result, rank-up and level-up
+    /// popups.
+    /// </summary>
+    static void BuildGame()
+    {
+        Player.Place<PANEL_LayerTop>("PANEL_LayerTop");
+        Player.Place<AvtDownloader>("AvtDownloader");
+        Player.Place<GameSocketProcess>("GameSocketProcess");
+
+        BlockScrollManager board = Player.Place<BlockScrollManager>("BlockScrollManager", null, false);
+        GameBlockItem piece = Player.Prefab<GameBlockItem>("pfGemItem");
+        piece.gameObject.AddComponent<UIButtonMessage>().functionName = "OnGemItemClick";
+        board.pfGemItem = piece.gameObject;
+        board.gameObject.SetActive(true);
+
+        GameEffectManager effects = Player.Place<GameEffectManager>("GameEffectManager", null, false);
+        effects.pfHit = Player.Prefab<UISprite>("pfHit").gameObject;
+        effects.gameObject.SetActive(true);
+
+        SceneMain scene = Player.Place<SceneMain>("SceneMain", null, false);
+        scene.pfCombo = Player.Prefab<UISprite>("pfCombo").gameObject;
+        scene.pfScoreItem = Player.Prefab<UISprite>("pfScoreItem").gameObject;
+        scene.ausComboInfo = Widgets<UISprite>(scene.gameObject, "ausComboInfo", 4);
+        scene.ausComboInfo[0].spriteName = "text_combo";
+        scene.usTReady.spriteName = "text_ready";
+        scene.usTGo.spriteName = "text_go";
+        scene.usTTimeOver.spriteName = "text_timeover";
+        scene.usHintMark.spriteName = "hint";
+        scene.usTimerMin.transform.localPosition = new Vector3(-14f, 420f, 0f);
+        scene.usTimerSec.transform.localPosition = new Vector3(14f, 420f, 0f);
+        scene.usTReady.gameObject.AddComponent<Animation>();
+        scene.usTTimeOver.gameObject.AddComponent<Animation>();
+        scene.ubGamePause.gameObject.AddComponent<UISprite>().spriteName = "btn_pause";
+        scene.ubGamePause.transform.localPosition = new Vector3(270f, 420f, 0f);
+        ButtonMessage(scene.ubGamePause, scene.gameObject, "OnPause");
+        scene.gameObject.SetActive(true);
+
+        PANEL_GamePause pause = Player.Place<PANEL_GamePause>("PANEL_GamePause", null, false);
+        ButtonMessage(pause.ubContinue, pause.gameObject, "OnContinue");
+        Below(pause.ubContinue, pause.ulBtnContinue, -400f);
+        pause.gameObject.SetActive(true);
+
+        PANEL_GameResultScore result = Player.Place<PANEL_GameResultScore>("PANEL_GameResultScore", null, false);
+        result.ulScore.transform.localPosition = new Vector3(0f, 100f, 0f);
+        result.ulComboCount.transform.localPosition = new Vector3(0f, -100f, 0f);
+        ButtonMessage(result.ubOK, result.gameObject, "OnOk");
+        Below(result.ubOK, result.ulBtnOk, -400f);
+        result.gameObject.SetActive(true);
+
+        PANEL_GameRankUp rankUp = Player.Place<PANEL_GameRankUp>("PANEL_GameRankUp", null, false);
+        rankUp.ausUpRank = Widgets<UISprite>(rankUp.gameObject, "ausUpRank", 2);
+        rankUp.utUserPhoto = Widgets<UITexture>(rankUp.gameObject, "utUserPhoto", 2);
+        rankUp.ulUserID = Widgets<UILabel>(rankUp.gameObject, "ulUserID", 2);
+        rankUp.ausUserRank = Widgets<UISprite>(rankUp.gameObject, "ausUserRank", 4);
+        rankUp.ausPattern = Widgets<UISprite>(rankUp.gameObject, "ausPattern", 4);
+        rankUp.upAniRoot.gameObject.AddComponent<Animation>();
+        rankUp.upUserAniRoot.gameObject.AddComponent<Animation>();
+        ButtonMessage(rankUp.ubOK, rankUp.gameObject, "OnOk");
+        Below(rankUp.ubOK, rankUp.ulBtnOk, -400f);
+        rankUp.gameObject.SetActive(true);
+
+        PANEL_GameLevelUp levelUp = Player.Place<PANEL_GameLevelUp>("PANEL_GameLevelUp", null, false);
+        levelUp.usTitle.spriteName = "text_levelup";
+        ButtonMessage(levelUp.ubOK, levelUp.gameObject, "OnOk");
+        Below(levelUp.ubOK, levelUp.ulBtnOk, -450f);
+        levelUp.gameObject.SetActive(true);
+    }
+
+    /// <summary>
+    /// A button's message: NGUI sends functionName to target when the button is pressed.
+    /// </summary>
+    static void ButtonMessage(UIButton button, GameObject target, string functionName)
+    {
+        UIButtonMessage message = button.gameObject.AddComponent<UIButtonMessage>();
+        message.target = target;
+        message.functionName = functionName;
+    }
+
+    /// <summary>
+    /// A popup's button and its caption under the board, where no piece is pressed instead (the
+    /// level-up popup opens over the rank-up one, so their buttons differ).
+    /// </summary>
+    static void Below(UIButton button, UILabel caption, float y)
+    {
+        button.transform.localPosition = new Vector3(0f, y, 0f);
+        caption.transform.localPosition = button.transform.localPosition;
+    }
+
+    /// <summary>
+    /// The bottom bar with its "new" marks; its my-info button asks socketProcess (the scene's socket process
+    /// object) for my page.
     /// </summary>
     static void PlaceLayerBottom(GameObject socketProcess)
     {
         PANEL_LayerBottom bottom = Player.Place<PANEL_LayerBottom>("PANEL_LayerBottom", null, false);
         bottom.goSocketProcess = socketProcess;
+        bottom.usNoticeNew.spriteName = "i_new";
+        bottom.usOtherGamesNew.spriteName = "i_new";
         bottom.gameObject.SetActive(true);
     }
 
@@ -259,95 +392,5 @@ public static class GameMain
         Player.Place<PANConfirm>("PANConfirm");
         Player.Place<PANEL_LayerTop>("PANEL_LayerTop");
         PlaceLayerBottom(process.gameObject);
-    }
-
-    /// <summary>
-    /// The block game: the board (its 49 pieces are cloned from pfGemItem under upRoot, centred on
-    /// the screen), its effects, SceneMain's display, and the pause, result, rank-up and level-up
-    /// popups.
-    /// </summary>
-    static void BuildGame()
-    {
-        Player.Place<PANEL_LayerTop>("PANEL_LayerTop");
-        Player.Place<AvtDownloader>("AvtDownloader");
-        Player.Place<GameSocketProcess>("GameSocketProcess");
-
-        BlockScrollManager board = Player.Place<BlockScrollManager>("BlockScrollManager", null, false);
-        GameBlockItem piece = Player.Prefab<GameBlockItem>("pfGemItem");
-        piece.gameObject.AddComponent<UIButtonMessage>().functionName = "OnGemItemClick";
-        board.pfGemItem = piece.gameObject;
-        board.gameObject.SetActive(true);
-
-        GameEffectManager effects = Player.Place<GameEffectManager>("GameEffectManager", null, false);
-        effects.pfHit = Player.Prefab<UISprite>("pfHit").gameObject;
-        effects.gameObject.SetActive(true);
-
-        SceneMain scene = Player.Place<SceneMain>("SceneMain", null, false);
-        scene.pfCombo = Player.Prefab<UISprite>("pfCombo").gameObject;
-        scene.pfScoreItem = Player.Prefab<UISprite>("pfScoreItem").gameObject;
-        scene.ausComboInfo = Widgets<UISprite>(scene.gameObject, "ausComboInfo", 4);
-        scene.ausComboInfo[0].spriteName = "text_combo";
-        scene.usTReady.spriteName = "text_ready";
-        scene.usTGo.spriteName = "text_go";
-        scene.usTTimeOver.spriteName = "text_timeover";
-        scene.usHintMark.spriteName = "hint";
-        scene.usTimerMin.transform.localPosition = new Vector3(-14f, 420f, 0f);
-        scene.usTimerSec.transform.localPosition = new Vector3(14f, 420f, 0f);
-        scene.usTReady.gameObject.AddComponent<Animation>();
-        scene.usTTimeOver.gameObject.AddComponent<Animation>();
-        scene.ubGamePause.gameObject.AddComponent<UISprite>().spriteName = "btn_pause";
-        scene.ubGamePause.transform.localPosition = new Vector3(270f, 420f, 0f);
-        ButtonMessage(scene.ubGamePause, scene.gameObject, "OnPause");
-        scene.gameObject.SetActive(true);
-
-        PANEL_GamePause pause = Player.Place<PANEL_GamePause>("PANEL_GamePause", null, false);
-        ButtonMessage(pause.ubContinue, pause.gameObject, "OnContinue");
-        Below(pause.ubContinue, pause.ulBtnContinue, -400f);
-        pause.gameObject.SetActive(true);
-
-        PANEL_GameResultScore result = Player.Place<PANEL_GameResultScore>("PANEL_GameResultScore", null, false);
-        result.ulScore.transform.localPosition = new Vector3(0f, 100f, 0f);
-        result.ulComboCount.transform.localPosition = new Vector3(0f, -100f, 0f);
-        ButtonMessage(result.ubOK, result.gameObject, "OnOk");
-        Below(result.ubOK, result.ulBtnOk, -400f);
-        result.gameObject.SetActive(true);
-
-        PANEL_GameRankUp rankUp = Player.Place<PANEL_GameRankUp>("PANEL_GameRankUp", null, false);
-        rankUp.ausUpRank = Widgets<UISprite>(rankUp.gameObject, "ausUpRank", 2);
-        rankUp.utUserPhoto = Widgets<UITexture>(rankUp.gameObject, "utUserPhoto", 2);
-        rankUp.ulUserID = Widgets<UILabel>(rankUp.gameObject, "ulUserID", 2);
-        rankUp.ausUserRank = Widgets<UISprite>(rankUp.gameObject, "ausUserRank", 4);
-        rankUp.ausPattern = Widgets<UISprite>(rankUp.gameObject, "ausPattern", 4);
-        rankUp.upAniRoot.gameObject.AddComponent<Animation>();
-        rankUp.upUserAniRoot.gameObject.AddComponent<Animation>();
-        ButtonMessage(rankUp.ubOK, rankUp.gameObject, "OnOk");
-        Below(rankUp.ubOK, rankUp.ulBtnOk, -400f);
-        rankUp.gameObject.SetActive(true);
-
-        PANEL_GameLevelUp levelUp = Player.Place<PANEL_GameLevelUp>("PANEL_GameLevelUp", null, false);
-        levelUp.usTitle.spriteName = "text_levelup";
-        ButtonMessage(levelUp.ubOK, levelUp.gameObject, "OnOk");
-        Below(levelUp.ubOK, levelUp.ulBtnOk, -450f);
-        levelUp.gameObject.SetActive(true);
-    }
-
-    /// <summary>
-    /// A button's message: NGUI sends functionName to target when the button is pressed.
-    /// </summary>
-    static void ButtonMessage(UIButton button, GameObject target, string functionName)
-    {
-        UIButtonMessage message = button.gameObject.AddComponent<UIButtonMessage>();
-        message.target = target;
-        message.functionName = functionName;
-    }
-
-    /// <summary>
-    /// A popup's button and its caption under the board, where no piece is pressed instead (the
-    /// level-up popup opens over the rank-up one, so their buttons differ).
-    /// </summary>
-    static void Below(UIButton button, UILabel caption, float y)
-    {
-        button.transform.localPosition = new Vector3(0f, y, 0f);
-        caption.transform.localPosition = button.transform.localPosition;
     }
 }
