@@ -78,6 +78,7 @@ namespace GameServer
             InitWeb();
             InitLogin();
             InitMainHome();
+            InitStore();
             InitFriends();
             InitPortal();
         }
