@@ -1,47 +1,22 @@
-extern alias server;
 using System;
 using UnityEngine;
 using Xunit;
-using StubServer = server::GameServer.Server;
 
 /// <summary>
 /// The friends screen after a login through the login window, against the stand-in servers started
 /// here (data.txt: tester's friends are bob, offline, and alice, online; bob has none; tester has six
 /// messages).
 /// </summary>
-public class FriendsTests : GameTest
+public class FriendsTests : ServerTest
 {
-    readonly StubServer server = StubServer.Start(0, 0);
-
-    public FriendsTests()
-    {
-        Environment.SetEnvironmentVariable("GAME_WEB_URL", "http://127.0.0.1:" + server.WebPort + "/");
-        ServerSetProcess.bChecked = false;
-    }
-
     /// <summary>
     /// Logged in as id, then the bottom bar's friends button: the friends screen with its list.
     /// </summary>
     void Friends(string id, string password)
     {
-        Boot();
-        Run("click LoginInterface OnLogin");
-        Run("wait 0.5");
-        Run("click LoginInterface OnLogin");
-        Run("type PANLogin.uiID " + id);
-        Run("type PANLogin.uiPW " + password);
-        Run("click PANLogin OnOK");
-        Run("wait 1.5");
-        Run("click PANEL_LayerBottom OnFriends");
-        Run("wait 0.5");
-        Assert.Equal("Friends", Application.loadedLevelName);
+        Open("OnFriends", "Friends", id, password);
     }
 
-    public override void Dispose()
-    {
-        base.Dispose();
-        server.Stop();
-    }
 
     [Fact]
     public void FriendListPutsOnlineFriendsFirstAndShowsTheNoticeWithoutFriends()

@@ -19,16 +19,6 @@ public class GameRoundTests : GameTest
         Assert.True(WaitFor(() => SceneMain.Instance != null && SceneMain.Instance.GameStatus == GAME_STATUS.PLAYING, 4f));
     }
 
-    static bool WaitFor(Func<bool> cond, float seconds)
-    {
-        for (int i = 0; i < seconds * 30; i++)
-        {
-            if (cond())
-                return true;
-            Player.Frame();
-        }
-        return cond();
-    }
 
     /// <summary>Colours (x + 2y) % 7 hold no line and no move; the cells given then make one.</summary>
     static void Lay(params int[] xyc)

@@ -12,6 +12,11 @@ public abstract class GameTest : IDisposable
     protected GameTest()
     {
         Environment.SetEnvironmentVariable("GAME_PREFS", prefsFile);
+        // No web server unless a test starts one, and what a fresh start of the program has.
+        Environment.SetEnvironmentVariable("GAME_WEB_URL", "http://127.0.0.1:9/");
+        ServerSetProcess.bChecked = false;
+        gPTBuffer.countryCode = string.Empty;
+        gPTBuffer.GameStartInfo = null;
         Player.Reset();
     }
 
@@ -27,6 +32,23 @@ public abstract class GameTest : IDisposable
     protected static string Run(string command)
     {
         return Player.Command(command);
+    }
+
+    /// <summary>
+    /// Runs frames until the condition holds, for at most that long; whether it holds.
+    /// </summary>
+    protected static bool WaitFor(Func<bool> cond, float seconds)
+    {
+        for (int i = 0; i < seconds * 30 && !cond(); i++)
+        {
+            Player.Frame();
+        }
+        return cond();
+    }
+
+    protected static int Count(string text, string part)
+    {
+        return text.Split(part).Length - 1;
     }
 
     public virtual void Dispose()

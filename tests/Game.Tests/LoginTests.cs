@@ -7,23 +7,8 @@ using StubServer = server::GameServer.Server;
 /// <summary>
 /// Logging in from the login screen, against the stand-in servers started here.
 /// </summary>
-public class LoginTests : GameTest
+public class LoginTests : ServerTest
 {
-    StubServer server = StubServer.Start(0, 0);
-
-    public LoginTests()
-    {
-        Environment.SetEnvironmentVariable("GAME_WEB_URL", "http://127.0.0.1:" + server.WebPort + "/");
-        // What a fresh start of the program has.
-        ServerSetProcess.bChecked = false;
-    }
-
-    public override void Dispose()
-    {
-        base.Dispose();
-        server.Stop();
-    }
-
     [Fact]
     public void AWrongPasswordShowsTheServersMessageAndTheRightOneLeadsToTheMainHome()
     {

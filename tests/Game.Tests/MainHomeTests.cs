@@ -1,57 +1,13 @@
-extern alias server;
 using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
-using StubServer = server::GameServer.Server;
 
 /// <summary>
 /// The main home after a login through the login window, against the stand-in servers started here.
 /// </summary>
-public class MainHomeTests : GameTest
+public class MainHomeTests : ServerTest
 {
-    readonly StubServer server = StubServer.Start(0, 0);
-    readonly StringWriter log = new StringWriter();
-
-    public MainHomeTests()
-    {
-        Environment.SetEnvironmentVariable("GAME_WEB_URL", "http://127.0.0.1:" + server.WebPort + "/");
-        // What a fresh start of the program has.
-        ServerSetProcess.bChecked = false;
-        gPTBuffer.countryCode = string.Empty;
-        gPTBuffer.GameStartInfo = null;
-    }
-
-    public override void Dispose()
-    {
-        base.Dispose();
-        server.Stop();
-    }
-
-    server::GameServer.Record Account(string id)
-    {
-        return server.FindAccount(id);
-    }
-
-    void LogIn(string id, string password)
-    {
-        Boot();
-        Player.Out = log;
-        Run("click LoginInterface OnLogin");
-        Run("wait 0.5");
-        Run("click LoginInterface OnLogin");
-        Run("type PANLogin.uiID " + id);
-        Run("type PANLogin.uiPW " + password);
-        Run("click PANLogin OnOK");
-        Run("wait 1.5");
-        Assert.Equal("MainHome", Application.loadedLevelName);
-    }
-
-    static int Count(string text, string part)
-    {
-        return text.Split(part).Length - 1;
-    }
-
     [Fact]
     public void HeartsShowTheServersCountAndTheCountdownAddsOneAtZero()
     {
@@ -69,7 +25,7 @@ public class MainHomeTests : GameTest
     [Fact]
     public void RankingRowsShowRankNickScoreAndMarkTheOwnRow()
     {
-        LogIn("tester", "1234");
+        LogIn();
         string shown = Run("show");
         Assert.Contains("ulHeartMax (0,0): MAX", shown);
         Assert.Contains("RankItem0/usNum_0 (-222,200): [no1_p]", shown);
@@ -85,7 +41,7 @@ public class MainHomeTests : GameTest
     [Fact]
     public void ItemPickerPutsItemsInSlotsWithTheirCostAndTakesThemOut()
     {
-        LogIn("tester", "1234");
+        LogIn();
         Run("click MainHomeInterface OnGameStart");
         Run("wait 0.5");
         string shown = Run("show");
@@ -105,14 +61,6 @@ public class MainHomeTests : GameTest
         Assert.Contains("ulTotalGold (0,0): 1,500", shown);
     }
 
-    static bool WaitFor(Func<bool> cond, float seconds)
-    {
-        for (int i = 0; i < seconds * 30 && !cond(); i++)
-        {
-            Player.Frame();
-        }
-        return cond();
-    }
 
     [Fact]
     public void MissionRoundSpendsAHeartPlaysWithTheItemAndItsResultGoesToTheServer()
@@ -121,7 +69,7 @@ public class MainHomeTests : GameTest
         server.Data("ranking").Find(r => r.Str("id") == "tester").Set("points", 0);
         server.Data("ranking").Find(r => r.Str("id") == "bob").Set("points", 100);
         Account("tester").Set("exp", 299999);
-        LogIn("tester", "1234");
+        LogIn();
         Run("click MainHomeInterface OnGameStart");
         Run("wait 0.5");
         Run("click MainHomeSelectItem OnSelItem_0");
@@ -183,7 +131,7 @@ public class MainHomeTests : GameTest
     [Fact]
     public void GiftBoxReceivesAllWhenThePhoneIsConfirmed()
     {
-        LogIn("tester", "1234");
+        LogIn();
         Assert.Contains("ulGiftBoxCnt (0,0): 2", Run("show"));
         Run("click MainHomeInterface OnGiftBox");
         Run("wait 0.5");
@@ -220,7 +168,7 @@ public class MainHomeTests : GameTest
     [Fact]
     public void ShopAsksTheStoreSceneOnceTheCountryCodeIsKnown()
     {
-        LogIn("tester", "1234");
+        LogIn();
         Player.RegisterScene("Store", () => { });
         Run("click MainHomeInterface OnHeartPlus");
         Run("wait 0.5");
@@ -233,7 +181,7 @@ public class MainHomeTests : GameTest
     public void ShopShowsTheStoreFailedMessageWithoutACountryCode()
     {
         server.Data("countries").Clear();
-        LogIn("tester", "1234");
+        LogIn();
         Run("click MainHomeInterface OnChangeShopScene");
         Run("wait 0.5");
         Assert.Contains("PANMsgBox/ulMsg (0,0): " + LTEXTMSG.get(LTEXTMSGIDX.IAP_FAILED_LOAD_STORE), Run("show"));
@@ -252,7 +200,7 @@ public class MainHomeTests : GameTest
     [Fact]
     public void EscapeOpensTheExitDialog()
     {
-        LogIn("tester", "1234");
+        LogIn();
         Run("key Escape");
         Assert.Contains("PANExit/lMsg (0,0): " + LTEXTUI.get(LTEXTUIIDX.EXIT_T_EXITCONFIRM), Run("show"));
     }

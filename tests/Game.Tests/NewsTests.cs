@@ -7,7 +7,7 @@ using Xunit;
 /// <summary>
 /// The news and events board (data.txt: two English news items and one event).
 /// </summary>
-public class NewsTests : PortalTest
+public class NewsTests : ServerTest
 {
     [Fact]
     public void NewsShowsTheFirstItemWithAMarkerPerItemAndLeftRightWrapAround()

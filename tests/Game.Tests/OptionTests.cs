@@ -5,7 +5,7 @@ using Xunit;
 /// The options and my-info screens (data.txt: version 1.0.1 is in the store; bob's phone is not
 /// confirmed).
 /// </summary>
-public class OptionTests : PortalTest
+public class OptionTests : ServerTest
 {
     [Fact]
     public void OptionsShowVersionSwitchesVolumeSupportAndBlinkTheNewVersionMark()

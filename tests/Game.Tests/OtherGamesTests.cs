@@ -4,7 +4,7 @@ using Xunit;
 /// <summary>
 /// The other games (data.txt: three games, two of them open, with icons of 2, 3 and 4 pixels).
 /// </summary>
-public class OtherGamesTests : PortalTest
+public class OtherGamesTests : ServerTest
 {
     [Fact]
     public void OtherGamesListEveryAppWithItsIconAndClearTheNewMark()

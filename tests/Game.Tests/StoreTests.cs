@@ -1,63 +1,28 @@
-extern alias server;
 using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
-using StubServer = server::GameServer.Server;
 
 /// <summary>
 /// The store, reached after a login through the login window and the main home's buttons, against
 /// the stand-in servers started here (data.txt: tester has 1,000 cash and 50,000 coins, bob none; the
 /// shop's rows and SMS offers; 127.0.0.1 is at home, VN).
 /// </summary>
-public class StoreTests : GameTest
+public class StoreTests : ServerTest
 {
-    readonly StubServer server = StubServer.Start(0, 0);
-    readonly StringWriter log = new StringWriter();
-
-    public StoreTests()
-    {
-        Environment.SetEnvironmentVariable("GAME_WEB_URL", "http://127.0.0.1:" + server.WebPort + "/");
-        ServerSetProcess.bChecked = false;
-        gPTBuffer.countryCode = string.Empty;
-    }
-
-    public override void Dispose()
-    {
-        base.Dispose();
-        server.Stop();
-    }
-
-    server::GameServer.Record Account(string id)
-    {
-        return server.FindAccount(id);
-    }
-
     /// <summary>
     /// Logged in, in the store through the main home's button (the bottom bar's store: the cash
     /// page; the hearts' plus: the heart page).
     /// </summary>
     string Store(string id, string password, string button = "PANEL_LayerBottom OnStore")
     {
-        Boot();
-        Player.Out = log;
-        Run("click LoginInterface OnLogin");
-        Run("wait 0.5");
-        Run("click LoginInterface OnLogin");
-        Run("type PANLogin.uiID " + id);
-        Run("type PANLogin.uiPW " + password);
-        Run("click PANLogin OnOK");
-        Run("wait 1.5");
+        LogIn(id, password);
         Run("click " + button);
         Run("wait 1");
         Assert.Equal("Store", Application.loadedLevelName);
         return Run("show");
     }
 
-    static int Count(string text, string part)
-    {
-        return text.Split(part).Length - 1;
-    }
 
     [Fact]
     public void ShopListShowsEachRowsItemAmountAndPriceAndTheCashAndCoins()

@@ -6,18 +6,17 @@ using Xunit;
 using StubServer = server::GameServer.Server;
 
 /// <summary>
-/// The portal screens' tests: the stand-in servers started here, a login through the login window, and
-/// what the game printed (OpenURL, the phone's calls).
+/// The tests against the stand-in servers started here: a login through the login window, and what the
+/// game printed (OpenURL, the phone's calls).
 /// </summary>
-public abstract class PortalTest : GameTest
+public abstract class ServerTest : GameTest
 {
-    protected readonly StubServer server = StubServer.Start(0, 0);
+    protected StubServer server = StubServer.Start(0, 0);
     protected readonly StringWriter log = new StringWriter();
 
-    protected PortalTest()
+    protected ServerTest()
     {
         Environment.SetEnvironmentVariable("GAME_WEB_URL", "http://127.0.0.1:" + server.WebPort + "/");
-        ServerSetProcess.bChecked = false;
     }
 
     public override void Dispose()
@@ -54,8 +53,8 @@ public abstract class PortalTest : GameTest
         Assert.Equal(scene, Application.loadedLevelName);
     }
 
-    protected static int Count(string text, string part)
+    protected server::GameServer.Record Account(string id)
     {
-        return text.Split(part).Length - 1;
+        return server.FindAccount(id);
     }
 }
