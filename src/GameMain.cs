@@ -31,6 +31,7 @@ public static class GameMain
         Player.RegisterScene("Option", BuildOption);
         Player.RegisterScene("MyInfo", BuildMyInfo);
         Player.RegisterScene("OtherGames", BuildOtherGames);
+        Player.RegisterScene("Facebook", BuildFacebook);
 
         Keep<AniTickMgr>("AniTickMgr");
         Keep<SOUND>("SOUND");
@@ -38,6 +39,7 @@ public static class GameMain
         Keep<webContryCode>("webContryCode");
         Keep<webAppInfos>("webAppInfos");
         Keep<webChangePassword>("webChangePassword");
+        Keep<JavaCallTest>("JavaCallTest");
 
         Application.LoadLevel(scene);
         Player.Frame();
@@ -298,5 +300,54 @@ public static class GameMain
         other.ugRoot.cellHeight = 120f;
         other.gameObject.SetActive(true);
         PlaceLayerBottom(null);
+    }
+
+    /// <summary>
+    /// The debug scene Facebook (no screen opens it): my name and photo, the friends (left) and the phone's
+    /// contacts (right), both with rows cloned from pfFriendItem (NAME, TEL, a photo; a friend row sends
+    /// OnSelectFriend), the post and invite inputs with their buttons, and the status lines. It uses the kept
+    /// JavaCallTest and AniTickMgr.
+    /// </summary>
+    static void BuildFacebook()
+    {
+        Player.Place<FBUserManager>("FBUserManager");
+        Player.Place<FBPictureManager>("FBPictureManager");
+
+        UIButton row = Player.Prefab<UIButton>("pfFriendItem");
+        row.gameObject.AddComponent<UIButtonMessage>().functionName = "OnSelectFriend";
+        Player.Place<UILabel>("NAME", row.gameObject);
+        Player.Place<UILabel>("TEL", row.gameObject).transform.localPosition = new Vector3(0f, -30f, 0f);
+        Player.Place<UITexture>("PHOTO", row.gameObject).transform.localPosition = new Vector3(-80f, 0f, 0f);
+
+        FacebookMain main = Player.Place<FacebookMain>("FacebookMain", null, false);
+        main.pfFriendItem = row.gameObject;
+        main.utMyPhoto.transform.localPosition = new Vector3(-250f, 420f, 0f);
+        main.ulMyName.transform.localPosition = new Vector3(-170f, 420f, 0f);
+        foreach (UIGrid list in new UIGrid[] { main.upFriends, main.upPhoneBooks })
+        {
+            list.arrangement = UIGrid.Arrangement.Vertical;
+            list.cellHeight = 90f;
+        }
+        main.upFriends.transform.localPosition = new Vector3(-150f, 300f, 0f);
+        main.upPhoneBooks.transform.localPosition = new Vector3(170f, 300f, 0f);
+        main.uiPostMsg.transform.localPosition = new Vector3(-150f, -200f, 0f);
+        main.uiInviteMsg.transform.localPosition = new Vector3(170f, -200f, 0f);
+        FacebookButton(main, "OnPostMsg", "Post", -150f, -250f);
+        FacebookButton(main, "OnInviteMsg", "Invite", 170f, -250f);
+        FacebookButton(main, "OnCLOSE", "Close", 250f, 420f);
+        main.ulMessage.transform.localPosition = new Vector3(0f, -330f, 0f);
+        main.ulDebug.transform.localPosition = new Vector3(0f, -430f, 0f);
+        main.gameObject.SetActive(true);
+    }
+
+    /// <summary>
+    /// A button of the Facebook screen at (x, y): its caption, and the message it sends to FacebookMain.
+    /// </summary>
+    static void FacebookButton(FacebookMain main, string functionName, string caption, float x, float y)
+    {
+        UIButton button = Player.Place<UIButton>(functionName, main.gameObject);
+        button.transform.localPosition = new Vector3(x, y, 0f);
+        ButtonMessage(button, main.gameObject, functionName);
+        Player.Place<UILabel>("Caption", button.gameObject).text = caption;
     }
 }

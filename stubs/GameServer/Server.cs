@@ -77,6 +77,7 @@ namespace GameServer
             InitLogin();
             InitMainHome();
             InitPortal();
+            InitPictures();
         }
 
         public void Stop()

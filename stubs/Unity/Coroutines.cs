@@ -1,5 +1,6 @@
 // Stand-in for Unity 4's coroutine types (YieldInstruction, WaitForSeconds, Coroutine) and WWW,
-// which does its HTTP GET at once, synchronously, so it is done when constructed.
+// which does its HTTP GET at once, synchronously, so it is done when constructed (the Facebook graph's
+// picture addresses are fetched from the stand-in web server: see Facebook.Address).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -96,7 +97,7 @@ namespace UnityEngine
             this.url = url;
             try
             {
-                using (HttpResponseMessage response = http.GetAsync(url).GetAwaiter().GetResult())
+                using (HttpResponseMessage response = http.GetAsync(global::Facebook.Address(url)).GetAwaiter().GetResult())
                 {
                     bytes = response.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
                     if (!response.IsSuccessStatusCode)

@@ -1,5 +1,6 @@
 // Stand-in for Unity 4's static services: Time, Input, KeyCode, Screen, Application, Debug, Resources, Handheld,
-// and the Android bridge (AndroidJavaObject/Class), which prints its calls (RegPushMsg(true) answers a device id).
+// and the Android bridge (AndroidJavaObject/Class), which prints its calls (RegPushMsg(true) answers a device id;
+// GetContactDatas answers the contacts of contacts.txt).
 using System;
 using System.Collections.Generic;
 
@@ -183,7 +184,8 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>The phone's Java side: calls are printed; RegPushMsg(true) answers a device id.</summary>
+    /// <summary>The phone's Java side: calls are printed; RegPushMsg(true) answers a device id; GetContactDatas(callback)
+    /// sends each contact of contacts.txt as "#N:name#P:number" to that method of the GameObject JavaCallTest.</summary>
     public class AndroidJavaObject
     {
         public AndroidJavaObject(string className, params object[] args)
@@ -200,6 +202,14 @@ namespace UnityEngine
                 if (target)
                 {
                     target.SendMessage("SetPushDeviceId", "device-0001");
+                }
+            }
+            if (methodName == "GetContactDatas")
+            {
+                GameObject target = GameObject.Find("JavaCallTest");
+                foreach (Dictionary<string, string> contact in StubData.Records("contacts.txt", "contacts"))
+                {
+                    target.SendMessage((string)args[0], "#N:" + contact["name"] + "#P:" + contact["number"]);
                 }
             }
         }

@@ -64,6 +64,7 @@ namespace UnityEngine
             Input.Reset();
             Random.Reset();
             PlayerPrefs.Forget();
+            global::FacebookManager.Reset();
         }
 
         public static void Frame()
