@@ -28,6 +28,7 @@ public static class GameMain
         Player.RegisterScene("TestGame", BuildTestGame);
         Player.RegisterScene("Friends", BuildFriends);
         Player.RegisterScene("Game", BuildGame);
+        Player.RegisterScene("Store", BuildStore);
         Player.RegisterScene("News", BuildNews);
         Player.RegisterScene("Option", BuildOption);
         Player.RegisterScene("MyInfo", BuildMyInfo);
@@ -62,6 +63,9 @@ public static class GameMain
         return component;
     }
 
+    /// <summary>
+    /// The login screen, its windows and its socket process; the server state is asked as it loads.
+    /// </summary>
     static void BuildLogin()
     {
         Player.Place<LoginInterface>("LoginInterface");
@@ -71,6 +75,11 @@ public static class GameMain
         Player.Place<PANExit>("PANExit");
         Player.Place<PANFindPwd>("PANFindPwd");
         Player.Place<PANEL_QAReconnect>("PANEL_QAReconnect");
+
+        if ( !ServerSetProcess.bChecked )
+        {
+            webServerSet.Instance.Get_ServerState(QA_ACK.NO);
+        }
     }
 
     /// <summary>
@@ -351,6 +360,47 @@ public static class GameMain
         other.ugRoot.cellHeight = 120f;
         other.gameObject.SetActive(true);
         PlaceLayerBottom(null);
+    }
+
+    /// <summary>
+    /// The store: cash and coins, the page's rows (a buy-row prefab in a grid), the heart page, the
+    /// SMS / prepaid-card page and its popups, the buying dialog, the top and bottom bars; the socket
+    /// process, the app-store purchase and the Google billing listener.
+    /// </summary>
+    static void BuildStore()
+    {
+        StoreSocketProcess process = Player.Place<StoreSocketProcess>("StoreSocketProcess");
+        Player.Place<GoogleIABEventListener>("GoogleIABEventListener");
+        Player.Place<StoreAppleIAP>("StoreAppleIAP");
+
+        StoreInterface store = Player.Place<StoreInterface>("Store", null, false);
+        StoreShopBuyItem row = Player.Prefab<StoreShopBuyItem>("BuyItem");
+        row.gameObject.AddComponent<UIButtonMessage>().functionName = "OnBtnBuy";
+        store.pfBuyItem = row.gameObject;
+        store.ugItems.arrangement = UIGrid.Arrangement.Vertical;
+        store.ugItems.cellHeight = 100f;
+        store.gameObject.SetActive(true);
+
+        StoreHeartShop hearts = Player.Place<StoreHeartShop>("StoreHeartShop", null, false);
+        hearts.usHeart = Widgets<UISprite>(hearts.gameObject, "usHeart", 5);
+        hearts.gameObject.SetActive(true);
+
+        StorePPCardSMS sms = Player.Place<StorePPCardSMS>("StorePPCardSMS", null, false);
+        sms.usHeart = Widgets<UISprite>(sms.gameObject, "usHeart", 5);
+        sms.gameObject.SetActive(true);
+
+        PANEL_SmsPop pop = Player.Place<PANEL_SmsPop>("PANEL_SmsPop", null, false);
+        StoreSmsItem offer = Player.Prefab<StoreSmsItem>("SmsItem");
+        offer.gameObject.AddComponent<UIButtonMessage>().functionName = "OnItem";
+        pop.pfSmsItem = offer.gameObject;
+        pop.ugItems.arrangement = UIGrid.Arrangement.Vertical;
+        pop.ugItems.cellHeight = 100f;
+        pop.gameObject.SetActive(true);
+
+        Player.Place<PANEL_PPCard>("PANEL_PPCard");
+        Player.Place<PANConfirm>("PANConfirm");
+        Player.Place<PANEL_LayerTop>("PANEL_LayerTop");
+        PlaceLayerBottom(process.gameObject);
     }
 
     /// <summary>
