@@ -81,6 +81,7 @@ namespace GameServer
             InitStore();
             InitFriends();
             InitPortal();
+            InitPictures();
         }
 
         public void Stop()
