@@ -124,6 +124,11 @@ public class FriendsSocketProcess : MonoBehaviour
   // Update is called once per frame
   void Update () 
   {
+    if (reConnectServer && (reConnectTick -= Time.deltaTime) <= 0.0f)
+    {
+      reConnectServer = false;
+      PANLoading.Instance.EnableWindow(false);
+    }
     if (GameSocket.isActive && bSocketProcessEnable)
     {
       SocketProcess();
@@ -296,8 +301,8 @@ public class FriendsSocketProcess : MonoBehaviour
 
     PANLoading.Instance.EnableShow(LOADING_TYPE.CONNECTING, true);
 
-    // Only records the new server in stMyInfo and raises the reconnect flag with a 0.3 tick. This
-    // method opens no socket itself.
+    // Records the new server where every connect reads it and raises the reconnect flag with a 0.3
+    // tick, after which Update takes the connecting window down. This method opens no socket itself.
     reConnectTick = 0.3f;
     reConnectServer = true;
   }

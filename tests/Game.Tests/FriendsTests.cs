@@ -111,18 +111,17 @@ public class FriendsTests : ServerTest
     }
 
     [Fact]
-    public void AChannelCheckInSendsTheNextRequestToTheChannelsServer()
+    public void AChannelCheckInClosesTheConnectingWindowAndSendsTheNextRequestToTheChannelsServer()
     {
         Friends("tester", "1234");
         Run("type FriendsInterface.uiChannelNo 2");
         Run("click FriendsInterface OnChannelCheckIn");
         Run("wait 0.5");
         Assert.NotEqual(server.GamePort, gPTBuffer.serverPort);
-        Assert.True(PANLoading.Instance.gameObject.activeSelf);
+        Assert.False(PANLoading.Instance.gameObject.activeSelf);
 
         Run("click FriendsInterface OnTabFriends");
         Run("wait 0.5");
-        Assert.False(PANLoading.Instance.gameObject.activeSelf);
         Assert.Contains("FriendsCatalogOfFriends/ugRoot/alice/ulNick (0,0): Alice", Run("show"));
     }
 
