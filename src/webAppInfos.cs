@@ -3,8 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-//  webAppInfos.cs: the web server's list of the maker's games (this one included), asked for at the start;
-//  then each icon is downloaded in turn. Kept across scenes.
+//  webAppInfos.cs: the web server's list of the maker's games (this one included), asked for once the web
+//  server has given its state; then each icon is downloaded in turn. Kept across scenes.
 /// </summary>
 
 public class webAppInfos : MonoBehaviour
@@ -25,9 +25,13 @@ public class webAppInfos : MonoBehaviour
         appList = new List<APP_STATE>();
     }
 
-    void Start()
+    /// <summary>
+    /// Called by webServerSet when the server state has come (also after a failed first try).
+    /// </summary>
+    public void ReqAppInfos()
     {
-        StartCoroutine(ReqAppList());
+        if ( appList.Count == 0 )
+            StartCoroutine(ReqAppList());
     }
 
     /// <summary>

@@ -91,6 +91,7 @@ public class webServerSet : MonoBehaviour
         values.TryGetValue("support_phone", out szUrls[(int)WEBURL.REQ_SUPPORT_PHONENUMBER]);
 
         ServerSetProcess.bChecked = true;
+        webAppInfos.Instance.ReqAppInfos();
     }
 
     public string Get_Url(WEBURL kind)

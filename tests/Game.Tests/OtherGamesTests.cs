@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using Xunit;
 
@@ -24,6 +25,21 @@ public class OtherGamesTests : ServerTest
         }
         Assert.DoesNotContain("usOtherGamesNew", shown);
         Assert.Equal(2, Config.getInt(CONFIGIDX.OTHER_GAMES));
+    }
+
+    [Fact]
+    public void TheListIsAskedWhenTheWebServerAnswersLateAndEachIconIsAttachedAsItArrives()
+    {
+        string url = Environment.GetEnvironmentVariable("GAME_WEB_URL");
+        Environment.SetEnvironmentVariable("GAME_WEB_URL", "http://127.0.0.1:9/");
+        Boot();
+        Environment.SetEnvironmentVariable("GAME_WEB_URL", url);
+        Run("click PANEL_QAReconnect OnTry");
+        Run("scene OtherGames");
+        Run("wait 0.5");
+        OtherGamesItem[] rows = OtherGamesInterface.Instance.ugRoot.GetComponentsInChildren<OtherGamesItem>();
+        Assert.Equal(3, rows.Length);
+        Assert.Equal(4, rows[2].utIcon.mainTexture.width);
     }
 
     [Fact]
