@@ -41,7 +41,7 @@ public static class GameMain
         Keep<webContryCode>("webContryCode");
         Keep<webAppInfos>("webAppInfos");
         Keep<webChangePassword>("webChangePassword");
-        Keep<PANLoading>("PANLoading");
+        Player.Place<UISprite>("usCircle", Keep<PANLoading>("PANLoading").gameObject).spriteName = "img_loading";
         Keep<PANMsgBox>("PANMsgBox");
         Keep<PANEL_ScrollMessage>("PANEL_ScrollMessage");
         Keep<PANEL_NetReconnector>("PANEL_NetReconnector");
@@ -332,6 +332,7 @@ public static class GameMain
         UIButton version = Player.Place<UIButton>("ubVersion", option.gameObject);
         option.usVersionNew.transform.parent = version.transform;
         option.usVersionNew.spriteName = "i_new";
+        option.uslSound.eventReceiver = option.gameObject;
         option.gameObject.SetActive(true);
         PlaceLayerBottom(process.gameObject);
     }

@@ -106,9 +106,29 @@ public class UIInput : MonoBehaviour
     }
 }
 
+/// <summary>A change of the value sends functionName with the value to eventReceiver, as NGUI's.</summary>
 public class UISlider : MonoBehaviour
 {
-    public float sliderValue = 1f;
+    public GameObject eventReceiver;
+    public string functionName = "OnSliderChange";
+    float value = 1f;
+
+    public float sliderValue
+    {
+        get { return value; }
+        set
+        {
+            float v = Math.Clamp(value, 0f, 1f);
+            if (v != this.value)
+            {
+                this.value = v;
+                if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
+                {
+                    eventReceiver.Send(functionName, v, true, false);
+                }
+            }
+        }
+    }
 }
 
 /// <summary>Reposition lays the active children out in cells, in child order, as NGUI's.</summary>

@@ -195,9 +195,16 @@ namespace UnityEngine
             Component c = Holder(part[0]);
             FieldInfo f = c?.GetType().GetField(part[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             UIInput input = f?.GetValue(c) as UIInput;
+            UISlider slider = f?.GetValue(c) as UISlider;
+            float value;
+            if (slider != null && Number(text, out value))
+            {
+                RunFrame(() => slider.sliderValue = value);
+                return;
+            }
             if (input == null)
             {
-                output.WriteLine("type: no UIInput " + target);
+                output.WriteLine("type: no UIInput or UISlider " + target);
                 return;
             }
             RunFrame(() => input.text = text);

@@ -32,8 +32,7 @@ public class OptionTests : ServerTest
     {
         Open("OnOption", "Option");
         AudioSource music = SoundBGM.Instance.GetBGMAudioSource();
-        OptionInterface.Instance.uslSound.sliderValue = 0.25f;
-        Run("click OptionInterface OnSliderChange");
+        Run("type OptionInterface.uslSound 0.25");
         Assert.Equal(250, Config.getInt(CONFIGIDX.OPTION_VOLUME));
         Assert.Equal(0.25f, music.volume);
 
