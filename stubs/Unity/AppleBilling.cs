@@ -6,9 +6,7 @@ using UnityEngine;
 
 public class StoreKitTransaction
 {
-    public string productIdentifier;
     public string transactionIdentifier;
-    public int quantity;
 }
 
 public static class StoreKitManager

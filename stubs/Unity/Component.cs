@@ -121,16 +121,5 @@ namespace UnityEngine
             co.Step();
             return co;
         }
-
-        public void StopAllCoroutines()
-        {
-            foreach (Coroutine co in Player.routines)
-            {
-                if (co.owner == this)
-                {
-                    co.done = true;
-                }
-            }
-        }
     }
 }

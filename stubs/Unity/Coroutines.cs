@@ -4,7 +4,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Net;
 using System.Net.Http;
 using System.Text;
 
@@ -132,11 +131,6 @@ namespace UnityEngine
                 t.LoadImage(bytes);
                 return t;
             }
-        }
-
-        public static string EscapeURL(string s)
-        {
-            return WebUtility.UrlEncode(s);
         }
     }
 }

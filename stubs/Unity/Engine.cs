@@ -51,7 +51,7 @@ namespace UnityEngine
     public static class Input
     {
         internal static readonly HashSet<KeyCode> keysUp = new HashSet<KeyCode>();
-        internal static bool mouseDown, mouseUp, mouseHeld;
+        internal static bool mouseUp;
 
         public static Vector3 mousePosition { get; internal set; }
 
@@ -60,31 +60,20 @@ namespace UnityEngine
             return keysUp.Contains(key);
         }
 
-        public static bool GetMouseButtonDown(int button)
-        {
-            return button == 0 && mouseDown;
-        }
-
         public static bool GetMouseButtonUp(int button)
         {
             return button == 0 && mouseUp;
         }
 
-        public static bool GetMouseButton(int button)
-        {
-            return button == 0 && mouseHeld;
-        }
-
         internal static void EndFrame()
         {
             keysUp.Clear();
-            mouseDown = mouseUp = false;
+            mouseUp = false;
         }
 
         internal static void Reset()
         {
             EndFrame();
-            mouseHeld = false;
             mousePosition = Vector3.zero;
         }
     }

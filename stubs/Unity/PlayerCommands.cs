@@ -58,7 +58,6 @@ namespace UnityEngine
                     break;
                 case "press" when point:
                     Input.mousePosition = new Vector3(x + Screen.width / 2, y + Screen.height / 2, 0f);
-                    Input.mouseDown = Input.mouseHeld = true;
                     RunFrame(() => Press(x, y));
                     break;
                 case "move" when point:
@@ -67,7 +66,6 @@ namespace UnityEngine
                     break;
                 case "release":
                     Input.mouseUp = true;
-                    Input.mouseHeld = false;
                     Frame();
                     break;
                 case "wait" when w.Length == 2 && Number(w[1], out x):

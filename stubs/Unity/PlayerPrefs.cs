@@ -1,5 +1,5 @@
-// Stand-in for Unity 4's PlayerPrefs: kept in the file named by the setting GAME_PREFS (default game-prefs.txt),
-// one "type<TAB>key<TAB>value" line per key (tab, newline and backslash escaped); every change is written at once.
+// Stand-in for Unity 4's PlayerPrefs (the int settings that src keeps): kept in the file named by the setting
+// GAME_PREFS (default game-prefs.txt), one "int<TAB>key<TAB>value" line per key; every change is written at once.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -10,7 +10,7 @@ namespace UnityEngine
 {
     public static class PlayerPrefs
     {
-        static Dictionary<string, object> values;
+        static Dictionary<string, int> values;
 
         static string FilePath
         {
@@ -25,113 +25,46 @@ namespace UnityEngine
 
         public static int GetInt(string key, int defaultValue = 0)
         {
-            return Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-        }
-
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            return Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-        }
-
-        public static string GetString(string key, string defaultValue = "")
-        {
-            return Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
+            return Values.TryGetValue(key, out int i) ? i : defaultValue;
         }
 
         public static void SetInt(string key, int value)
         {
-            Set(key, value);
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            Set(key, value);
-        }
-
-        public static void SetString(string key, string value)
-        {
-            Set(key, value);
-        }
-
-        public static bool HasKey(string key)
-        {
-            return Values.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            Values.Remove(key);
-            Save();
-        }
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
+            Values[key] = value;
             Save();
         }
 
         public static void Save()
         {
             var text = new StringBuilder();
-            foreach (KeyValuePair<string, object> pair in Values)
+            foreach (KeyValuePair<string, int> pair in Values)
             {
-                string type = pair.Value is int ? "int" : pair.Value is float ? "float" : "string";
-                string value = Convert.ToString(pair.Value, CultureInfo.InvariantCulture);
-                text.Append(type).Append('\t').Append(Escape(pair.Key)).Append('\t').Append(Escape(value)).Append('\n');
+                text.Append("int\t").Append(pair.Key).Append('\t').Append(pair.Value.ToString(CultureInfo.InvariantCulture)).Append('\n');
             }
             File.WriteAllText(FilePath, text.ToString());
         }
 
-        static void Set(string key, object value)
-        {
-            Values[key] = value;
-            Save();
-        }
-
-        static Dictionary<string, object> Values
+        static Dictionary<string, int> Values
         {
             get
             {
                 if (values == null)
                 {
-                    values = new Dictionary<string, object>();
+                    values = new Dictionary<string, int>();
                     if (File.Exists(FilePath))
                     {
                         foreach (string line in File.ReadAllLines(FilePath))
                         {
                             string[] part = line.Split('\t');
-                            if (part.Length == 3)
+                            if (part.Length == 3 && part[0] == "int")
                             {
-                                string v = Unescape(part[2]);
-                                values[Unescape(part[1])] = part[0] == "int" ? int.Parse(v, CultureInfo.InvariantCulture)
-                                    : part[0] == "float" ? float.Parse(v, CultureInfo.InvariantCulture) : (object)v;
+                                values[part[1]] = int.Parse(part[2], CultureInfo.InvariantCulture);
                             }
                         }
                     }
                 }
                 return values;
             }
-        }
-
-        static string Escape(string s)
-        {
-            return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r");
-        }
-
-        static string Unescape(string s)
-        {
-            var text = new StringBuilder();
-            for (int i = 0; i < s.Length; i++)
-            {
-                char c = s[i];
-                if (c == '\\' && i + 1 < s.Length)
-                {
-                    c = s[++i];
-                    c = c == 't' ? '\t' : c == 'n' ? '\n' : c == 'r' ? '\r' : c;
-                }
-                text.Append(c);
-            }
-            return text.ToString();
         }
     }
 }

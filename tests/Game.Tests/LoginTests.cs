@@ -37,6 +37,7 @@ public class LoginTests : ServerTest
         server.Stop();
         Boot();
         Run("click LoginInterface OnLogin");
+        Run("wait 0.1");
         string shown = Run("show");
         Assert.Contains("PANEL_ScrollMessage/ulMessage (0,0): " + LTEXTMSG.get(LTEXTMSGIDX.LOGIN_RELOAD_SERVERSET), shown);
         Assert.Contains("PANEL_QAReconnect/ulMessage (0,0): " + LTEXTMSG.get(LTEXTMSGIDX.LOGIN_SVRFAIL_GUESTPLAY), shown);
@@ -46,6 +47,7 @@ public class LoginTests : ServerTest
         server = StubServer.Start(webPort, 0);
         Run("click PANEL_QAReconnect OnTry");
         Run("wait 0.1");
+        Assert.DoesNotContain("PANEL_QAReconnect/", Run("show"));
         Run("click LoginInterface OnLogin");
         Run("type PANLogin.uiID alice");
         Run("type PANLogin.uiPW alice1");
