@@ -233,6 +233,12 @@ public static class GameMain
         scene.usTGo.spriteName = "text_go";
         scene.usTTimeOver.spriteName = "text_timeover";
         scene.usHintMark.spriteName = "hint";
+        scene.usGageBar.spriteName = "gauge_bar";
+        scene.usGageBar.transform.localPosition = new Vector3(0f, -360f, 0f);
+        scene.usTimerBar.spriteName = "time_bar";
+        scene.usTimerBar.transform.localPosition = new Vector3(0f, 390f, 0f);
+        scene.usLast10SecSymbol.spriteName = "last10sec";
+        scene.usLastTitle.spriteName = "text_lastbonus";
         scene.usTimerMin.transform.localPosition = new Vector3(-14f, 420f, 0f);
         scene.usTimerSec.transform.localPosition = new Vector3(14f, 420f, 0f);
         scene.usTReady.gameObject.AddComponent<Animation>();

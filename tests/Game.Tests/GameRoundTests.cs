@@ -112,6 +112,7 @@ public class GameRoundTests : GameTest
         string shown = Player.Command("show");
         Assert.Contains("[num_blockscore_3]", shown);
         Assert.Contains("[score_3]", shown);
+        Assert.Contains("SceneMain/usGageBar (0,-360): [gauge_bar]", shown);
         Assert.True(WaitFor(() => Board.GetMatrixBlockItem(0, 6).transform.localPosition.y > 270f, 1f));
         Assert.True(WaitSettled());
     }
