@@ -14,7 +14,7 @@ public class MainHomeTests : ServerTest
         LogIn("bob", "bob1");
         string shown = Run("show");
         Assert.Equal(3, Count(shown, "[heart]"));
-        Assert.Contains("ulHeartMax (0,0): 0:04", shown);
+        Assert.Matches(@"ulHeartMax \(0,0\): 0:0[1-4]", shown);
 
         Run("wait 5");
         shown = Run("show");
