@@ -12,8 +12,5 @@ public struct stMYINFO
     public bool     bAutoShow;
     public int      nCharacterNum;
     public string   szIp;
-    public string   szPwd;
-    public string   szHostIp;
-    public int      nPort;
     public int      nChannel;
 }
