@@ -1,4 +1,4 @@
-// Stand-in for Unity 4's Component, Behaviour and MonoBehaviour (enabled, Invoke, coroutines).
+// Stand-in for Unity 4's Component, Behaviour and MonoBehaviour (enabled, coroutines).
 using System;
 using System.Collections;
 
@@ -11,12 +11,6 @@ namespace UnityEngine
         public Transform transform
         {
             get { return gameObject.transform; }
-        }
-
-        public override string name
-        {
-            get { return gameObject.name; }
-            set { gameObject.name = value; }
         }
 
         /// <summary>Unity 4's legacy shortcut: the Animation on this object, or null.</summary>
@@ -40,41 +34,16 @@ namespace UnityEngine
             return gameObject.GetComponentInChildren<T>();
         }
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : Component
+        public T[] GetComponentsInChildren<T>() where T : Component
         {
-            return gameObject.GetComponentsInChildren<T>(includeInactive);
-        }
-
-        public void SendMessage(string methodName)
-        {
-            gameObject.SendMessage(methodName);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            gameObject.SendMessage(methodName, value);
+            return gameObject.GetComponentsInChildren<T>();
         }
     }
 
+    /// <summary>src switches only widgets and buttons, which have no OnEnable/OnDisable.</summary>
     public class Behaviour : Component
     {
-        [SerializeField] bool mEnabled = true;
-
-        public bool enabled
-        {
-            get { return mEnabled; }
-            set
-            {
-                if (value != mEnabled)
-                {
-                    mEnabled = value;
-                    if (this is MonoBehaviour b && b.awoken && gameObject.activeInHierarchy)
-                    {
-                        Player.Call(b, value ? "OnEnable" : "OnDisable", null, false);
-                    }
-                }
-            }
-        }
+        public bool enabled = true;
     }
 
     public class MonoBehaviour : Behaviour
@@ -101,19 +70,13 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Calls the method by name after that many seconds of game time.</summary>
-        public void Invoke(string methodName, float time)
-        {
-            Player.invokes.Add(new Player.Pending { owner = this, method = methodName, at = Time.time + time });
-        }
-
         /// <summary>Runs the routine at once up to its first yield, then on from frame to frame.</summary>
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             var co = new Coroutine(this, routine);
             if (!gameObject.activeInHierarchy)
             {
-                Debug.Log("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+                Debug.Log("Coroutine couldn't be started because the the game object '" + gameObject.name + "' is inactive!");
                 co.done = true;
                 return co;
             }

@@ -1,6 +1,7 @@
 // Stand-in for Unity 4's GameObject: components, activation (Awake/OnEnable/OnDisable), SendMessage, destruction.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -16,10 +17,6 @@ namespace UnityEngine
         public GameObject gameObject
         {
             get { return this; }
-        }
-
-        public GameObject() : this("New Game Object")
-        {
         }
 
         public GameObject(string name)
@@ -88,43 +85,30 @@ namespace UnityEngine
 
         public T[] GetComponents<T>() where T : Component
         {
-            var found = new List<T>();
-            Collect(found, false, true);
-            return found.ToArray();
+            return components.OfType<T>().ToArray();
         }
 
         /// <summary>As Unity 4: this object and its children, depth first, active ones only.</summary>
         public T GetComponentInChildren<T>() where T : Component
         {
-            T[] found = GetComponentsInChildren<T>();
-            return found.Length > 0 ? found[0] : null;
+            return GetComponentsInChildren<T>().FirstOrDefault();
         }
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : Component
+        public T[] GetComponentsInChildren<T>() where T : Component
         {
             var found = new List<T>();
-            Collect(found, !includeInactive, false);
+            Collect(found);
             return found.ToArray();
         }
 
-        void Collect<T>(List<T> found, bool activeOnly, bool selfOnly) where T : Component
+        void Collect<T>(List<T> found) where T : Component
         {
-            if (activeOnly && !ActiveChain)
+            if (ActiveChain)
             {
-                return;
-            }
-            foreach (Component c in components)
-            {
-                if (c is T t)
-                {
-                    found.Add(t);
-                }
-            }
-            if (!selfOnly)
-            {
+                found.AddRange(components.OfType<T>());
                 foreach (Transform child in transform.children)
                 {
-                    child.gameObject.Collect(found, activeOnly, false);
+                    child.gameObject.Collect(found);
                 }
             }
         }
@@ -221,20 +205,6 @@ namespace UnityEngine
             }
         }
 
-        internal void RemoveComponent(Component c)
-        {
-            if (c is MonoBehaviour b && b.awoken)
-            {
-                if (b.enabled && activeInHierarchy)
-                {
-                    Player.Call(b, "OnDisable", null, false);
-                }
-                Player.Call(b, "OnDestroy", null, false);
-            }
-            components.Remove(c);
-            Forget(c);
-        }
-
         internal void DestroyNow()
         {
             if (!destroyed)
@@ -249,13 +219,9 @@ namespace UnityEngine
         {
             foreach (Component c in components.ToArray())
             {
-                if (c is MonoBehaviour b && b.awoken)
+                if (c is MonoBehaviour b && b.awoken && active && b.enabled)
                 {
-                    if (active && b.enabled)
-                    {
-                        Player.Call(b, "OnDisable", null, false);
-                    }
-                    Player.Call(b, "OnDestroy", null, false);
+                    Player.Call(b, "OnDisable", null, false);
                 }
             }
             foreach (Transform child in transform)
@@ -263,17 +229,15 @@ namespace UnityEngine
                 child.gameObject.DestroyTree(active && child.gameObject.activeSelf);
             }
             destroyed = true;
-            components.ForEach(Forget);
-            Player.objects.Remove(this);
-        }
-
-        static void Forget(Component c)
-        {
-            c.destroyed = true;
-            if (c is MonoBehaviour b)
+            foreach (Component c in components)
             {
-                Player.behaviours.Remove(b);
+                c.destroyed = true;
+                if (c is MonoBehaviour b)
+                {
+                    Player.behaviours.Remove(b);
+                }
             }
+            Player.objects.Remove(this);
         }
     }
 }

@@ -89,7 +89,7 @@ public class UIButtonMessage : MonoBehaviour
 public class UIInput : MonoBehaviour
 {
     public UILabel label;
-    [SerializeField] string mText = "";
+    string mText = "";
 
     /// <summary>Setting it also shows it on the label.</summary>
     public string text
@@ -172,15 +172,12 @@ public static class NGUITools
     /// <summary>A clone of the prefab (see Object.Instantiate) placed under parent at the origin.</summary>
     public static GameObject AddChild(GameObject parent, GameObject prefab)
     {
-        var go = (GameObject)UnityEngine.Object.Instantiate(prefab);
-        if (go != null && parent != null)
-        {
-            Transform t = go.transform;
-            t.parent = parent.transform;
-            t.localPosition = Vector3.zero;
-            t.localRotation = Quaternion.identity;
-            t.localScale = Vector3.one;
-        }
+        GameObject go = UnityEngine.Object.Instantiate(prefab);
+        Transform t = go.transform;
+        t.parent = parent.transform;
+        t.localPosition = Vector3.zero;
+        t.localRotation = Quaternion.identity;
+        t.localScale = Vector3.one;
         return go;
     }
 }

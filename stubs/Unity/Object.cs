@@ -1,22 +1,15 @@
-// Stand-in for Unity 4's UnityEngine.Object: names, the null test of destroyed objects, Destroy and Instantiate.
+// Stand-in for Unity 4's UnityEngine.Object: names, the null test of destroyed objects, DestroyImmediate and Instantiate.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
 namespace UnityEngine
 {
-    /// <summary>Unity copies a non-public field on Instantiate only when it carries this attribute.</summary>
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute
-    {
-    }
-
     public class Object
     {
         internal bool destroyed;
 
-        public virtual string name { get; set; }
+        public string name { get; set; }
 
         /// <summary>As in Unity, a destroyed object tests false and compares equal to null.</summary>
         public static implicit operator bool(Object o)
@@ -49,56 +42,24 @@ namespace UnityEngine
             return base.GetHashCode();
         }
 
-        public override string ToString()
-        {
-            return name + " (" + GetType().Name + ")";
-        }
-
-        /// <summary>Destroys at the end of the frame (at once when no frame is running).</summary>
-        public static void Destroy(Object obj)
-        {
-            if (obj)
-            {
-                Player.DestroyLater(obj);
-            }
-        }
-
+        /// <summary>src destroys game objects only.</summary>
         public static void DestroyImmediate(Object obj)
         {
-            if (!obj)
-            {
-                return;
-            }
-            if (obj is GameObject go)
-            {
-                go.DestroyNow();
-            }
-            else if (obj is Component c && !(c is Transform))
-            {
-                c.gameObject.RemoveComponent(c);
-            }
-            else
-            {
-                obj.destroyed = true;
-            }
+            ((GameObject)obj).DestroyNow();
         }
 
+        /// <summary>src keeps root game objects only.</summary>
         public static void DontDestroyOnLoad(Object obj)
         {
-            GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
-            if (go)
-            {
-                go.transform.root.gameObject.keep = true;
-            }
+            ((GameObject)obj).keep = true;
         }
 
         /// <summary>
-        /// Deep clone of the object's hierarchy: public and [SerializeField] fields are copied, and references to
-        /// objects or components inside the cloned hierarchy (also in arrays and lists) point to the clone's ones.
+        /// Deep clone of the object's hierarchy: public fields are copied, and references to objects or components
+        /// inside the cloned hierarchy (also in arrays) point to the clone's ones.
         /// </summary>
-        public static Object Instantiate(Object original)
+        public static GameObject Instantiate(GameObject source)
         {
-            GameObject source = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<Object, Object>();
             GameObject clone = CloneTree(source, null, map);
             clone.name = source.name + "(Clone)";
@@ -113,7 +74,7 @@ namespace UnityEngine
             {
                 clone.Activate();
             }
-            return map[original];
+            return clone;
         }
 
         static GameObject CloneTree(GameObject source, Transform parent, Dictionary<Object, Object> map)
@@ -147,12 +108,9 @@ namespace UnityEngine
         {
             for (Type t = from.GetType(); t != typeof(Object); t = t.BaseType)
             {
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
                 {
-                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)))
-                    {
-                        f.SetValue(to, Remap(f.GetValue(from), map));
-                    }
+                    f.SetValue(to, Remap(f.GetValue(from), map));
                 }
             }
         }
@@ -166,18 +124,9 @@ namespace UnityEngine
             if (value is Array array)
             {
                 Array copy = (Array)array.Clone();
-                for (int i = 0; copy.Rank == 1 && i < copy.Length; i++)
+                for (int i = 0; i < copy.Length; i++)
                 {
                     copy.SetValue(Remap(copy.GetValue(i), map), i);
-                }
-                return copy;
-            }
-            if (value is IList list && value.GetType().IsGenericType && value.GetType().GetGenericTypeDefinition() == typeof(List<>))
-            {
-                var copy = (IList)Activator.CreateInstance(value.GetType());
-                foreach (object item in list)
-                {
-                    copy.Add(Remap(item, map));
                 }
                 return copy;
             }

@@ -1,6 +1,5 @@
 // Stand-in for the Unity player (the host): the frame loop, scene loading, messages by name, and scene building.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -9,18 +8,11 @@ using System.Reflection;
 namespace UnityEngine
 {
     /// <summary>
-    /// A frame: Start for behaviours not yet started, Update for the active enabled ones, coroutines, Invoke;
-    /// then at its end the Destroy calls and a pending LoadLevel. Destroy and LoadLevel outside a frame act at once.
+    /// A frame: Start for behaviours not yet started, Update for the active enabled ones, coroutines; then at its
+    /// end a pending LoadLevel. LoadLevel outside a frame acts at once.
     /// </summary>
     public static partial class Player
     {
-        internal struct Pending
-        {
-            public MonoBehaviour owner;
-            public string method;
-            public float at;
-        }
-
         /// <summary>Where Debug.Log, OpenURL and the commands print (Console.Out after Reset).</summary>
         public static TextWriter Out = Console.Out;
         /// <summary>Set by Application.Quit and the quit command.</summary>
@@ -29,9 +21,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         internal static readonly List<Coroutine> routines = new List<Coroutine>();
-        internal static readonly List<Pending> invokes = new List<Pending>();
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-        static readonly List<Object> doomed = new List<Object>();
         static readonly Dictionary<(Type, string), MethodInfo[]> methods = new Dictionary<(Type, string), MethodInfo[]>();
         static string pendingLevel;
         static bool inFrame;
@@ -52,9 +42,7 @@ namespace UnityEngine
             objects.Clear();
             behaviours.Clear();
             routines.Clear();
-            invokes.Clear();
             scenes.Clear();
-            doomed.Clear();
             pendingLevel = null;
             inFrame = false;
             Quitting = false;
@@ -118,14 +106,6 @@ namespace UnityEngine
                     }
                 }
                 routines.RemoveAll(co => co.done);
-                foreach (Pending p in invokes.Where(p => p.at <= Time.time).ToArray())
-                {
-                    invokes.Remove(p);
-                    if (p.owner)
-                    {
-                        Call(p.owner, p.method, null, false);
-                    }
-                }
             }
             finally
             {
@@ -137,29 +117,11 @@ namespace UnityEngine
 
         static void EndOfFrame()
         {
-            while (doomed.Count > 0)
-            {
-                Object[] list = doomed.ToArray();
-                doomed.Clear();
-                foreach (Object o in list)
-                {
-                    Object.DestroyImmediate(o);
-                }
-            }
             if (pendingLevel != null)
             {
                 string level = pendingLevel;
                 pendingLevel = null;
                 LoadNow(level);
-            }
-        }
-
-        internal static void DestroyLater(Object obj)
-        {
-            doomed.Add(obj);
-            if (!inFrame)
-            {
-                EndOfFrame();
             }
         }
 
@@ -193,8 +155,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Calls b's method of that name (private and inherited ones too) with no argument or with value; a returned
-        /// IEnumerator runs as a coroutine. False when b has no such method.
+        /// Calls b's method of that name (private and inherited ones too) with no argument or with value. False when
+        /// b has no such method.
         /// </summary>
         internal static bool Call(MonoBehaviour b, string name, object value, bool hasValue)
         {
@@ -203,11 +165,7 @@ namespace UnityEngine
             {
                 return false;
             }
-            object result = m.Invoke(b, BindingFlags.DoNotWrapExceptions, null, m.GetParameters().Length == 0 ? null : new[] { value }, null);
-            if (result is IEnumerator routine)
-            {
-                b.StartCoroutine(routine);
-            }
+            m.Invoke(b, BindingFlags.DoNotWrapExceptions, null, m.GetParameters().Length == 0 ? null : new[] { value }, null);
             return true;
         }
 

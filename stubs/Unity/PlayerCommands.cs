@@ -129,7 +129,7 @@ namespace UnityEngine
             }
             foreach (Transform child in t)
             {
-                Show(child, path + "/" + child.name, at, output);
+                Show(child, path + "/" + child.gameObject.name, at, output);
             }
         }
 

@@ -40,24 +40,10 @@ namespace UnityEngine
             return children[index];
         }
 
-        /// <summary>The child of that name (or path "a/b"), inactive ones too.</summary>
-        public Transform Find(string name)
-        {
-            Transform t = this;
-            foreach (string part in name.Split('/'))
-            {
-                t = t.children.Find(c => c.name == part);
-                if (t == null)
-                {
-                    return null;
-                }
-            }
-            return t;
-        }
-
+        /// <summary>The child of that name, inactive ones too.</summary>
         public Transform FindChild(string name)
         {
-            return Find(name);
+            return children.Find(c => c.gameObject.name == name);
         }
 
         public void Rotate(Vector3 eulerAngles)
