@@ -37,14 +37,10 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>The keys src reads.</summary>
     public enum KeyCode
     {
-        None = 0,
-        Backspace = 8,
-        Return = 13,
         Escape = 27,
-        Space = 32,
-        Menu = 319,
     }
 
     /// <summary>What the player's typed commands set; the up/down flags last one frame.</summary>
@@ -60,9 +56,10 @@ namespace UnityEngine
             return keysUp.Contains(key);
         }
 
+        /// <summary>src asks for the left button only.</summary>
         public static bool GetMouseButtonUp(int button)
         {
-            return button == 0 && mouseUp;
+            return mouseUp;
         }
 
         internal static void EndFrame()
@@ -100,7 +97,6 @@ namespace UnityEngine
     public enum RuntimePlatform
     {
         OSXEditor = 0,
-        OSXPlayer = 1,
         WindowsPlayer = 2,
         OSXWebPlayer = 3,
         WindowsWebPlayer = 5,
@@ -144,24 +140,17 @@ namespace UnityEngine
     {
         public static void Log(object message)
         {
-            Player.Out.WriteLine(message == null ? "Null" : message.ToString());
+            Player.Out.WriteLine(message ?? "Null");
         }
     }
 
     /// <summary>No assets: a blank placeholder named after the path.</summary>
     public static class Resources
     {
-        /// <summary>A blank AudioClip: sounds are the only assets the game loads by path alone.</summary>
+        /// <summary>A blank AudioClip: sounds are the only assets the game loads.</summary>
         public static Object Load(string path)
         {
             return new AudioClip { name = path };
-        }
-
-        public static Object Load(string path, Type type)
-        {
-            var o = (Object)Activator.CreateInstance(type);
-            o.name = path;
-            return o;
         }
     }
 
@@ -177,25 +166,17 @@ namespace UnityEngine
     /// sends each contact of contacts.txt as "#N:name#P:number" to that method of the GameObject JavaCallTest.</summary>
     public class AndroidJavaObject
     {
-        public AndroidJavaObject(string className, params object[] args)
-        {
-        }
-
         public void Call(string methodName, params object[] args)
         {
             Player.Out.WriteLine("AndroidJavaObject.Call: " + methodName + "(" + string.Join(", ", args) + ")");
-            // Registering for push messages answers the phone's device id to the GameObject JavaCallTest.
-            if (methodName == "RegPushMsg" && args.Length == 1 && Equals(args[0], true))
+            GameObject target = GameObject.Find("JavaCallTest");
+            // Registering for push messages answers the phone's device id.
+            if (methodName == "RegPushMsg" && Equals(args[0], true))
             {
-                GameObject target = GameObject.Find("JavaCallTest");
-                if (target)
-                {
-                    target.SendMessage("SetPushDeviceId", "device-0001");
-                }
+                target.SendMessage("SetPushDeviceId", "device-0001");
             }
             if (methodName == "GetContactDatas")
             {
-                GameObject target = GameObject.Find("JavaCallTest");
                 foreach (Dictionary<string, string> contact in StubData.Records("contacts.txt", "contacts"))
                 {
                     target.SendMessage((string)args[0], "#N:" + contact["name"] + "#P:" + contact["number"]);
@@ -206,14 +187,14 @@ namespace UnityEngine
 
     public class AndroidJavaClass : AndroidJavaObject
     {
-        public AndroidJavaClass(string className) : base(className)
+        public AndroidJavaClass(string className)
         {
         }
 
-        /// <summary>A static field of the Java class; an object field (e.g. "currentActivity") is a new AndroidJavaObject.</summary>
+        /// <summary>src reads only the object field "currentActivity": a new AndroidJavaObject.</summary>
         public T GetStatic<T>(string fieldName)
         {
-            return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(fieldName) : default(T);
+            return (T)(object)new AndroidJavaObject();
         }
     }
 }

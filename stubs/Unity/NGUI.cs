@@ -106,11 +106,10 @@ public class UIInput : MonoBehaviour
     }
 }
 
-/// <summary>A change of the value sends functionName with the value to eventReceiver, as NGUI's.</summary>
+/// <summary>A change of the value sends OnSliderChange (NGUI's default functionName) with the value to eventReceiver.</summary>
 public class UISlider : MonoBehaviour
 {
     public GameObject eventReceiver;
-    public string functionName = "OnSliderChange";
     float value = 1f;
 
     public float sliderValue
@@ -122,46 +121,35 @@ public class UISlider : MonoBehaviour
             if (v != this.value)
             {
                 this.value = v;
-                if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
+                if (eventReceiver != null)
                 {
-                    eventReceiver.Send(functionName, v, true, false);
+                    eventReceiver.Send("OnSliderChange", v, true, false);
                 }
             }
         }
     }
 }
 
-/// <summary>Reposition lays the active children out in cells, in child order, as NGUI's.</summary>
+/// <summary>Reposition lays the active children out in one column, in child order, as NGUI's vertical grid
+/// (src's grids are all vertical, one column).</summary>
 public class UIGrid : MonoBehaviour
 {
     public enum Arrangement
     {
-        Horizontal,
         Vertical,
     }
 
-    public Arrangement arrangement = Arrangement.Horizontal;
-    public int maxPerLine;
-    public float cellWidth = 200f;
+    public Arrangement arrangement;
     public float cellHeight = 200f;
 
     public void Reposition()
     {
-        int x = 0, y = 0;
+        int y = 0;
         foreach (Transform t in transform)
         {
-            if (!t.gameObject.activeSelf)
+            if (t.gameObject.activeSelf)
             {
-                continue;
-            }
-            float depth = t.localPosition.z;
-            t.localPosition = arrangement == Arrangement.Horizontal
-                ? new Vector3(cellWidth * x, -cellHeight * y, depth)
-                : new Vector3(cellWidth * y, -cellHeight * x, depth);
-            if (++x >= maxPerLine && maxPerLine > 0)
-            {
-                x = 0;
-                ++y;
+                t.localPosition = new Vector3(0f, -cellHeight * y++, t.localPosition.z);
             }
         }
     }
