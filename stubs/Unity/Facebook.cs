@@ -82,14 +82,9 @@ public class Facebook
 
     int nPosts;
 
-    /// <summary>"me": the [me] record of facebook.txt; any other path is refused.</summary>
+    /// <summary>"me" (the only path src asks): the [me] record of facebook.txt.</summary>
     public void graphRequest(string graphPath, Action<string, object> completionHandler)
     {
-        if (graphPath != "me")
-        {
-            completionHandler("unknown path " + graphPath, null);
-            return;
-        }
         completionHandler(null, Table(StubData.Records("facebook.txt", "me")[0]));
     }
 

@@ -42,24 +42,9 @@ public static class GoogleIAB
 }
 
 /// <summary>
-/// Keeps the purchases made (purchasesList) until the game consumes them.
+/// Keeps the purchases made (purchasesList) until the game consumes them: none, as nothing is paid.
 /// </summary>
 public class GoogleIABEventListener : MonoBehaviour
 {
     public static List<GooglePurchase> purchasesList = new List<GooglePurchase>();
-
-    void OnEnable()
-    {
-        GoogleIABManager.purchaseSucceededEvent += purchaseSucceededEvent;
-    }
-
-    void OnDisable()
-    {
-        GoogleIABManager.purchaseSucceededEvent -= purchaseSucceededEvent;
-    }
-
-    void purchaseSucceededEvent(GooglePurchase purchase)
-    {
-        purchasesList.Add(purchase);
-    }
 }

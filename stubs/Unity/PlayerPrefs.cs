@@ -1,5 +1,5 @@
 // Stand-in for Unity 4's PlayerPrefs (the int settings that src keeps): kept in the file named by the setting
-// GAME_PREFS (default game-prefs.txt), one "int<TAB>key<TAB>value" line per key; every change is written at once.
+// GAME_PREFS (default game-prefs.txt), one "key<TAB>value" line per key; every change is written at once.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -39,7 +39,7 @@ namespace UnityEngine
             var text = new StringBuilder();
             foreach (KeyValuePair<string, int> pair in Values)
             {
-                text.Append("int\t").Append(pair.Key).Append('\t').Append(pair.Value.ToString(CultureInfo.InvariantCulture)).Append('\n');
+                text.Append(pair.Key).Append('\t').Append(pair.Value.ToString(CultureInfo.InvariantCulture)).Append('\n');
             }
             File.WriteAllText(FilePath, text.ToString());
         }
@@ -56,10 +56,7 @@ namespace UnityEngine
                         foreach (string line in File.ReadAllLines(FilePath))
                         {
                             string[] part = line.Split('\t');
-                            if (part.Length == 3 && part[0] == "int")
-                            {
-                                values[part[1]] = int.Parse(part[2], CultureInfo.InvariantCulture);
-                            }
+                            values[part[0]] = int.Parse(part[1], CultureInfo.InvariantCulture);
                         }
                     }
                 }
