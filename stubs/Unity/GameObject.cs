@@ -75,12 +75,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() where T : Component
         {
-            return (T)GetComponent(typeof(T));
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return components.Find(c => type.IsInstanceOfType(c));
+            return components.OfType<T>().FirstOrDefault();
         }
 
         public T[] GetComponents<T>() where T : Component

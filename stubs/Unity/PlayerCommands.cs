@@ -172,17 +172,12 @@ namespace UnityEngine
             RunFrame(() => c.gameObject.SendMessage(methodName, value));
         }
 
-        /// <summary>The argument as the parameter's type; a GameObject or component is found by its object's name.</summary>
+        /// <summary>The argument as the parameter's type; a GameObject is found by its name (active ones first).</summary>
         static object ToParameter(string arg, System.Type type)
         {
-            if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+            if (type == typeof(GameObject))
             {
-                GameObject go = objects.Where(o => o.name == arg).OrderBy(o => o.activeInHierarchy ? 0 : 1).FirstOrDefault();
-                return type == typeof(GameObject) || go == null ? go : (object)go.GetComponent(type);
-            }
-            if (type.IsEnum)
-            {
-                return Enum.Parse(type, arg, true);
+                return objects.Where(o => o.name == arg).OrderBy(o => o.activeInHierarchy ? 0 : 1).FirstOrDefault();
             }
             return Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
         }
