@@ -45,29 +45,16 @@ namespace GameServer
                 {
                     continue;
                 }
-                if (line.StartsWith("[") && line.EndsWith("]"))
+                if (line.StartsWith("["))
                 {
-                    string name = line.Substring(1, line.Length - 2);
-                    if (!sections.TryGetValue(name, out current))
-                    {
-                        current = new List<Record>();
-                        sections[name] = current;
-                    }
+                    current = sections[line.Trim('[', ']')] = new List<Record>();
                     continue;
-                }
-                if (current == null)
-                {
-                    throw new InvalidDataException(path + ": record before any [section]: " + line);
                 }
                 Record r = new Record();
                 foreach (string field in line.Split('|'))
                 {
                     int eq = field.IndexOf('=');
-                    if (eq <= 0)
-                    {
-                        throw new InvalidDataException(path + ": field without key=value: " + field);
-                    }
-                    r[field.Substring(0, eq).Trim()] = field.Substring(eq + 1).Trim();
+                    r[field.Substring(0, eq)] = field.Substring(eq + 1);
                 }
                 current.Add(r);
             }

@@ -55,14 +55,12 @@ namespace GameServer
             client.ReceiveTimeout = 30000;
             using (NetworkStream stream = new NetworkStream(client))
             {
+                // "GET <target> HTTP/1.1", then the headers up to an empty line (the game sends only GETs).
                 StreamReader reader = new StreamReader(stream, Encoding.ASCII);
-                string first = reader.ReadLine();
-                string line;
-                while ((line = reader.ReadLine()) != null && line.Length > 0)
+                string target = reader.ReadLine().Split(' ')[1];
+                while (reader.ReadLine().Length > 0)
                 {
                 }
-                string[] parts = (first ?? string.Empty).Split(' ');
-                string target = parts.Length > 1 ? parts[1] : "/";
                 int qm = target.IndexOf('?');
                 string path = (qm < 0 ? target : target.Substring(0, qm)).TrimStart('/');
                 Dictionary<string, string> query = new Dictionary<string, string>();
@@ -71,9 +69,7 @@ namespace GameServer
                     foreach (string pair in target.Substring(qm + 1).Split('&'))
                     {
                         int eq = pair.IndexOf('=');
-                        string key = eq < 0 ? pair : pair.Substring(0, eq);
-                        string value = eq < 0 ? string.Empty : pair.Substring(eq + 1);
-                        query[Uri.UnescapeDataString(key.Replace('+', ' '))] = Uri.UnescapeDataString(value.Replace('+', ' '));
+                        query[pair.Substring(0, eq)] = Uri.UnescapeDataString(pair.Substring(eq + 1));
                     }
                 }
 
@@ -84,11 +80,11 @@ namespace GameServer
                 Func<Dictionary<string, string>, byte[]> fileHandler;
                 lock (this)
                 {
-                    if (parts[0] == "GET" && webPaths.TryGetValue(path, out handler))
+                    if (webPaths.TryGetValue(path, out handler))
                     {
                         answer = handler(query);
                     }
-                    else if (parts[0] == "GET" && webFiles.TryGetValue(path, out fileHandler))
+                    else if (webFiles.TryGetValue(path, out fileHandler))
                     {
                         file = fileHandler(query);
                     }

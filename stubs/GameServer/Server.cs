@@ -58,12 +58,12 @@ namespace GameServer
         private TcpListener gameListener;
 
         /// <summary>
-        /// Starts both servers on 127.0.0.1 (port 0 = a free port; see WebPort/GamePort).
-        /// dataFile defaults to data.txt beside the program.
+        /// Starts both servers on 127.0.0.1 (port 0 = a free port; see WebPort/GamePort), seeded from data.txt
+        /// beside the program.
         /// </summary>
-        public static Server Start(int webPort = 18080, int gamePort = 18081, string dataFile = null)
+        public static Server Start(int webPort = 18080, int gamePort = 18081)
         {
-            Server s = new Server(dataFile ?? Path.Combine(AppContext.BaseDirectory, "data.txt"));
+            Server s = new Server(Path.Combine(AppContext.BaseDirectory, "data.txt"));
             s.StartWeb(webPort);
             s.gameListener = new TcpListener(IPAddress.Loopback, gamePort);
             s.gameListener.Start();
@@ -182,21 +182,10 @@ namespace GameServer
             {
                 try
                 {
-                    Action<Request> handler;
-                    if (!handlers.TryGetValue(q.nID, out handler))
-                    {
-                        throw new Refusal(1, "Unknown request " + q.nID + ".");
-                    }
-                    handler(q);
+                    handlers[q.nID](q);
                 }
-                catch (Exception e)
+                catch (Refusal r)
                 {
-                    Refusal r = e as Refusal;
-                    if (r == null)
-                    {
-                        Log.WriteLine("GameServer: " + (IK)q.nID + " failed: " + e);
-                        r = new Refusal(1, "Bad request " + q.nID + ".");
-                    }
                     q.replies.Clear();
                     ByteBuffer err = q.Reply((int)IK.REQERR);
                     PKMAKER.make_Long(err, q.nID);
@@ -259,24 +248,15 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The console program: both servers on GAME_WEB_PORT / GAME_SERVER_PORT until Ctrl+C (or the
-        /// process is ended), or until standard input closes when it is a pipe.
+        /// The console program: both servers on GAME_WEB_PORT / GAME_SERVER_PORT until Ctrl+C or the process
+        /// is ended.
         /// </summary>
         public static void Main(string[] args)
         {
             Server s = Start(EnvInt("GAME_WEB_PORT", 18080), EnvInt("GAME_SERVER_PORT", 18081));
             s.Log = Console.Out;
             Console.WriteLine("GameServer: web http://127.0.0.1:" + s.WebPort + "/  game 127.0.0.1:" + s.GamePort);
-            ManualResetEventSlim done = new ManualResetEventSlim();
-            Console.CancelKeyPress += (o, e) => { e.Cancel = true; done.Set(); };
-            // Only a pipe on standard input ends the server: a background start has /dev/null or a terminal there.
-            string stdin = new FileInfo("/proc/self/fd/0").LinkTarget;
-            if (stdin != null && stdin.StartsWith("pipe:"))
-            {
-                Background(() => { while (Console.In.Read() >= 0) { } done.Set(); });
-            }
-            done.Wait();
-            s.Stop();
+            Thread.Sleep(Timeout.Infinite);
         }
     }
 }
