@@ -44,17 +44,6 @@ namespace GameServer
             }
         }
 
-        /// <summary>The account with that id; refused when there is none.</summary>
-        private Record User(string id)
-        {
-            Record a = FindAccount(id);
-            if (a == null)
-            {
-                throw new Refusal(1, "There is no user " + id + ".");
-            }
-            return a;
-        }
-
         private bool IsFriend(string id, string friend)
         {
             return Data("friends").Exists(f => f.Str("id") == id && f.Str("friend") == friend);
@@ -80,7 +69,7 @@ namespace GameServer
             foreach (Record f in friends)
             {
                 Record online = Data("online").Find(o => o.Str("id") == f.Str("friend"));
-                WriteProfile(r, User(f.Str("friend")));
+                WriteProfile(r, FindAccount(f.Str("friend")));
                 PKMAKER.make_Long(r, online == null ? 0 : 1);
                 PKMAKER.make_String(r, online == null ? "0" : online.Str("game"));
             }
@@ -108,7 +97,7 @@ namespace GameServer
                 PKMAKER.make_Long(r, 0);                    // nHMSGIDX
                 PKMAKER.make_Long(r, m.Int("idx"));         // nLMSGIDX
                 PKMAKER.make_Long(r, 0);                    // nMSGTYPE: text
-                WriteProfile(r, User(m.Str("from")));
+                WriteProfile(r, FindAccount(m.Str("from")));
                 PKMAKER.make_String(r, m.Str("msg"));
                 PKMAKER.make_String(r, m.Str("date"));
             }
@@ -121,7 +110,7 @@ namespace GameServer
         private void SendMessage(Request q)
         {
             Record account = MainHomeAccount(q);
-            Record to = User(PKMAKER.get_String(q.body));
+            Record to = FindAccount(PKMAKER.get_String(q.body));
             PKMAKER.get_String(q.body);                     // szTONICK
             PKMAKER.get_Long(q.body);                       // nMSGTYPE
             string msg = PKMAKER.get_String(q.body);
@@ -147,7 +136,7 @@ namespace GameServer
         private void UserInfoReq(Request q)
         {
             Record account = MainHomeAccount(q);
-            Record user = User(PKMAKER.get_String(q.body));
+            Record user = FindAccount(PKMAKER.get_String(q.body));
             ByteBuffer r = q.Reply((int)IK.INFO_USERINFOREQ);
             PKMAKER.make_Long(r, IsFriend(account.Str("id"), user.Str("id")) ? 1 : 0);
             WriteProfile(r, user);
@@ -164,7 +153,7 @@ namespace GameServer
             PKMAKER.make_Long(r, blocks.Count);
             foreach (Record b in blocks)
             {
-                WriteProfile(r, User(b.Str("blocked")));
+                WriteProfile(r, FindAccount(b.Str("blocked")));
                 PKMAKER.make_Long(r, 0);                    // stFRIENDTYPE
                 PKMAKER.make_Long(r, 0);                    // nHIDX
                 PKMAKER.make_Long(r, b.Int("idx"));         // nLIDX
@@ -180,7 +169,7 @@ namespace GameServer
         {
             Record account = MainHomeAccount(q);
             PKMAKER.get_Long(q.body);                       // nISFRIEND
-            Record user = User(PKMAKER.get_String(q.body));
+            Record user = FindAccount(PKMAKER.get_String(q.body));
             PKMAKER.get_String(q.body);                     // szNICK
             int type = PKMAKER.get_Long(q.body);            // stFRIENDTYPE
             int hIdx = PKMAKER.get_Long(q.body);
@@ -250,7 +239,7 @@ namespace GameServer
         private void SendUserLike(Request q)
         {
             Record account = MainHomeAccount(q);
-            Record user = User(PKMAKER.get_String(q.body));
+            Record user = FindAccount(PKMAKER.get_String(q.body));
             bool done = !Data("likes").Exists(l => l.Str("from") == account.Str("id") && l.Str("to") == user.Str("id"));
             if (done)
             {

@@ -13,19 +13,13 @@ namespace GameServer
         }
 
         /// <summary>
-        /// S_INFO_CONNECTREQ (szID, szSID = password, nDEVICETYPE, szGAMECODE, szVERSION, szPROVIDEID,
-        /// nLANG) → R_INFO_CONNECTREQ: notice info (the client's IP), options, weekly ranking.
+        /// S_INFO_CONNECTREQ (szID, szSID = password, then what the stand-in does not read) →
+        /// R_INFO_CONNECTREQ: notice info (the client's IP), options, weekly ranking.
         /// </summary>
         private void ConnectReq(Request q)
         {
             string id = PKMAKER.get_String(q.body);
             string password = PKMAKER.get_String(q.body);
-            PKMAKER.get_Long(q.body);       // nDEVICETYPE
-            PKMAKER.get_String(q.body);     // szGAMECODE
-            PKMAKER.get_String(q.body);     // szVERSION
-            PKMAKER.get_String(q.body);     // szPROVIDEID
-            PKMAKER.get_Long(q.body);       // nLANG
-
             Record account = FindAccount(id);
             if (account == null || account.Str("password") != password)
             {
@@ -35,45 +29,30 @@ namespace GameServer
             ByteBuffer r = q.Reply((int)IK.CONNECTREQ);
             PKMAKER.make_String(r, q.szIP);                     // stNOTICEINFO
             PKMAKER.make_Long(r, account.Int("phone"));         // stMYOPTION.nISCONFIRMPHONENUM
-            WriteRanking(r, Ranking());
+            WriteRanking(r);
+        }
+
+        /// <summary>The account's weekly points: its [ranking] points, 0 when absent.</summary>
+        private long Points(Record account)
+        {
+            Record week = Data("ranking").Find(p => p.Str("id") == account.Str("id"));
+            return week == null ? 0 : week.Long("points");
         }
 
         /// <summary>
-        /// The weekly ranking: every account with its [ranking] points (0 when absent), best first.
+        /// The weekly ranking as a list of stINFO_RANKINFO (count, then per row in its field order): every
+        /// account, best points first.
         /// </summary>
-        private List<Record> Ranking()
+        private void WriteRanking(ByteBuffer r)
         {
-            Dictionary<string, long> points = new Dictionary<string, long>();
-            foreach (Record r in Data("ranking"))
-            {
-                points[r.Str("id")] = r.Long("points");
-            }
-            List<Record> list = new List<Record>();
-            foreach (Record a in Data("accounts"))
-            {
-                Record row = new Record();
-                row.Set("id", a.Str("id"));
-                row.Set("nick", a.Str("nick"));
-                row.Set("photo", a.Str("photo"));
-                row.Set("sex", a.Int("sex"));
-                row.Set("phone", a.Int("phone"));
-                long p;
-                row.Set("points", points.TryGetValue(a.Str("id"), out p) ? p : 0);
-                list.Add(row);
-            }
-            list.Sort((x, y) => x.Long("points") != y.Long("points")
-                ? y.Long("points").CompareTo(x.Long("points"))
+            List<Record> rows = new List<Record>(Data("accounts"));
+            rows.Sort((x, y) => Points(x) != Points(y)
+                ? Points(y).CompareTo(Points(x))
                 : string.CompareOrdinal(x.Str("id"), y.Str("id")));
-            return list;
-        }
-
-        /// <summary>A list of stINFO_RANKINFO: count, then per row in its field order.</summary>
-        private static void WriteRanking(ByteBuffer r, List<Record> rows)
-        {
             PKMAKER.make_Long(r, rows.Count);
             for (int i = 0; i < rows.Count; i++)
             {
-                long points = rows[i].Long("points");
+                long points = Points(rows[i]);
                 PKMAKER.make_String(r, rows[i].Str("id"));
                 PKMAKER.make_String(r, rows[i].Str("nick"));
                 PKMAKER.make_String(r, rows[i].Str("photo"));
@@ -90,9 +69,8 @@ namespace GameServer
         /// <summary>findpassword?id=X: result=1 and a message when the ID is known, else result=0.</summary>
         private string FindPassword(Dictionary<string, string> query)
         {
-            string id;
-            query.TryGetValue("id", out id);
-            if (id != null && FindAccount(id) != null)
+            string id = query["id"];
+            if (FindAccount(id) != null)
             {
                 return "result=1\nmsg=The password of " + id + " was sent to the account's e-mail address.\n";
             }

@@ -36,17 +36,24 @@ namespace GameServer
             return Data("hearts").Find(r => r.Str("id").Length == 0) ?? new Record();
         }
 
-        /// <summary>Every request here starts with szID, szSID (the password) and nLANG.</summary>
-        private Record MainHomeAccount(Request q)
+        /// <summary>The account of a request's szID and szSID (its password); refused with code 2 (log in again).</summary>
+        private Record Caller(Request q)
         {
             string id = PKMAKER.get_String(q.body);
             string password = PKMAKER.get_String(q.body);
-            PKMAKER.get_Long(q.body);       // nLANG
             Record account = FindAccount(id);
             if (account == null || account.Str("password") != password)
             {
                 throw new Refusal(2, "Please log in again.");
             }
+            return account;
+        }
+
+        /// <summary>Every request after the login starts with szID, szSID (the password) and nLANG.</summary>
+        private Record MainHomeAccount(Request q)
+        {
+            Record account = Caller(q);
+            PKMAKER.get_Long(q.body);       // nLANG
             return account;
         }
 
@@ -95,7 +102,7 @@ namespace GameServer
             WriteHearts(r, a);
             PKMAKER.make_Long(r, HeartRule().Int("reset"));
             PKMAKER.make_Long(r, Data("giftbox").FindAll(g => g.Str("id") == a.Str("id")).Count);
-            WriteRanking(r, Ranking());
+            WriteRanking(r);
         }
 
         /// <summary>S_INFO_PLAYITEMREQ → R_INFO_PLAYITEMREQ: the [playitems].</summary>
@@ -127,13 +134,8 @@ namespace GameServer
             for (int i = 0; i < num; i++)
             {
                 string code = PKMAKER.get_String(q.body);
-                Record item = Data("playitems").Find(p => p.Str("code") == code);
-                if (item == null)
-                {
-                    throw new Refusal(1, "Unknown play item " + code + ".");
-                }
                 codes.Add(code);
-                price += item.Int("price");
+                price += Data("playitems").Find(p => p.Str("code") == code).Int("price");
             }
             ChargeHearts(a);
             if (a.Int("hearts") <= 0)
@@ -168,8 +170,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// S_INFO_GAMERESULT (round index, score, seconds played and paused) → R_INFO_GAMERESULT: a
-        /// better score becomes the week's points; the score adds to the experience, and the level
+        /// S_INFO_GAMERESULT (round index, score, then the seconds played and paused) → R_INFO_GAMERESULT:
+        /// a better score becomes the week's points; the score adds to the experience, and the level
         /// rises each time it reaches level x 100000.
         /// </summary>
         private void GameResult(Request q)
@@ -178,8 +180,6 @@ namespace GameServer
             PKMAKER.get_Long(q.body);                   // nGAMEIDX_H
             int idx = PKMAKER.get_Long(q.body);
             int score = PKMAKER.get_Long(q.body);
-            PKMAKER.get_Long(q.body);                   // nPLAYTIME
-            PKMAKER.get_Long(q.body);                   // nPAUSETIME
             if (idx == 0 || a.Int("round") != idx)
             {
                 throw new Refusal(1, "This round was not started.");
@@ -212,29 +212,22 @@ namespace GameServer
         }
 
         /// <summary>
-        /// S_INFO_GOLDBOXREC (create, index, all) → R_INFO_GOLDBOXREC: create 1 only lists the box;
-        /// else the messages received (all, or the one at index) leave it and add their hearts.
+        /// S_INFO_GOLDBOXREC (create, then a gift index and "all", as the game only lists or takes all) →
+        /// R_INFO_GOLDBOXREC: create 1 only lists the box; else every message leaves it and adds its hearts.
         /// </summary>
         private void GoldBoxRec(Request q)
         {
             Record a = MainHomeAccount(q);
             int create = PKMAKER.get_Long(q.body);
-            int index = PKMAKER.get_Long(q.body);
-            int all = PKMAKER.get_Long(q.body);
             List<Record> box = Data("giftbox").FindAll(g => g.Str("id") == a.Str("id"));
             if (create != 1)
             {
-                if (all != 1 && (index < 0 || index >= box.Count))
-                {
-                    throw new Refusal(1, "No such gift.");
-                }
-                List<Record> taken = all == 1 ? new List<Record>(box) : new List<Record> { box[index] };
-                foreach (Record g in taken)
+                foreach (Record g in box)
                 {
                     a.Set("hearts", a.Int("hearts") + g.Int("hearts"));
                     Data("giftbox").Remove(g);
-                    box.Remove(g);
                 }
+                box.Clear();
             }
 
             ByteBuffer r = q.Reply((int)IK.INFO_GOLDBOXREC);
@@ -250,9 +243,7 @@ namespace GameServer
         /// <summary>countrycode?ip=X: result=1 and the code of [countries], else result=0.</summary>
         private string CountryCode(Dictionary<string, string> query)
         {
-            string ip;
-            query.TryGetValue("ip", out ip);
-            Record c = Data("countries").Find(r => r.Str("ip") == ip);
+            Record c = Data("countries").Find(r => r.Str("ip") == query["ip"]);
             if (c == null)
             {
                 return "result=0\n";

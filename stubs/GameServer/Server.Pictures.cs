@@ -15,9 +15,7 @@ namespace GameServer
         /// <summary>picture?id=&lt;id&gt;: the PNG of [pictures] for that id; none (404) for others.</summary>
         private byte[] Picture(Dictionary<string, string> query)
         {
-            string id;
-            query.TryGetValue("id", out id);
-            Record picture = Data("pictures").Find(p => p.Str("id") == id);
+            Record picture = Data("pictures").Find(p => p.Str("id") == query["id"]);
             return picture == null ? null : Convert.FromBase64String(picture.Str("png"));
         }
     }

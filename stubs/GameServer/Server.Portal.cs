@@ -20,19 +20,6 @@ namespace GameServer
             webFiles["icon"] = AppIcon;
         }
 
-        /// <summary>The account of a request's szID and szSID (its password); refused with code 2 (log in again).</summary>
-        private Record Caller(Request q)
-        {
-            string id = PKMAKER.get_String(q.body);
-            string password = PKMAKER.get_String(q.body);
-            Record account = FindAccount(id);
-            if (account == null || account.Str("password") != password)
-            {
-                throw new Refusal(2, "Please log in again.");
-            }
-            return account;
-        }
-
         /// <summary>S_INFO_NEWSREQ / S_INFO_EVENTREQ (szID, szSID, nLANG) → the section's items in that language.</summary>
         private void NewsList(Request q, string section, IK id)
         {
@@ -54,10 +41,9 @@ namespace GameServer
         /// <summary>S_INFO_MYPAGEREQ (szID, szSID, nLANG, szGAMECODE) → nick, level, coins, cash, weekly points, options.</summary>
         private void MyPage(Request q)
         {
-            Record account = Caller(q);
-            Record rank = Data("ranking").Find(r => r.Str("id") == account.Str("id"));
+            Record account = MainHomeAccount(q);
             long coins = account.Long("coins");
-            long points = rank == null ? 0 : rank.Long("points");
+            long points = Points(account);
             ByteBuffer b = q.Reply((int)IK.INFO_MYPAGEREQ);
             PKMAKER.make_String(b, account.Str("nick"));
             PKMAKER.make_Long(b, account.Int("level"));
@@ -75,14 +61,11 @@ namespace GameServer
         /// </summary>
         private void VersionInfo(Request q)
         {
-            Caller(q);
-            PKMAKER.get_Long(q.body);       // nLANG
+            MainHomeAccount(q);
             string szVersion = PKMAKER.get_String(q.body);
             int dot = szVersion.IndexOf('.');
-            Record latest = Data("version").Find(v => dot > 1 && "S" + v.Str("game") == szVersion.Substring(0, dot));
-            Version mine, last;
-            bool newer = latest != null && Version.TryParse(szVersion.Substring(dot + 1), out mine)
-                && Version.TryParse(latest.Str("latest"), out last) && last > mine;
+            Record latest = Data("version").Find(v => "S" + v.Str("game") == szVersion.Substring(0, dot));
+            bool newer = latest != null && Version.Parse(latest.Str("latest")) > Version.Parse(szVersion.Substring(dot + 1));
             PKMAKER.make_Long(q.Reply((int)IK.VERSIONINFOREQ), newer ? 1 : 0);
         }
 
@@ -92,40 +75,32 @@ namespace GameServer
         /// </summary>
         private void SetPushMessage(Request q)
         {
-            Record account = Caller(q);
-            PKMAKER.get_Long(q.body);       // nLANG
+            Record account = MainHomeAccount(q);
             PKMAKER.get_String(q.body);     // szGAMECODE
             PKMAKER.get_Long(q.body);       // nDEVICETYPE
             int receive = PKMAKER.get_Long(q.body);
             string device = PKMAKER.get_String(q.body);
-            ByteBuffer r = q.Reply((int)IK.SETPUSHMESSAGE);
-            if (receive == 1 && account.Int("phone") != 1)
+            bool refused = receive == 1 && account.Int("phone") != 1;
+            if (!refused)
             {
-                PKMAKER.make_Long(r, 0);
-                PKMAKER.make_Long(r, receive);
-                PKMAKER.make_String(r, "Confirm your phone number to receive push messages.");
-                return;
+                account.Set("push", receive);
+                account.Set("device", device);
             }
-            account.Set("push", receive);
-            account.Set("device", device);
-            PKMAKER.make_Long(r, 1);
+            ByteBuffer r = q.Reply((int)IK.SETPUSHMESSAGE);
+            PKMAKER.make_Long(r, refused ? 0 : 1);
             PKMAKER.make_Long(r, receive);
-            PKMAKER.make_String(r, string.Empty);
+            PKMAKER.make_String(r, refused ? "Confirm your phone number to receive push messages." : string.Empty);
         }
 
         /// <summary>changepassword?id=X&amp;pw=current&amp;newpw=new: result=1 when the current password is right.</summary>
         private string ChangePassword(Dictionary<string, string> query)
         {
-            string id, pw, newpw;
-            query.TryGetValue("id", out id);
-            query.TryGetValue("pw", out pw);
-            query.TryGetValue("newpw", out newpw);
-            Record account = id == null ? null : FindAccount(id);
-            if (account == null || account.Str("password") != pw || string.IsNullOrEmpty(newpw))
+            Record account = FindAccount(query["id"]);
+            if (account == null || account.Str("password") != query["pw"])
             {
                 return "result=0\nmsg=The current password is wrong.\n";
             }
-            account.Set("password", newpw);
+            account.Set("password", query["newpw"]);
             return "result=1\nmsg=Your password was changed.\n";
         }
 
@@ -143,13 +118,10 @@ namespace GameServer
             return sb.ToString();
         }
 
-        /// <summary>icon?code=N: the app's icon (a PNG kept in base64 in [apps]), or null (not found).</summary>
+        /// <summary>icon?code=N (a code of the app list): the app's icon, a PNG kept in base64 in [apps].</summary>
         private byte[] AppIcon(Dictionary<string, string> query)
         {
-            string code;
-            query.TryGetValue("code", out code);
-            Record app = Data("apps").Find(a => a.Str("code") == code);
-            return app == null ? null : Convert.FromBase64String(app.Str("icon"));
+            return Convert.FromBase64String(Data("apps").Find(a => a.Str("code") == query["code"]).Str("icon"));
         }
     }
 }

@@ -1,5 +1,6 @@
 // Part of the stand-in game/web server (stubs/GameServer): the store (shop list, SMS offers, buying
-// with cash or coins, the player's cash, coins and hearts, app-store transactions).
+// with cash or coins, the player's cash, coins and hearts). App-store purchases are never paid (the
+// billing stand-ins), so the game never reports one here.
 using System.Collections.Generic;
 
 namespace GameServer
@@ -12,8 +13,6 @@ namespace GameServer
             handlers[(int)IK.INFO_REFRESMINIUSERINFO] = RefreshMiniUserInfo;
             handlers[(int)IK.INFO_PURCHASINGREQ] = PurchasingReq;
             handlers[(int)IK.INFO_PLAYITEMINFOREQ] = PlayItemInfoReq;
-            handlers[(int)IK.INFO_IABPENDINGCHECK] = IABPendingCheck;
-            handlers[(int)IK.INFO_SAVETRANSACTION] = SaveTransaction;
         }
 
         /// <summary>SHOP_ITEM's numbers of [shop]'s kinds.</summary>
@@ -88,9 +87,9 @@ namespace GameServer
         }
 
         /// <summary>
-        /// S_INFO_PURCHASINGREQ (game code, item code) → R_INFO_PURCHASINGREQ: pays the [shop] row's
-        /// price in cash or coins and adds what it gives. Refused for app-store rows (pay none) and,
-        /// with code 30 (the store then opens its cash page), without enough cash.
+        /// S_INFO_PURCHASINGREQ (game code, item code of a row paid in cash or coins; app-store rows go to
+        /// the billing plug-ins) → R_INFO_PURCHASINGREQ: pays the [shop] row's price and adds what it
+        /// gives. Refused without enough, with code 30 for cash (the store then opens its cash page).
         /// </summary>
         private void PurchasingReq(Request q)
         {
@@ -98,15 +97,7 @@ namespace GameServer
             PKMAKER.get_String(q.body);         // szGAMECODE
             string code = PKMAKER.get_String(q.body);
             Record item = Data("shop").Find(s => s.Str("code") == code);
-            if (item == null)
-            {
-                throw new Refusal(1, "Unknown item " + code + ".");
-            }
             string pay = item.Str("pay");
-            if (pay != "cash" && pay != "coin")
-            {
-                throw new Refusal(1, "This item is sold in the app store.");
-            }
             if (a.Long(ShopKey(pay)) < item.Long("price"))
             {
                 throw new Refusal(pay == "cash" ? 30 : 1, "You do not have enough " + pay + ".");
@@ -120,33 +111,6 @@ namespace GameServer
 
             PKMAKER.make_String(q.Reply((int)IK.INFO_PURCHASINGREQ),
                 "You bought " + buy + " x " + item.Long("count") + ".");
-        }
-
-        /// <summary>
-        /// S_INFO_IABPENDINGCHECK (game code, Google order ids) → R_INFO_IABPENDINGCHECK: the orders
-        /// found paid and credited, to be consumed. The billing stand-in takes no money, so none is.
-        /// </summary>
-        private void IABPendingCheck(Request q)
-        {
-            MainHomeAccount(q);
-            PKMAKER.get_String(q.body);         // szGAMECODE
-            int num = PKMAKER.get_Long(q.body);
-            for (int i = 0; i < num; i++)
-            {
-                Log.WriteLine("GameServer: order " + PKMAKER.get_String(q.body) + " is not paid");
-            }
-            PKMAKER.make_Long(q.Reply((int)IK.INFO_IABPENDINGCHECK), 0);
-        }
-
-        /// <summary>
-        /// S_INFO_SAVETRANSACTION (kind, Apple transaction id): no reply. The billing stand-in takes
-        /// no money, so nothing is credited.
-        /// </summary>
-        private void SaveTransaction(Request q)
-        {
-            MainHomeAccount(q);
-            PKMAKER.get_Long(q.body);           // nTYPE
-            Log.WriteLine("GameServer: transaction " + PKMAKER.get_String(q.body) + " is not paid");
         }
     }
 }
