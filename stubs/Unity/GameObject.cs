@@ -8,7 +8,7 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool activeSelfRaw = true;
+        public bool activeSelf { get; internal set; } = true;
         internal bool keep;         // DontDestroyOnLoad
         internal bool isPrefab;     // Player.Prefab: never active, never updated or shown
 
@@ -26,11 +26,6 @@ namespace UnityEngine
             Player.objects.Add(this);
         }
 
-        public bool activeSelf
-        {
-            get { return activeSelfRaw; }
-        }
-
         public bool activeInHierarchy
         {
             get { return ActiveChain && !transform.root.gameObject.isPrefab && !destroyed; }
@@ -39,15 +34,15 @@ namespace UnityEngine
         /// <summary>Active itself and through its parents (a prefab's own flag aside).</summary>
         internal bool ActiveChain
         {
-            get { return activeSelfRaw && (transform.parent == null || transform.parent.gameObject.ActiveChain); }
+            get { return activeSelf && (transform.parent == null || transform.parent.gameObject.ActiveChain); }
         }
 
         public void SetActive(bool value)
         {
-            if (value != activeSelfRaw)
+            if (value != activeSelf)
             {
                 bool was = activeInHierarchy;
-                activeSelfRaw = value;
+                activeSelf = value;
                 ActiveChanged(was);
             }
         }

@@ -80,7 +80,7 @@ namespace UnityEngine
         static GameObject CloneTree(GameObject source, Transform parent, Dictionary<Object, Object> map)
         {
             var go = new GameObject(source.name);
-            go.activeSelfRaw = source.activeSelf;
+            go.activeSelf = source.activeSelf;
             map[source] = go;
             map[source.transform] = go.transform;
             go.transform.localPosition = source.transform.localPosition;

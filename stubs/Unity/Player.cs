@@ -202,7 +202,7 @@ namespace UnityEngine
         public static T Place<T>(string name, GameObject parent = null, bool active = true) where T : Component
         {
             var go = new GameObject(name);
-            go.activeSelfRaw = false;
+            go.activeSelf = false;
             if (parent != null)
             {
                 go.transform.Attach(parent.transform);
