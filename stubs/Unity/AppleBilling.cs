@@ -18,10 +18,7 @@ public static class StoreKitManager
 
     internal static void Answer(string productIdentifier)
     {
-        if (purchaseFailedEvent != null)
-        {
-            purchaseFailedEvent("Purchase of " + productIdentifier + " failed: not paid.");
-        }
+        purchaseFailedEvent?.Invoke("Purchase of " + productIdentifier + " failed: not paid.");
     }
 }
 

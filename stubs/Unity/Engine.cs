@@ -9,31 +9,16 @@ namespace UnityEngine
     /// <summary>A fixed step of 1/30 s per frame; real time advances by the same step.</summary>
     public static class Time
     {
-        public static int frameCount { get; private set; }
+        internal static int frameCount;
 
         public static float deltaTime
         {
             get { return 1f / 30f; }
         }
 
-        public static float time
-        {
-            get { return (float)(frameCount / 30.0); }
-        }
-
         public static float realtimeSinceStartup
         {
-            get { return time; }
-        }
-
-        internal static void Advance()
-        {
-            frameCount++;
-        }
-
-        internal static void Reset()
-        {
-            frameCount = 0;
+            get { return (float)(frameCount / 30.0); }
         }
     }
 

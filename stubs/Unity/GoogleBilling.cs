@@ -20,10 +20,7 @@ public static class GoogleIABManager
 
     internal static void Answer(string sku)
     {
-        if (purchaseFailedEvent != null)
-        {
-            purchaseFailedEvent("Purchase of " + sku + " failed: not paid.");
-        }
+        purchaseFailedEvent?.Invoke("Purchase of " + sku + " failed: not paid.");
     }
 }
 

@@ -48,7 +48,7 @@ namespace UnityEngine
             Quitting = false;
             Out = Console.Out;
             Application.loadedLevelName = "";
-            Time.Reset();
+            Time.frameCount = 0;
             Input.Reset();
             Random.Reset();
             PlayerPrefs.Forget();
@@ -73,7 +73,7 @@ namespace UnityEngine
         /// <summary>One frame; input (a command's action) is delivered after Start and before Update, as NGUI's.</summary>
         static void RunFrame(Action input)
         {
-            Time.Advance();
+            Time.frameCount++;
             inFrame = true;
             try
             {
