@@ -44,11 +44,6 @@ namespace GameServer
             }
         }
 
-        private bool IsFriend(string id, string friend)
-        {
-            return Data("friends").Exists(f => f.Str("id") == id && f.Str("friend") == friend);
-        }
-
         /// <summary>A stINFO_LISTPROFILE: ID, nickname.</summary>
         private static void WriteProfile(ByteBuffer r, Record account)
         {
@@ -138,7 +133,8 @@ namespace GameServer
             Record account = MainHomeAccount(q);
             Record user = FindAccount(PKMAKER.get_String(q.body));
             ByteBuffer r = q.Reply((int)IK.INFO_USERINFOREQ);
-            PKMAKER.make_Long(r, IsFriend(account.Str("id"), user.Str("id")) ? 1 : 0);
+            PKMAKER.make_Long(r, Data("friends").Exists(f => f.Str("id") == account.Str("id")
+                && f.Str("friend") == user.Str("id")) ? 1 : 0);
             WriteProfile(r, user);
             PKMAKER.make_Long(r, 0);
             PKMAKER.make_Long(r, Data("likes").FindAll(l => l.Str("to") == user.Str("id")).Count);

@@ -33,7 +33,7 @@ namespace GameServer
         /// <summary>[hearts]' rule: max (the most that come back by themselves), reset (seconds between two).</summary>
         private Record HeartRule()
         {
-            return Data("hearts").Find(r => r.Str("id").Length == 0) ?? new Record();
+            return Data("hearts").Find(r => r.Str("id").Length == 0);
         }
 
         /// <summary>The account of a request's szID and szSID (its password); refused with code 2 (log in again).</summary>
@@ -151,7 +151,7 @@ namespace GameServer
             int charge = ChargeHearts(a);
             a.Set("round", ++nLastGameIdx);
 
-            Record mission = Data("mission").Count > 0 ? Data("mission")[0] : new Record();
+            Record mission = Data("mission")[0];
             ByteBuffer r = q.Reply((int)IK.INFO_GAMESTART);
             PKMAKER.make_Long(r, (int)(a.Long("coins") >> 32));      // nCOIN_H
             PKMAKER.make_Long(r, (int)a.Long("coins"));              // nCOIN_L
