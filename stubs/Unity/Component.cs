@@ -1,5 +1,4 @@
 // Stand-in for Unity 4's Component, Behaviour and MonoBehaviour (enabled, coroutines).
-using System;
 using System.Collections;
 
 namespace UnityEngine
