@@ -7,7 +7,7 @@ public abstract class UIWidget : MonoBehaviour
     public Color color = Color.white;
     public int depth;
 
-    public virtual void MakePixelPerfect()
+    public void MakePixelPerfect()
     {
     }
 }
@@ -79,10 +79,7 @@ public class UIButtonMessage : MonoBehaviour
 
     internal void Send()
     {
-        if (!string.IsNullOrEmpty(functionName))
-        {
-            (target != null ? target : gameObject).Send(functionName, gameObject, true, false);
-        }
+        (target != null ? target : gameObject).Send(functionName, gameObject, true, false);
     }
 }
 
@@ -91,22 +88,20 @@ public class UIInput : MonoBehaviour
     public UILabel label;
     string mText = "";
 
-    /// <summary>Setting it also shows it on the label.</summary>
+    /// <summary>Setting it also shows it on the label (every UIInput is placed with one).</summary>
     public string text
     {
         get { return mText; }
         set
         {
             mText = value;
-            if (label != null)
-            {
-                label.text = value;
-            }
+            label.text = value;
         }
     }
 }
 
-/// <summary>A change of the value sends OnSliderChange (NGUI's default functionName) with the value to eventReceiver.</summary>
+/// <summary>A change of the value sends OnSliderChange (NGUI's default functionName) with the value to eventReceiver
+/// (set before the slider's screen wakes).</summary>
 public class UISlider : MonoBehaviour
 {
     public GameObject eventReceiver;
@@ -121,10 +116,7 @@ public class UISlider : MonoBehaviour
             if (v != this.value)
             {
                 this.value = v;
-                if (eventReceiver != null)
-                {
-                    eventReceiver.Send("OnSliderChange", v, true, false);
-                }
+                eventReceiver.Send("OnSliderChange", v, true, false);
             }
         }
     }
