@@ -1,23 +1,10 @@
 /// <summary>
 /// The one list of packet ids. A request goes under the id of its reply. The socket processes'
-/// tables take 4000..5023; the card-room ids (15xx) are those of the server header quoted in the
-/// packets' comments. No UnityEngine: the stand-in server links this file.
+/// tables take 4000..5023; the card-room packets (15xx) keep their ids in their comments. No
+/// UnityEngine: the stand-in server links this file.
 /// </summary>
 public enum IK
 {
-    // card room (CMD_X of the server header)
-    EXIT                    = 1516,
-    RESULTINFO              = 1528,
-    RESULTSUM               = 1531,
-    CURRENTSUN              = 1536,
-    EVENT                   = 1540,
-    CHANGENORMALROOM        = 1546,
-    KICKOUT                 = 1547,
-    CARDINFO                = 1550,
-    EMOTICONSEND            = 1551,
-    EXITBOOTKING            = 1584,
-    GAMESTATEDATA           = 1585,
-
     // connection
     CONNECTED               = 4000,
     INFO_CONNECTED          = 4000,
