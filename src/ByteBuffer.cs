@@ -46,14 +46,10 @@ public class ByteBuffer
     }
 
     /// <summary>
-    /// Takes the next len bytes; reading past what was written is a broken packet.
+    /// Takes the next len bytes.
     /// </summary>
     public byte[] get(int len)
     {
-        if (len < 0 || _nGetPos + len > _nAddPos)
-        {
-            throw new System.IO.EndOfStreamException("ByteBuffer: read of " + len + " bytes at " + _nGetPos + " of " + _nAddPos);
-        }
         byte[] dst = new byte[len];
         System.Array.Copy(m_data, _nGetPos, dst, 0, len);
         _nGetPos += len;

@@ -1,4 +1,3 @@
-using UnityEngine;
 using System.Net.Sockets;
 
 /// <summary>
@@ -34,10 +33,9 @@ public static class GameSocket
             socket.NoDelay = true;
             socket.Connect(ip, port);
         }
-        catch (System.Exception e)
+        catch (System.Exception)
         {
             socket.Close();
-            Debug.Log("GameSocket.Connect " + ip + ":" + port + " failed: " + e.Message);
             return false;
         }
         m_socket = socket;
@@ -64,10 +62,6 @@ public static class GameSocket
     /// </summary>
     public static bool GetPacket(int[] iData, ByteBuffer[] buf)
     {
-        if (m_socket == null)
-        {
-            return false;
-        }
         long deadline = System.Environment.TickCount64 + WAIT_MS;
         while (!HasWholePacket() && !m_bClosed)
         {
@@ -96,11 +90,6 @@ public static class GameSocket
 
     public static void WritePacket(int id, byte[] data, int len)
     {
-        if (m_socket == null)
-        {
-            Debug.Log("GameSocket.WritePacket " + id + ": not connected");
-            return;
-        }
         ByteBuffer packet = new ByteBuffer();
         PKMAKER.make_Long(packet, id);
         PKMAKER.make_Long(packet, len);
@@ -109,9 +98,9 @@ public static class GameSocket
         {
             m_socket.Send(packet.array(), 0, packet._nAddPos, SocketFlags.None);
         }
-        catch (SocketException e)
+        catch (SocketException)
         {
-            Debug.Log("GameSocket.WritePacket " + id + " failed: " + e.Message);
+            // The server has already closed this connection.
             m_bClosed = true;
         }
     }

@@ -39,10 +39,6 @@ public static class PKMAKER
     public static void make_String(ByteBuffer stream, string value)
     {
         byte[] s = System.Text.Encoding.UTF8.GetBytes(value == null ? string.Empty : value);
-        if (s.Length > 0xFFFF)
-        {
-            throw new System.ArgumentException("PKMAKER.make_String: longer than 65535 bytes");
-        }
         byte[] b = { (byte)s.Length, (byte)(s.Length >> 8) };
         stream.put(b, 0, 2);
         stream.put(s, 0, s.Length);
