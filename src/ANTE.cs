@@ -1,13 +1,9 @@
 /// <summary>
-/// The ante settings of a room being made (Main_Support's stMAKEROOM.csANTE). No field of it is read
-/// in src; clear() resets it for the next room.
+/// The ante settings of a room being made (Main_Support's stMAKEROOM.csANTE). src reads none of
+/// them, so it holds none; stMAKEROOM.clear calls clear().
 /// </summary>
 public class ANTE
 {
-    public ANTE()
-    {
-    }
-
     public void clear()
     {
     }

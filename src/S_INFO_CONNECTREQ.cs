@@ -12,15 +12,6 @@ public class S_INFO_CONNECTREQ
     public string szPROVIDEID;
     public int nLANG;
 
-    public S_INFO_CONNECTREQ()
-    {
-        szID = string.Empty;
-        szSID = string.Empty;
-        szGAMECODE = string.Empty;
-        szVERSION = string.Empty;
-        szPROVIDEID = string.Empty;
-    }
-
     public void send()
     {
         ByteBuffer stream = new ByteBuffer();

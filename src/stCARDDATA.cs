@@ -9,7 +9,6 @@ public class stCARDDATA
 
     public stCARDDATA()
     {
-        nCARDCNT = 0;
         nCARD = new int[5];
     }
 

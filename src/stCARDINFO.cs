@@ -5,11 +5,6 @@ public class stCARDINFO
 {
     public int nBITDATA;
 
-    public stCARDINFO()
-    {
-        nBITDATA = 0;
-    }
-
     public void set(ByteBuffer[] bBuffer)
     {
         nBITDATA = PKMAKER.get_Byte(bBuffer);

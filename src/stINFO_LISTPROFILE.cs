@@ -6,12 +6,6 @@ public class stINFO_LISTPROFILE
     public string szID;
     public string szNICK;
 
-    public stINFO_LISTPROFILE()
-    {
-        szID = string.Empty;
-        szNICK = string.Empty;
-    }
-
     public void set(ByteBuffer[] bBuffer)
     {
         szID    = PKMAKER.get_String(bBuffer);

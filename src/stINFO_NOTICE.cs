@@ -5,11 +5,6 @@ public class stINFO_NOTICE
 {
     public string szUSERIP;
 
-    public stINFO_NOTICE()
-    {
-        szUSERIP = string.Empty;
-    }
-
     public void set(ByteBuffer[] bBuffer)
     {
         szUSERIP = PKMAKER.get_String(bBuffer);

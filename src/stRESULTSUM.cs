@@ -15,11 +15,6 @@ public class stRESULTSUM
     public int n64PLATINUM_H;
     public int n64PLATINUM_L;
 
-    public stRESULTSUM()
-    {
-        szID = string.Empty;
-    }
-
     public void set(ByteBuffer[] bBuffer)
     {
         szID            = PKMAKER.get_String(bBuffer);

@@ -5,11 +5,6 @@ public class stUSERIDLIST
 {
     public string szSZID;
 
-    public stUSERIDLIST()
-    {
-        szSZID = string.Empty;
-    }
-
     public void get(ByteBuffer stream)
     {
         PKMAKER.make_String(stream, szSZID);
