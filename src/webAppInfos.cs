@@ -26,12 +26,11 @@ public class webAppInfos : MonoBehaviour
     }
 
     /// <summary>
-    /// Called by webServerSet when the server state has come (also after a failed first try).
+    /// Called by webServerSet when the server state has come.
     /// </summary>
     public void ReqAppInfos()
     {
-        if ( appList.Count == 0 )
-            StartCoroutine(ReqAppList());
+        StartCoroutine(ReqAppList());
     }
 
     /// <summary>
@@ -56,13 +55,7 @@ public class webAppInfos : MonoBehaviour
         WWW www = new WWW(webServerSet.GetWebUrl() + "applist");
         yield return www;
 
-        if ( www.error != null )
-        {
-            Debug.Log("webAppInfos:ReqAppList, #ERROR " + www.error);
-            yield break;
-        }
-
-        Dictionary<string, string> values = webServerSet.ParseAnswer(www.text);
+        Dictionary<string, string> values = webServerSet.ParseAnswer(www);
         string count;
         values.TryGetValue("count", out count);
         int num;

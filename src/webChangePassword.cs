@@ -48,16 +48,15 @@ public class webChangePassword : MonoBehaviour
         PANLoading.Instance.EnableWindow(false);
 
         iResultCode = 0;
-        sReturnMsg = www.error;
-        if ( www.error == null )
+        Dictionary<string, string> values = webServerSet.ParseAnswer(www);
+        string result;
+        if ( values.TryGetValue("result", out result) )
         {
-            Dictionary<string, string> values = webServerSet.ParseAnswer(www.text);
-            string result;
-            if ( values.TryGetValue("result", out result) )
-            {
-                int.TryParse(result, out iResultCode);
-            }
-            values.TryGetValue("msg", out sReturnMsg);
+            int.TryParse(result, out iResultCode);
+        }
+        if ( !values.TryGetValue("msg", out sReturnMsg) )
+        {
+            sReturnMsg = www.error;
         }
         bDone = true;
     }

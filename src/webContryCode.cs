@@ -35,11 +35,8 @@ public class webContryCode : MonoBehaviour
 
         PANLoading.Instance.EnableWindow(false);
 
-        string code = null;
-        if ( www.error == null )
-        {
-            webServerSet.ParseAnswer(www.text).TryGetValue("code", out code);
-        }
+        string code;
+        webServerSet.ParseAnswer(www).TryGetValue("code", out code);
 
         if ( string.IsNullOrEmpty(code) )
         {

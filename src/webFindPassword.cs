@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using System.Collections.Generic;
 
 /// <summary>
 //  webFindPassword.cs: asks the web server to send an account's password to its e-mail. Kept across scenes.
@@ -44,7 +43,7 @@ public class webFindPassword : MonoBehaviour
 
         iResultCode = 0;
         string result;
-        if ( www.error == null && webServerSet.ParseAnswer(www.text).TryGetValue("result", out result) )
+        if ( webServerSet.ParseAnswer(www).TryGetValue("result", out result) )
         {
             int.TryParse(result, out iResultCode);
         }

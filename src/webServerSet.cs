@@ -32,12 +32,16 @@ public class webServerSet : MonoBehaviour
     }
 
     /// <summary>
-    /// The answer's "key=value" lines.
+    /// The answer's "key=value" lines; none when the request failed.
     /// </summary>
-    public static Dictionary<string, string> ParseAnswer(string text)
+    public static Dictionary<string, string> ParseAnswer(WWW www)
     {
         Dictionary<string, string> values = new Dictionary<string, string>();
-        foreach ( string line in text.Split('\n') )
+        if ( www.error != null )
+        {
+            return values;
+        }
+        foreach ( string line in www.text.Split('\n') )
         {
             int n = line.IndexOf('=');
             if ( n > 0 )
@@ -70,14 +74,9 @@ public class webServerSet : MonoBehaviour
 
         PANLoading.Instance.EnableWindow(false);
 
-        Dictionary<string, string> values = null;
-        if ( www.error == null )
-        {
-            values = ParseAnswer(www.text);
-        }
-
+        Dictionary<string, string> values = ParseAnswer(www);
         string result;
-        if ( values == null || !values.TryGetValue("result", out result) || result != "1" )
+        if ( !values.TryGetValue("result", out result) || result != "1" )
         {
             Debug.Log("webServerSet:ReqServerState, #ERROR " + www.error);
             PANEL_QAReconnect.Instance.SetMode(true, null);
