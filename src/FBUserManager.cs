@@ -26,7 +26,7 @@ public class FBUserManager : MonoBehaviour
     }
 
     /// <summary>
-    /// nIdx: the friend's number in the list (from 1), which is its place in lFriends.
+    /// A friend at the end of the list. nIdx (its number in the list, from 1) is not kept.
     /// </summary>
     public void AddFriend(int nIdx, string szID, string szName, string szPictureUrl)
     {

@@ -13,7 +13,6 @@ public class FriendsCatalogOfBlock : MonoBehaviour
 
     private List<stINFO_BLOCKFRIEND> lINFO = new List<stINFO_BLOCKFRIEND>();
     private List<GameObject> lITEM = new List<GameObject>();
-    private bool bFocus;
 
     void Awake()
     {
@@ -25,13 +24,7 @@ public class FriendsCatalogOfBlock : MonoBehaviour
     /// </summary>
     public void SetFocus(bool onOff)
     {
-        bFocus = onOff;
         gameObject.SetActive(onOff);
-    }
-
-    public bool isFocus()
-    {
-        return bFocus;
     }
 
     /// <summary>

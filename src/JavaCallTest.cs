@@ -44,8 +44,7 @@ public class JavaCallTest : MonoBehaviour
     void SetPushDeviceId(string szId)
     {
         gPTBuffer.szPushDeviceId = szId;
-        if ( OptionSocketProcess.Instance )
-            OptionSocketProcess.Instance.PP_SetPushMessage();
+        OptionSocketProcess.Instance.PP_SetPushMessage();
     }
 
     /// <summary>

@@ -63,7 +63,6 @@ public class PANEL_NetReconnector : MonoBehaviour
         OnAck = null;
         EnableWindow(false);
 
-        if ( pEvent != null )
-            pEvent(ack);
+        pEvent(ack);
     }
 }

@@ -42,10 +42,7 @@ public class PANEL_PhoneConfirm : MonoBehaviour
     void OnOk()
     {
         EnableWindow(false);
-        if (goAfterTarget)
-        {
-            goAfterTarget.SendMessage(szAfterMethod);
-        }
+        goAfterTarget.SendMessage(szAfterMethod);
     }
 
     void OnClose()
