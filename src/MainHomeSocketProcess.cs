@@ -360,9 +360,7 @@ public class MainHomeSocketProcess : MonoBehaviour
         gPTBuffer.GameStartInfo = rinfo;
         MainHomeInterface.Instance.ShowStartApple();
 
-        gPTBuffer.GameHeartInfo.iCurGameCount = rinfo.nCURGAMECNT;
-        gPTBuffer.GameHeartInfo.iChargeTime = rinfo.nCHARGETIME;
-        MainHomeInterface.Instance.UpdateGameHeartInfo();
+        SetGameHeartInfo(rinfo.nCURGAMECNT, gPTBuffer.GameHeartInfo.iMaxGameCount, rinfo.nCHARGETIME);
     }
 
     // ------------------------------

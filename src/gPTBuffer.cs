@@ -1,5 +1,4 @@
 using UnityEngine;
-using System;
 
 /// <summary>
 /// gPTBuffer.cs: the state that the screens share across scenes, the platform checks and the scene changes.
