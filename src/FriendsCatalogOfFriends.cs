@@ -39,7 +39,13 @@ public class FriendsCatalogOfFriends : MonoBehaviour
     /// </summary>
     public void AddInfos(R_INFO_FRIENDLISTREQ info, bool bReposition)
     {
-        ResetContents(false);
+        for (int i = lITEM.Count - 1; i >= 0; i--)
+        {
+            DestroyImmediate(lITEM[i]);
+        }
+        lITEM.Clear();
+        lINFO.Clear();
+
         for (int i = 0; i < info.lFRIENDLIST.Count; i++)
         {
             AddInfo(info.lFRIENDLIST[i], false);
@@ -80,17 +86,6 @@ public class FriendsCatalogOfFriends : MonoBehaviour
                 return;
             }
         }
-    }
-
-    void ResetContents(bool bReposition)
-    {
-        for (int i = lITEM.Count - 1; i >= 0; i--)
-        {
-            DestroyImmediate(lITEM[i]);
-        }
-        lITEM.Clear();
-        lINFO.Clear();
-        if (bReposition) ugRoot.Reposition();
     }
 
     void OnSelectItem(GameObject goItem)
