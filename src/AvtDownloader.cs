@@ -19,7 +19,7 @@ public class AvtDownloader : MonoBehaviour
     {
         if (bPhoto)
         {
-            StartCoroutine(LoadAvatar(szURL, utTarget, nWidth, nHeight));
+            StartCoroutine(LoadPicture(szURL, utTarget, nWidth, nHeight));
         }
         else
         {
@@ -27,11 +27,14 @@ public class AvtDownloader : MonoBehaviour
         }
     }
 
-    IEnumerator LoadAvatar(string szURL, UITexture utTarget, int nWidth, int nHeight)
+    /// <summary>
+    /// Downloads the picture into utTarget; a failed download gives the placeholder, as for a player
+    /// without a picture. FBPictureManager runs it too.
+    /// </summary>
+    public static IEnumerator LoadPicture(string szURL, UITexture utTarget, int nWidth, int nHeight)
     {
         WWW www = new WWW(szURL);
         yield return www;
-        // A failed download leaves the placeholder, as for a player without a picture.
         if (www.error == null)
         {
             utTarget.mainTexture = www.texture;

@@ -26,16 +26,7 @@ public class FBPictureManager : MonoBehaviour
 
     IEnumerator LoadPicture(bool bDoneEvent, string szName, string szURL, UITexture utTarget, int nWidth, int nHeight)
     {
-        WWW www = new WWW(szURL);
-        yield return www;
-        if (www.error == null)
-        {
-            utTarget.mainTexture = www.texture;
-        }
-        else
-        {
-            utTarget.mainTexture = new Texture2D(nWidth, nHeight);
-        }
+        yield return StartCoroutine(AvtDownloader.LoadPicture(szURL, utTarget, nWidth, nHeight));
         utTarget.transform.localScale = new Vector3(nWidth, nHeight, 1);
 
         if (bDoneEvent)
