@@ -151,7 +151,6 @@ public static class GameMain
         box.ugRoot.cellHeight = 100f;
         box.gameObject.SetActive(true);
 
-        Player.Place<PANEL_LayerTop>("PANEL_LayerTop");
         PlaceLayerBottom(home.gameObject);
         Player.Place<PANEL_PhoneConfirm>("PANEL_PhoneConfirm");
         Player.Place<PANExit>("PANExit");
@@ -300,11 +299,12 @@ public static class GameMain
     }
 
     /// <summary>
-    /// The bottom bar with its "new" marks; its my-info button asks socketProcess (the scene's socket process
-    /// object) for my page.
+    /// The top layer, and the bottom bar with its "new" marks; its my-info button asks socketProcess (the scene's
+    /// socket process object) for my page.
     /// </summary>
     static void PlaceLayerBottom(GameObject socketProcess)
     {
+        Player.Place<PANEL_LayerTop>("PANEL_LayerTop");
         PANEL_LayerBottom bottom = Player.Place<PANEL_LayerBottom>("PANEL_LayerBottom", null, false);
         bottom.goSocketProcess = socketProcess;
         bottom.usNoticeNew.spriteName = "i_new";
@@ -406,7 +406,6 @@ public static class GameMain
 
         Player.Place<PANEL_PPCard>("PANEL_PPCard");
         Player.Place<PANConfirm>("PANConfirm");
-        Player.Place<PANEL_LayerTop>("PANEL_LayerTop");
         PlaceLayerBottom(process.gameObject);
     }
 
