@@ -9,8 +9,8 @@ using System.Text;
 namespace UnityEngine
 {
     /// <summary>
-    /// A running routine: resumes each frame after Update (src's routines yield only WWW, which is done at once).
-    /// Stops with its object.
+    /// A running routine: resumes each frame after Update; src's routines yield a WWW (done at once) or a
+    /// Coroutine (waits until it is done). Stops with its object.
     /// </summary>
     public sealed class Coroutine
     {
@@ -18,6 +18,7 @@ namespace UnityEngine
         internal readonly int startFrame;
         internal bool done;
         readonly IEnumerator routine;
+        Coroutine waitFor;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
@@ -28,7 +29,11 @@ namespace UnityEngine
 
         internal void Step()
         {
-            done = !routine.MoveNext();
+            if (waitFor == null || waitFor.done)
+            {
+                done = !routine.MoveNext();
+                waitFor = routine.Current as Coroutine;
+            }
         }
     }
 
