@@ -46,6 +46,7 @@ public class FriendsSocketProcess : MonoBehaviour
   private string searchNickName;
 
   private string sendLikeToID;
+  private string friendListAddID;
   public event ConnectedEventHandler OnConnectedEvent;
 
   private int provideCode;
@@ -421,10 +422,55 @@ public class FriendsSocketProcess : MonoBehaviour
   }
 
   //-------------------------------------------------------------------------
+  public void PP_FriendListAdd(string addID)
+  {
+    friendListAddID = addID;
+    if (isReadyConnection())
+    {
+      connectedForFriendListAdd(false);
+      return;
+    }
+
+    OnConnectedEvent += new ConnectedEventHandler(connectedForFriendListAdd);
+    OnQA_FriendListAdd(QA_ACK.YES);
+  }
+
+  //-------------------------------------------------------------------------
+  void OnQA_FriendListAdd(QA_ACK ack)
+  {
+    if (ack != QA_ACK.YES)
+    {
+      OnConnectedEvent -= new ConnectedEventHandler(connectedForFriendListAdd);
+      return;
+    }
+
+    if (!ReadyConnection())
+    {
+      PANEL_NetReconnector.Instance.MessageYesNo(LTEXTMSG.get(LTEXTMSGIDX.T_FAILED_SVR_RECONNECT), OnQA_FriendListAdd);
+    }
+  }
+
+  //-------------------------------------------------------------------------
+  void connectedForFriendListAdd(bool bRealeaseEvent)
+  {
+    Debug.Log("FriendsSocketProcess:connectedForFriendListAdd, call event ...");
+    if (bRealeaseEvent) OnConnectedEvent -= new ConnectedEventHandler(connectedForFriendListAdd);
+
+    S_INFO_FRIENDLISTADD msg = new S_INFO_FRIENDLISTADD();
+    msg.szID    = gPTBuffer.szLoginID;
+    msg.szSID   = gPTBuffer.szLoginPW;
+    msg.nLANG   = (int)gPTBuffer.curLanguage;
+    msg.szREQID = friendListAddID;
+    msg.send();
+    Debug.Log("Send S_INFO_FRIENDLISTADD szReqID = " + friendListAddID);
+  }
+
+  //-------------------------------------------------------------------------
   void _rec_Info_FriendListAdd()
   {
     R_INFO_FRIENDLISTADD rec_msg = new R_INFO_FRIENDLISTADD(m_bytebuffer);
     Debug.Log("R_INFO_FRIENDLISTADD, name=" + rec_msg.stFRIEND.stFRIENDPROFILE.szNICK);
+    PANLoading.Instance.EnableWindow(false);
 
     // A single added friend is passed the catalog's focus state, while a full list load always
     // passes true.

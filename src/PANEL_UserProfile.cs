@@ -54,6 +54,11 @@ public class PANEL_UserProfile : MonoBehaviour
         FriendsSocketProcess.Instance.PP_SendLikeReq(INFO.stPROFILE.szID);
     }
 
+    void OnAddFriend()
+    {
+        FriendsSocketProcess.Instance.PP_FriendListAdd(INFO.stPROFILE.szID);
+    }
+
     void OnMessage()
     {
         PANEL_MessageReply.Instance.SetReply(INFO.stPROFILE.szID, INFO.stPROFILE.szNICK, 0, 0);

@@ -21,6 +21,7 @@ namespace GameServer
         private void InitFriends()
         {
             handlers[(int)IK.INFO_FRIENDLISTREQ] = FriendListReq;
+            handlers[(int)IK.INFO_FRIENDLISTADD] = FriendListAdd;
             handlers[(int)IK.INFO_MSGLISTREQ] = MsgListReq;
             handlers[(int)IK.INFO_SENDMESSAGE] = SendMessage;
             handlers[(int)IK.INFO_USERINFOREQ] = UserInfoReq;
@@ -52,8 +53,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// S_INFO_FRIENDLISTREQ (szID, szSID, nLANG) → the caller's [friends], each a stINFO_FRIENDINFO:
-        /// profile, then online (from [online]) and the game played.
+        /// S_INFO_FRIENDLISTREQ (szID, szSID, nLANG) → the caller's [friends], each a stINFO_FRIENDINFO.
         /// </summary>
         private void FriendListReq(Request q)
         {
@@ -63,11 +63,36 @@ namespace GameServer
             PKMAKER.make_Long(r, friends.Count);
             foreach (Record f in friends)
             {
-                Record online = Data("online").Find(o => o.Str("id") == f.Str("friend"));
-                WriteProfile(r, FindAccount(f.Str("friend")));
-                PKMAKER.make_Long(r, online == null ? 0 : 1);
-                PKMAKER.make_String(r, online == null ? "0" : online.Str("game"));
+                WriteFriend(r, FindAccount(f.Str("friend")));
             }
+        }
+
+        /// <summary>A stINFO_FRIENDINFO: profile, then online (from [online]) and the game played.</summary>
+        private void WriteFriend(ByteBuffer r, Record account)
+        {
+            Record online = Data("online").Find(o => o.Str("id") == account.Str("id"));
+            WriteProfile(r, account);
+            PKMAKER.make_Long(r, online == null ? 0 : 1);
+            PKMAKER.make_String(r, online == null ? "0" : online.Str("game"));
+        }
+
+        /// <summary>
+        /// S_INFO_FRIENDLISTADD (szID, szSID, nLANG, szREQID) → the user joins the caller's [friends]: its
+        /// stINFO_FRIENDINFO; refused when it is a friend already.
+        /// </summary>
+        private void FriendListAdd(Request q)
+        {
+            Record account = MainHomeAccount(q);
+            Record user = FindAccount(PKMAKER.get_String(q.body));
+            if (Data("friends").Exists(f => f.Str("id") == account.Str("id") && f.Str("friend") == user.Str("id")))
+            {
+                throw new Refusal(1, user.Str("nick") + " is your friend already.");
+            }
+            Record added = new Record();
+            added.Set("id", account.Str("id"));
+            added.Set("friend", user.Str("id"));
+            Data("friends").Add(added);
+            WriteFriend(q.Reply((int)IK.INFO_FRIENDLISTADD), user);
         }
 
         /// <summary>

@@ -77,15 +77,27 @@ public class FriendsTests : ServerTest
     }
 
     [Fact]
-    public void FindingANicknameOpensThatUsersProfile()
+    public void FindingANicknameOpensThatUsersProfileWhoseAddFriendAddsTheUserOnce()
     {
         Friends("alice", "alice1");
-        Run("type FriendsInterface.uiFindNick bob");
+        Run("type FriendsInterface.uiFindNick BOB");
         Run("click FriendsInterface OnFindFriend");
         Run("wait 1");
         string screen = Run("show");
         Assert.Contains("PANEL_UserProfile/ulID (0,0): bob", screen);
         Assert.Contains("PANEL_UserProfile/ubAddFriend (0,0): [b_addfriend]", screen);
+
+        Run("click PANEL_UserProfile OnAddFriend");
+        Run("wait 0.5");
+        screen = Run("show");
+        Assert.Contains("FriendsCatalogOfFriends/ugRoot/bob/ulNick (0,-80): Bob", screen);
+        Assert.DoesNotContain("PANLoading/", screen);
+        Run("click PANEL_UserProfile OnAddFriend");
+        Run("wait 0.5");
+        Assert.Contains("PANMsgBox/ulMsg (0,0): Bob is your friend already.", Run("show"));
+
+        Friends("alice", "alice1");
+        Assert.Contains("FriendsCatalogOfFriends/ugRoot/bob/ulNick (0,-80): Bob", Run("show"));
     }
 
     [Fact]
