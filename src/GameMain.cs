@@ -358,7 +358,7 @@ public static class GameMain
     /// </summary>
     static void BuildOtherGames()
     {
-        Player.Place<OtherGamesSocketProcess>("OtherGamesSocketProcess");
+        OtherGamesSocketProcess process = Player.Place<OtherGamesSocketProcess>("OtherGamesSocketProcess");
         OtherGamesItem row = Player.Prefab<OtherGamesItem>("OtherGamesItem");
         row.gameObject.AddComponent<UIButtonMessage>().functionName = "OnItemClick";
         OtherGamesInterface other = Player.Place<OtherGamesInterface>("OtherGames", null, false);
@@ -366,7 +366,7 @@ public static class GameMain
         other.ugRoot.arrangement = UIGrid.Arrangement.Vertical;
         other.ugRoot.cellHeight = 120f;
         other.gameObject.SetActive(true);
-        PlaceLayerBottom(null);
+        PlaceLayerBottom(process.gameObject);
     }
 
     /// <summary>

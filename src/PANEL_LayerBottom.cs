@@ -19,8 +19,7 @@ public class PANEL_LayerBottom : MonoBehaviour
     public UISprite usOtherGamesNew = null;
 
     /// <summary>
-    /// The object of the scene's socket process, whose PP_MyPageReq opens the my-info scene (none: the
-    /// button does nothing).
+    /// The object of the scene's socket process, whose PP_MyPageReq opens the my-info scene.
     /// </summary>
     public GameObject goSocketProcess = null;
 
@@ -93,7 +92,7 @@ public class PANEL_LayerBottom : MonoBehaviour
 
     void OnMyInfo()
     {
-        if (GameSocket.isActive == false && goSocketProcess != null)
+        if (GameSocket.isActive == false)
             goSocketProcess.SendMessage("PP_MyPageReq");
     }
 }

@@ -56,6 +56,29 @@ public class OtherGamesTests : ServerTest
     }
 
     [Fact]
+    public void MyInfoAsksForMyPageAndAFailedConnectionAsksToTryAgain()
+    {
+        Open("OnOtherGames", "OtherGames");
+        Run("click PANEL_LayerBottom OnMyInfo");
+        Run("wait 0.5");
+        Assert.Equal("MyInfo", Application.loadedLevelName);
+        string shown = Run("show");
+        Assert.Contains("MyInfo/ulLevel (0,0): Lv.3", shown);
+        Assert.Contains("MyInfo/ulCash (0,0): 1,000", shown);
+        Run("click MyInfoInterface OnBack");
+        Run("wait 0.5");
+        Assert.Equal("MainHome", Application.loadedLevelName);
+
+        Run("wait 1");
+        Run("click PANEL_LayerBottom OnOtherGames");
+        Run("wait 0.2");
+        gPTBuffer.serverPort = 1;
+        Run("click PANEL_LayerBottom OnMyInfo");
+        string asked = LTEXTMSG.get(LTEXTMSGIDX.T_FAILED_SVR_RECONNECT);
+        Assert.Contains("PANEL_NetReconnector/ulMessage (0,0): " + asked, Run("show"));
+    }
+
+    [Fact]
     public void BackAndEscapeReturnToTheMainHome()
     {
         Open("OnOtherGames", "OtherGames");
