@@ -236,7 +236,7 @@ public class MainHomeSelectItem : MonoBehaviour
 
 	void OnSlot_1()
 	{
-		if (ITEM_SLOT.Count > 1)
+		if (ITEM_SLOT.Count > 0)
 		{
 			int nItemIndex = FindGameItem(ITEM_SLOT[1]);
 			if (nItemIndex != -1)
@@ -252,7 +252,7 @@ public class MainHomeSelectItem : MonoBehaviour
 
 	void OnSlot_2()
 	{
-		if (ITEM_SLOT.Count > 2)
+		if (ITEM_SLOT.Count > 0)
 		{
 			int nItemIndex = FindGameItem(ITEM_SLOT[2]);
 			if (nItemIndex != -1)

@@ -34,7 +34,6 @@ public class PANEL_GameRankUp : MonoBehaviour {
 	private float fFrameTick = 0f;
 	private float[] afPatternBlend;
 
-	private float fUpRankX;
 	private float fAniCharX;
 	private float fAniCharY;
 
@@ -83,7 +82,6 @@ public class PANEL_GameRankUp : MonoBehaviour {
 		fRootPanelX = Random.Range(0, 40) - (float) 20;
 		fRootPanelY = Random.Range(0, 40) - (float) 20;
 		
-		fUpRankX = ausUpRank[0].transform.localPosition.x;
 		fAniCharX = usAniChar.transform.localPosition.x;
 		fAniCharY = usAniChar.transform.localPosition.y;
 	}
@@ -199,13 +197,12 @@ public class PANEL_GameRankUp : MonoBehaviour {
 					ausUpRank[0].spriteName = "num_rankup_" + stUpcheck.nRANK.ToString();
 					ausUpRank[0].enabled = true;
 					Vector3 newPos = ausUpRank[0].transform.localPosition;
-					newPos.x = fUpRankX + 20f;
+					newPos.x += 20f;
 					ausUpRank[0].transform.localPosition = newPos;
 					ausUpRank[1].enabled = false;
 				}
 				else
 				{
-					LogicHelper.SetXtoLocalPosition(ausUpRank[0].transform, fUpRankX);
 					ausUpRank[0].spriteName = "num_rankup_" + (stUpcheck.nRANK / 10).ToString();
 					ausUpRank[0].enabled = true;
 					ausUpRank[1].spriteName = "num_rankup_" + (stUpcheck.nRANK % 10).ToString();

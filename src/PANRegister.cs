@@ -1,12 +1,15 @@
 using UnityEngine;
 
 /// <summary>
-//  PANRegister.cs: the new-account window that LoginInterface.OnJoin opens.
+//  PANRegister.cs: the new-account window that LoginInterface.OnJoin opens: its title and close button.
 /// </summary>
 
 public class PANRegister : MonoBehaviour
 {
     public static PANRegister Instance;
+
+    public UILabel ulTitle;
+    public UILabel ulClose;
 
     void Awake()
     {
@@ -18,8 +21,18 @@ public class PANRegister : MonoBehaviour
         EnableWindow(false);
     }
 
+    void SetUIText()
+    {
+        ulTitle .text = LTEXTUI.get(LTEXTUIIDX.LOGIN_B_JOIN     );
+        ulClose .text = LTEXTUI.get(LTEXTUIIDX.COMMON_B_CANCEL  );
+    }
+
     public void EnableWindow(bool onOff)
     {
+        if ( onOff )
+        {
+            SetUIText();
+        }
         this.gameObject.SetActive(onOff);
     }
 

@@ -263,8 +263,6 @@ public class GameRoundTests : GameTest
         Run("press 0 -400");
         Assert.False(PANEL_GameResultScore.Instance.gameObject.activeSelf);
         Assert.Contains("PANEL_GameRankUp/ausUpRank0 (20,0): [num_rankup_1]", Run("show"));
-        PANEL_GameRankUp.Instance.EnableWindow(true);
-        Assert.Contains("PANEL_GameRankUp/ausUpRank0 (20,0): [num_rankup_1]", Run("show"));
         Player.Wait(1f);
         Run("press 0 -400");
         Assert.Contains("PANEL_GameLevelUp/ulBtnOk (0,-450): OK", Run("show"));

@@ -31,6 +31,20 @@ public class LoginTests : ServerTest
     }
 
     [Fact]
+    public void TheNewAccountWindowShowsItsTitleInTheChosenLanguageAndCloses()
+    {
+        Boot();
+        Run("click LoginInterface OnToggleLang");
+        Run("click LoginInterface OnJoin");
+        string shown = Run("show");
+        Assert.Contains("PANRegister/ulTitle (0,0): Tạo tài khoản", shown);
+        Assert.Contains("PANRegister/ulClose (0,0): Hủy", shown);
+
+        Run("click PANRegister OnClose");
+        Assert.DoesNotContain("PANRegister/", Run("show"));
+    }
+
+    [Fact]
     public void WithTheWebServerStoppedTheLoginAsksAndTryingAgainGoesOn()
     {
         int webPort = server.WebPort;

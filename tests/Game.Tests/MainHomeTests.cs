@@ -59,6 +59,9 @@ public class MainHomeTests : ServerTest
         shown = Run("show");
         Assert.Contains("usSlotItems1 (0,0): [item_back]", shown);
         Assert.Contains("ulTotalGold (0,0): 1,500", shown);
+
+        Run("click MainHomeSelectItem OnSelItem_3");
+        Assert.Contains("ulItemInfo (0,0): Shows hints sooner for the first 20 seconds.", Run("show"));
     }
 
 

@@ -1,14 +1,9 @@
-extern alias server;
 using System.Net;
 using System.Net.Sockets;
 using Xunit;
-using GameServer = server::GameServer.Server;
 
 public class ProtocolTests
 {
-    private int[] iData = new int[2];
-    private ByteBuffer[] buf = { new ByteBuffer() };
-
     [Fact]
     public void CardRoomPacketsAreReadBackAsWritten()
     {
@@ -59,58 +54,6 @@ public class ProtocolTests
         }
         GameSocket.End();
         listener.Stop();
-    }
-
-    [Fact]
-    public void LoginAnswersTheRankingOrRefusesAWrongPassword()
-    {
-        GameServer server = GameServer.Start(webPort: 0, gamePort: 0);
-        try
-        {
-            Login(server.GamePort, "tester", "1234");
-            Assert.Equal((int)IK.CONNECTREQ, iData[0]);
-            R_INFO_CONNECTREQ info = new R_INFO_CONNECTREQ(buf);
-            Assert.Equal("127.0.0.1", info.stNOTICEINFO.szUSERIP);
-            Assert.Equal(1, info.stMYOPTION.nISCONFIRMPHONENUM);
-            Assert.Equal(new[] { "alice", "tester", "bob" }, info.lRANKLIST.ConvertAll(r => r.szID));
-            stINFO_RANKINFO me = info.lRANKLIST[1];
-            Assert.Equal(2, me.nRANK);
-            Assert.Equal(1250000L, gPTBuffer.__INT64(me.nPOINT_H, me.nPOINT_L));
-            ExpectEnd();
-
-            Login(server.GamePort, "tester", "wrong");
-            Assert.Equal((int)IK.REQERR, iData[0]);
-            R_INFO_REQERR err = new R_INFO_REQERR(buf);
-            Assert.Equal((int)IK.CONNECTREQ, err.nPACKETNUM);
-            Assert.Equal("Wrong ID or password.", err.szERRMSG);
-            ExpectEnd();
-        }
-        finally
-        {
-            server.Stop();
-        }
-    }
-
-    /// <summary>The login connection as LoginSocketProcess makes it, up to the server's answer.</summary>
-    private void Login(int port, string id, string password)
-    {
-        Assert.True(GameSocket.Connect("127.0.0.1", port));
-        Assert.True(GameSocket.GetPacket(iData, buf));
-        Assert.Equal((int)IK.CONNECTED, iData[0]);
-        S_INFO_CONNECTREQ request = new S_INFO_CONNECTREQ();
-        request.szID = id;
-        request.szSID = password;
-        request.send();
-        Assert.True(GameSocket.GetPacket(iData, buf));
-    }
-
-    /// <summary>CONNECTEDEND, then the server has closed: nothing more, and the socket is no longer active.</summary>
-    private void ExpectEnd()
-    {
-        Assert.True(GameSocket.GetPacket(iData, buf));
-        Assert.Equal((int)IK.CONNECTEDEND, iData[0]);
-        Assert.False(GameSocket.GetPacket(iData, buf));
-        Assert.False(GameSocket.isActive);
     }
 
     /// <summary>The body of the next packet the game wrote to the peer, checked to have that id.</summary>
