@@ -505,13 +505,10 @@ public class AniTickMgr : MonoBehaviour
             }
             else
             {
-                obj.curBlend = obj.x2;
+                obj.curBlend = obj.x1;
+                obj.activeMode &= ~aniBlendFlag;
+                obj.activeMode &= ~aniEx_OneTurn;
             }
-
-            // Unlike move and scale, this clears the blend and OneTurn bits at every turn end,
-            // even in loop mode, so a blend never runs past its first leg.
-            obj.activeMode &= ~aniBlendFlag;
-            obj.activeMode &= ~aniEx_OneTurn;
         }
         else
         {

@@ -944,7 +944,8 @@ public class FriendsSocketProcess : MonoBehaviour
     // ResetConnection ends the socket and clears every pending connect handler, so the profile
     // request below takes the reconnect path. Any other deferred request still waiting is dropped.
     ResetConnection();
-    PP_UserInfoReq(rec_msg.lRESULTPROFILE[0].szID);
+    if (rec_msg.lRESULTPROFILE.Count > 0)
+      PP_UserInfoReq(rec_msg.lRESULTPROFILE[0].szID);
   }
 
   //-------------------------------------------------------------------------
@@ -1139,11 +1140,11 @@ public class FriendsSocketProcess : MonoBehaviour
     if (bPause) return;
     if (gPTBuffer.isPlatformAndroid())
     {
+      JavaCallTest.Instance.activity.Call("callTest", "screen set");
     }
     else if (gPTBuffer.isPlatformIOS())
     {
     }
-    JavaCallTest.Instance.activity.Call("callTest", "screen set");
   }
 
   //-------------------------------------------------------------------------

@@ -82,9 +82,7 @@ public class GameBlockItem : MonoBehaviour
 			{
 				iFaceIndex = 1;
 				iIndex = BlockScrollManager.Instance.GetRandomBlockIndex();
-				// Uses the caller's faceIndex for the sprite although iFaceIndex was just set to
-				// 1.
-				usItem.spriteName = "B"+iIndex+"_"+faceIndex;
+				usItem.spriteName = "B"+iIndex+"_"+iFaceIndex;
 				usItem.MakePixelPerfect();
 
 				STATUS = BLOCK_MODE.NORMAL;

@@ -826,6 +826,9 @@ public class GameEffectManager : MonoBehaviour
 
 				if(checkLine<iLinePos)
 				{
+					// The focus sprite stays on its cell, so it is taken down here: the
+					// off-callback hides the cell that the entry holds by then.
+					this.ausHitEffect[showSList[i].aiMatrixPos[0]].enabled=false;
 					iLinePos--;
 					showSList[i].aiMatrixPos[0]=iBlockIndex*7+iLinePos;
 				}

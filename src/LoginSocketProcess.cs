@@ -209,13 +209,11 @@ public class LoginSocketProcess : MonoBehaviour
 
         if( gPTBuffer.isPlatformAndroid())
         {
+            JavaCallTest.Instance.activity.Call("callTest", "screen set");
         }
         else if ( gPTBuffer.isPlatformIOS() )
         {
         }
-
-        // Runs on every resume, whatever the platform.
-        JavaCallTest.Instance.activity.Call("callTest", "screen set");
     }
 
 }

@@ -297,8 +297,6 @@ public class MainHomeSelectItem : MonoBehaviour
 			{
 				OnSlot_2();
 			}
-
-			SetSelectedItem(0, false);
 		}
 		else
 		{
@@ -337,8 +335,6 @@ public class MainHomeSelectItem : MonoBehaviour
 			{
 				OnSlot_2();
 			}
-			
-			SetSelectedItem(1, false);
 		}
 		else
 		{
@@ -377,8 +373,6 @@ public class MainHomeSelectItem : MonoBehaviour
 			{
 				OnSlot_2();
 			}
-			
-			SetSelectedItem(2, false);
 		}
 		else
 		{
@@ -417,8 +411,6 @@ public class MainHomeSelectItem : MonoBehaviour
 			{
 				OnSlot_2();
 			}
-			
-			SetSelectedItem(3, false);
 		}
 		else
 		{

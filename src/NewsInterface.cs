@@ -338,10 +338,6 @@ public class NewsInterface : MonoBehaviour {
 		}
 		
 		Application.OpenURL(URLString);
-		
-		if(gPTBuffer.isPlatformWeb() || Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.OSXEditor) {
-			Application.OpenURL(URLString);
-		}
 	}
 
 	public	void		AddNews(stINFO_NEWS info) {

@@ -241,12 +241,11 @@ public class NewsSocketProcess : MonoBehaviour	{
 		
 		if (gPTBuffer.isPlatformAndroid() == true)
 		{
+			JavaCallTest.Instance.activity.Call("callTest", "screen set");
 		}
 		else if(gPTBuffer.isPlatformIOS() == true)
 		{
 		}
-		
-		JavaCallTest.Instance.activity.Call("callTest", "screen set");
 	}
 
 	// ------------------------------

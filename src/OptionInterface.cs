@@ -352,18 +352,10 @@ public class OptionInterface : MonoBehaviour
 	private void OnSupportWeb()
 	{
 		Application.OpenURL(ulSupportWeb.text);
-		
-		if(gPTBuffer.isPlatformWeb() || Application.platform == RuntimePlatform.IPhonePlayer ||Application.platform == RuntimePlatform.WindowsPlayer) {
-			Application.OpenURL(ulSupportWeb.text);
-		}
 	}
 	private void OnShortcutWeb()
 	{	
 		Application.OpenURL("http://portal.example/mpolicy/index.html"); 
-
-		if(gPTBuffer.isPlatformWeb() || Application.platform == RuntimePlatform.IPhonePlayer ||Application.platform == RuntimePlatform.WindowsPlayer) {
-			Application.OpenURL("http://portal.example/mpolicy/index.html"); 
-		}
 	}
 	private void OnSupportTel()
 	{

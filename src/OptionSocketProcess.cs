@@ -263,7 +263,8 @@ public class OptionSocketProcess : MonoBehaviour
 	{
 		if(bPause) return;
 		// Runs only on resume, not on pause.
-		JavaCallTest.Instance.activity.Call("callTest", "screen set");
+		if(gPTBuffer.isPlatformAndroid())
+			JavaCallTest.Instance.activity.Call("callTest", "screen set");
 	}
 
 	public void PP_MyPageReq()

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Incoming card-check data. Only the counted card list is read here.
+/// Incoming card-check data: the user ID, the check step, then a counted card list.
 /// </summary>
 public class R_CARDINFO {
 	/*
@@ -13,12 +13,16 @@ public class R_CARDINFO {
 		int				nCnt;			// 4장 오픈을 넘어간 후 부터 len 1면서 카드가 옴
 		FINDIANCARDINFO cBitData[nCnt];	// 카드 정보
 	};*/
+	public string szUSERID;
+	public int nSTEP;
 	public List<stCARDINFO> lCARD;
 	public R_CARDINFO(ByteBuffer[] bBuffer) 
 	{
 		int num = 0;
 		lCARD			= new List<stCARDINFO>();
-		// The card count is read first, and that many stCARDINFO entries follow.
+		szUSERID		= PKMAKER.get_String(bBuffer);
+		nSTEP			= PKMAKER.get_Long(bBuffer);
+		// The card count is read next, and that many stCARDINFO entries follow.
 		num				= PKMAKER.get_Long(bBuffer);
 		for(int i=0; i<num; i++) {
 			stCARDINFO unit = new stCARDINFO();
@@ -33,6 +37,8 @@ public class R_CARDINFO {
 	}
 	public void clear() 
 	{
+		szUSERID = string.Empty;
+		nSTEP = 0;
 		for(int i=0; i<lCARD.Count; i++) {
 			stCARDINFO unit = lCARD[i];
 			unit.clear();

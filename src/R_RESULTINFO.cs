@@ -35,8 +35,7 @@ public class R_RESULTINFO {
 		// played.
 		nSETSTATE		= PKMAKER.get_Long(bBuffer);
 		szSUNID			= PKMAKER.get_String(bBuffer);
-		// Read as a single byte from the stream.
-		nSPECIALGAME	= PKMAKER.get_Byte(bBuffer);
+		nSPECIALGAME	= PKMAKER.get_Long(bBuffer);
 
 		int num = 0;
 		lRESULT			= new List<stRESULTPART>();

@@ -101,12 +101,6 @@ public class SOUND : MonoBehaviour
 
 		lock(lbookingList)
 		{
-			if(lbookingList.Count == 0)
-			{
-				bookingTick = 0.0f;
-				return;
-			}
-		
 			for(int i=0;i<lbookingList.Count;i++)
 			{
 				stBOOKING unit = lbookingList[i];
@@ -426,6 +420,8 @@ public class SOUND : MonoBehaviour
 	{
 		if(isClipLoaded_Game == true)
 			return;
+		if(_clip == null)
+			BasicLoad();	// allocates the clip array
 
 		int startidx = (int)SOUNDIDX.BASIC_SOUND_END + 1;
 		int maxCount = (int)SOUNDIDX.MAX_COUNT;

@@ -26,8 +26,8 @@ public class S_CARDINFO {
 	public void send() {
 		ByteBuffer	stream = new ByteBuffer();
 		PKMAKER.make_String(stream, szUSERID);
-		// nSTEP is sent as one byte: 0 is the first check, then 1 and 2.
-		PKMAKER.make_Byte(stream, nSTEP);
+		// nSTEP is an int: 0 is the first check, then 1 and 2.
+		PKMAKER.make_Long(stream, nSTEP);
 
 		int num = lCARD.Count;
 		// The card count goes before the cards. It can be zero.

@@ -417,7 +417,8 @@ public class StoreSocketProcess : MonoBehaviour {
 		
 		PP_PlayItemInfoReq ();
 
-		JavaCallTest.Instance.activity.Call( "callTest", "screen set");
+		if ( gPTBuffer.isPlatformAndroid() )
+			JavaCallTest.Instance.activity.Call( "callTest", "screen set");
 	}
 
 	public void PP_PurchasingReq ( string szItemCode )

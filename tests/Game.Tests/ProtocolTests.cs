@@ -47,13 +47,32 @@ public class ProtocolTests
                 card.lCARD.Add(unit);
             }
             card.send();
-            b = Capture(peer, 1550);
-            Assert.Equal("Bob", PKMAKER.get_String(b));          // R_CARDINFO skips the ID and the step
-            Assert.Equal(2, PKMAKER.get_Byte(b));
-            Assert.Equal(new[] { 0x21, 0x35 }, new R_CARDINFO(b).lCARD.ConvertAll(c => c.nBITDATA));
+            R_CARDINFO cardRead = new R_CARDINFO(Capture(peer, 1550));
+            Assert.Equal("Bob", cardRead.szUSERID);
+            Assert.Equal(2, cardRead.nSTEP);
+            Assert.Equal(new[] { 0x21, 0x35 }, cardRead.lCARD.ConvertAll(c => c.nBITDATA));
         }
         GameSocket.End();
         listener.Stop();
+
+        // The settlement as the server writes it: state, SUN id, the game mode as an int, one player.
+        ByteBuffer[] result = { new ByteBuffer() };
+        PKMAKER.make_Long(result[0], 0);
+        PKMAKER.make_String(result[0], "SUN1");
+        PKMAKER.make_Long(result[0], 2);
+        PKMAKER.make_Long(result[0], 1);
+        PKMAKER.make_Byte(result[0], 0);
+        PKMAKER.make_Long(result[0], 1500);
+        PKMAKER.make_Long(result[0], 7);
+        foreach (int bits in new[] { 5, 0x21, 0x35, 0x12, 0x44, 0x08 })
+        {
+            PKMAKER.make_Byte(result[0], bits);
+        }
+        PKMAKER.make_Long(result[0], 90);
+        R_RESULTINFO resultRead = new R_RESULTINFO(result);
+        Assert.Equal(2, resultRead.nSPECIALGAME);
+        Assert.Equal(1500, Assert.Single(resultRead.lRESULT).nMONEY);
+        Assert.Equal(90, resultRead.lRESULT[0].nFTIME);
     }
 
     /// <summary>The body of the next packet the game wrote to the peer, checked to have that id.</summary>
