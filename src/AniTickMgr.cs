@@ -16,15 +16,15 @@ public class AniTickMgr : MonoBehaviour
     private const uint aniScaleFlag = 0x00000010; // bit count: 2
     private const uint aniRotFlag = 0x00000100;   // bit count: 3
     private const uint aniBlendFlag = 0x00001000; // bit count: 4
-    private const uint aniAlramSprON = 0x00004000; // Spr ON Action용
-    private const uint aniAlramFlag = 0x00008000; // Spr ON Action용
+    private const uint aniAlarmSprON = 0x00004000; // Spr ON Action용
+    private const uint aniAlarmFlag = 0x00008000; // Spr ON Action용
 
     public uint aniEx_OneTurn = 0x00010000; // 왕복
     public uint aniEx_Loop = 0x00020000;    // 반복
     public uint aniEx_Graby = 0x00040000;   // 당기기
     public uint aniEx_DisX = 0x00100000;    // 가로가 scale에 영향을 주지 못하도록 대관
     public uint aniEx_DisY = 0x00200000;    // 세로가 scale에 영향을 주지 못하도록 대관
-    //------ Movinf ---------------
+    //------ Moving ---------------
 
 
     public static AniTickMgr Instance;
@@ -115,11 +115,11 @@ public class AniTickMgr : MonoBehaviour
             // Clears aniTimerStart only; the frame timer then starts counting on this same update,
             // so the first step can run in the frame the delay runs out.
             obj.activeMode &= 0xDFFFFFFF;   // aniTimerStart OFF
-            if ((obj.activeMode & aniAlramSprON) != 0)
+            if ((obj.activeMode & aniAlarmSprON) != 0)
             {
                 if (obj.spr != null)
                     obj.spr.enabled = true;
-                obj.activeMode &= (uint)0xFFFFBFFF;  // aniAlramSprON OFF
+                obj.activeMode &= (uint)0xFFFFBFFF;  // aniAlarmSprON OFF
             }
         }
         obj.frameTick += Time.deltaTime;
@@ -146,9 +146,9 @@ public class AniTickMgr : MonoBehaviour
             UpdateAniBlend(obj);
 
         // user callback ( call with out error ) via send message
-        if ((obj.activeMode & aniAlramFlag) != 0)
+        if ((obj.activeMode & aniAlarmFlag) != 0)
         {
-            obj.activeMode &= (uint)0xFFFF7FFF;  // aniAlramFlag OFF
+            obj.activeMode &= (uint)0xFFFF7FFF;  // aniAlarmFlag OFF
             if (obj.nID == null)
                 obj.target.SendMessage(obj.receiveEvent);
             else
@@ -929,17 +929,17 @@ public class AniTickMgr : MonoBehaviour
         }
     }
 
-    public void SetAlram(GameObject _obj, GameObject target, string evtFunc, object nID)
+    public void SetAlarm(GameObject _obj, GameObject target, string evtFunc, object nID)
     {
-        SetupAlram(FindObjectIndex(_obj), target, evtFunc, nID);
+        SetupAlarm(FindObjectIndex(_obj), target, evtFunc, nID);
     }
 
-    public void SetAlram(long serial, GameObject target, string evtFunc, object nID)
+    public void SetAlarm(long serial, GameObject target, string evtFunc, object nID)
     {
-        SetupAlram(FindObjectIndex(serial), target, evtFunc, nID);
+        SetupAlarm(FindObjectIndex(serial), target, evtFunc, nID);
     }
 
-    void SetupAlram(int index, GameObject target, string evtFunc, object nID)
+    void SetupAlarm(int index, GameObject target, string evtFunc, object nID)
     {
         if (index < 0)
             return;
@@ -949,7 +949,7 @@ public class AniTickMgr : MonoBehaviour
             si.target = target;
             si.receiveEvent = evtFunc;
             si.nID = nID;
-            si.activeMode |= aniAlramFlag;
+            si.activeMode |= aniAlarmFlag;
         }
     }
 
@@ -970,7 +970,7 @@ public class AniTickMgr : MonoBehaviour
         {
             stAniTickInfo si = aniObjs[index];
             si.spr = spr;
-            si.activeMode |= aniAlramSprON;
+            si.activeMode |= aniAlarmSprON;
         }
     }
 
@@ -1060,7 +1060,7 @@ public class AniTickMgr : MonoBehaviour
     // UTIL
     public void UTIL_Remove(GameObject obj)
     {
-        // add and destory
+        // add and destroy
 		// While ->plural
         while (isThereAniList(obj))
         {
@@ -1167,7 +1167,7 @@ public class AniTickMgr : MonoBehaviour
         long ser = AddAniObject(obj);
 
         // The callback target is the animated object itself.
-        SetAlram(ser, obj, evtFunc, nID);
+        SetAlarm(ser, obj, evtFunc, nID);
         // 렌더링 enable, 자동 해제 모드
         EnableActiveTimerMode(ser, true, AniTickMgr.aniAutoDel, delay);
     }

@@ -92,7 +92,7 @@ public class FacebookMain : MonoBehaviour
         FacebookManager.loggedOutEvent += facebookDidLogoutEvent;
         FacebookManager.accessTokenExtendedEvent += facebookDidExtendTokenEvent;
         FacebookManager.sessionInvalidatedEvent += facebookSessionInvalidatedEvent;
-        FacebookManager.dialogCompletedEvent += facebokDialogCompleted;
+        FacebookManager.dialogCompletedEvent += facebookDialogCompleted;
         FacebookManager.dialogCompletedWithUrlEvent += facebookDialogCompletedWithUrl;
         FacebookManager.dialogDidNotCompleteEvent += facebookDialogDidntComplete;
         FacebookManager.dialogFailedEvent += facebookDialogFailed;
@@ -114,7 +114,7 @@ public class FacebookMain : MonoBehaviour
         FacebookManager.loggedOutEvent -= facebookDidLogoutEvent;
         FacebookManager.accessTokenExtendedEvent -= facebookDidExtendTokenEvent;
         FacebookManager.sessionInvalidatedEvent -= facebookSessionInvalidatedEvent;
-        FacebookManager.dialogCompletedEvent -= facebokDialogCompleted;
+        FacebookManager.dialogCompletedEvent -= facebookDialogCompleted;
         FacebookManager.dialogCompletedWithUrlEvent -= facebookDialogCompletedWithUrl;
         FacebookManager.dialogDidNotCompleteEvent -= facebookDialogDidntComplete;
         FacebookManager.dialogFailedEvent -= facebookDialogFailed;
@@ -167,7 +167,7 @@ public class FacebookMain : MonoBehaviour
 
     #region dialogs
 
-    void facebokDialogCompleted()
+    void facebookDialogCompleted()
     {
         SetMessage("facebokDialogCompleted");
     }
@@ -538,7 +538,7 @@ public class FacebookMain : MonoBehaviour
         FacebookAndroid.logout();
     }
     
-    void FB_GetSessioToken()
+    void FB_GetSessionToken()
     {
         string token    = FacebookAndroid.getAccessToken();
         ulMessage.text  = "session token: " + token;
@@ -663,8 +663,8 @@ public class FacebookMain : MonoBehaviour
 
         // szData holds tagged fields such as "#N:abc#P:123". Only the first name and the first
         // number are shown.
-        string[] itemsName          = LogicHelper.GetItemsFormStringData('N', szData);
-        string[] itemsPhoneNumber   = LogicHelper.GetItemsFormStringData('P', szData);
+        string[] itemsName          = LogicHelper.GetItemsFromStringData('N', szData);
+        string[] itemsPhoneNumber   = LogicHelper.GetItemsFromStringData('P', szData);
 
 
         // A contact missing either a name or a number gets no row.

@@ -18,7 +18,7 @@ public class FriendsSocketProcess : MonoBehaviour
   private const uint ActiveOtherGamesScene = 0x00020;
   private const uint ActiveLoginScene = 0x00040;
 
-  public delegate void ConnectedEventHandler(bool bRealease);
+  public delegate void ConnectedEventHandler(bool bRelease);
 
   public static FriendsSocketProcess Instance = null;
 
@@ -346,12 +346,12 @@ public class FriendsSocketProcess : MonoBehaviour
   }
 
   //-------------------------------------------------------------------------
-  void connectedForFriendListReq(bool bRealeaseEvent)
+  void connectedForFriendListReq(bool bReleaseEvent)
   {
     Debug.Log("FriendsSocketProcess:connectedForFriendListReq, call event ...");
     // Only the deferred path passes true. The immediate path never subscribed, so it has nothing
     // to remove.
-    if (bRealeaseEvent) OnConnectedEvent -= new ConnectedEventHandler(connectedForFriendListReq);
+    if (bReleaseEvent) OnConnectedEvent -= new ConnectedEventHandler(connectedForFriendListReq);
 
     S_INFO_FRIENDLISTREQ msg = new S_INFO_FRIENDLISTREQ();
     msg.szID  = gPTBuffer.szLoginID;
@@ -451,10 +451,10 @@ public class FriendsSocketProcess : MonoBehaviour
   }
 
   //-------------------------------------------------------------------------
-  void connectedForFriendListAdd(bool bRealeaseEvent)
+  void connectedForFriendListAdd(bool bReleaseEvent)
   {
     Debug.Log("FriendsSocketProcess:connectedForFriendListAdd, call event ...");
-    if (bRealeaseEvent) OnConnectedEvent -= new ConnectedEventHandler(connectedForFriendListAdd);
+    if (bReleaseEvent) OnConnectedEvent -= new ConnectedEventHandler(connectedForFriendListAdd);
 
     S_INFO_FRIENDLISTADD msg = new S_INFO_FRIENDLISTADD();
     msg.szID    = gPTBuffer.szLoginID;
@@ -507,10 +507,10 @@ public class FriendsSocketProcess : MonoBehaviour
   }
 
   //-------------------------------------------------------------------------
-  void connectedForMsgListReq(bool bRealeaseEvent)
+  void connectedForMsgListReq(bool bReleaseEvent)
   {
     Debug.Log("FriendsSocketProcess:connectedForMsgListReq, call event ...");
-    if (bRealeaseEvent) OnConnectedEvent -= new ConnectedEventHandler(connectedForMsgListReq);
+    if (bReleaseEvent) OnConnectedEvent -= new ConnectedEventHandler(connectedForMsgListReq);
 
     S_INFO_MSGLISTREQ msg = new S_INFO_MSGLISTREQ();
     msg.szID = gPTBuffer.szLoginID;
@@ -594,10 +594,10 @@ public class FriendsSocketProcess : MonoBehaviour
   }
 
   //-------------------------------------------------------------------------
-  void connectedForSendMessage(bool bRealeaseEvent)
+  void connectedForSendMessage(bool bReleaseEvent)
   {
     Debug.Log("FriendsSocketProcess:connectedForSendMessage, call event ...");
-    if (bRealeaseEvent) OnConnectedEvent -= new ConnectedEventHandler(connectedForSendMessage);
+    if (bReleaseEvent) OnConnectedEvent -= new ConnectedEventHandler(connectedForSendMessage);
 
     S_INFO_SENDMESSAGE2 msg = new S_INFO_SENDMESSAGE2();
     msg.szID       = gPTBuffer.szLoginID;
@@ -673,7 +673,7 @@ public class FriendsSocketProcess : MonoBehaviour
   }
 
   //-------------------------------------------------------------------------
-  void connectedForUserInfoReq(bool bRealeaseEvent)
+  void connectedForUserInfoReq(bool bReleaseEvent)
   {
     Debug.Log("FriendsSocketProcess:connectedForUserInfoReq, call event ...");
     // userInfoReqID must be set by PP_UserInfoReq. When it is null nothing is sent.
@@ -682,7 +682,7 @@ public class FriendsSocketProcess : MonoBehaviour
       Debug.Log("FriendsSocketProcess:connectedForUserInfoReq, #ERROR userInfoReqID == null");
       return;
     }
-    if (bRealeaseEvent) OnConnectedEvent -= new ConnectedEventHandler(connectedForUserInfoReq);
+    if (bReleaseEvent) OnConnectedEvent -= new ConnectedEventHandler(connectedForUserInfoReq);
 
     S_INFO_USERINFOREQ msg = new S_INFO_USERINFOREQ();
     msg.szID    = gPTBuffer.szLoginID;
@@ -742,10 +742,10 @@ public class FriendsSocketProcess : MonoBehaviour
   }
 
   //-------------------------------------------------------------------------
-  void connectedForBlockListReq(bool bRealeaseEvent)
+  void connectedForBlockListReq(bool bReleaseEvent)
   {
     Debug.Log("FriendsSocketProcess:connectedForBlockListReq, call event ...");
-    if (bRealeaseEvent) OnConnectedEvent -= new ConnectedEventHandler(connectedForBlockListReq);
+    if (bReleaseEvent) OnConnectedEvent -= new ConnectedEventHandler(connectedForBlockListReq);
 
     S_INFO_BLOCKLISTREQ msg = new S_INFO_BLOCKLISTREQ();
     msg.szID    = gPTBuffer.szLoginID;
@@ -824,10 +824,10 @@ public class FriendsSocketProcess : MonoBehaviour
   }
 
   //-------------------------------------------------------------------------
-  void connectedForBlockFriend(bool bRealeaseEvent)
+  void connectedForBlockFriend(bool bReleaseEvent)
   {
     Debug.Log("FriendsSocketProcess:connectedForBlockFriend, call event ...");
-    if (bRealeaseEvent) OnConnectedEvent -= new ConnectedEventHandler(connectedForBlockFriend);
+    if (bReleaseEvent) OnConnectedEvent -= new ConnectedEventHandler(connectedForBlockFriend);
 
     S_INFO_BLOCKFRIEND msg = new S_INFO_BLOCKFRIEND();
     msg.szID    = gPTBuffer.szLoginID;
@@ -922,9 +922,9 @@ public class FriendsSocketProcess : MonoBehaviour
   }
 
   //-------------------------------------------------------------------------
-  void connectedForFindFriend(bool bRealeaseEvent)
+  void connectedForFindFriend(bool bReleaseEvent)
   {
-    if (bRealeaseEvent) OnConnectedEvent -= new ConnectedEventHandler(connectedForFindFriend);
+    if (bReleaseEvent) OnConnectedEvent -= new ConnectedEventHandler(connectedForFindFriend);
 
     S_INFO_FINDFRIEND msg = new S_INFO_FINDFRIEND();
     msg.szID = gPTBuffer.szLoginID;
@@ -979,7 +979,7 @@ public class FriendsSocketProcess : MonoBehaviour
   }
 
   //-------------------------------------------------------------------------
-  void connectedForSendLikeReq(bool bRealeaseEvent)
+  void connectedForSendLikeReq(bool bReleaseEvent)
   {
     Debug.Log("FriendsSocketProcess:connectedForSendLikeReq, call event ...");
     // sendLikeToID must be set by PP_SendLikeReq. When it is null nothing is sent.
@@ -988,7 +988,7 @@ public class FriendsSocketProcess : MonoBehaviour
       Debug.Log("FriendsSocketProcess:connectedForSendLikeReq, #ERROR sendLikeToID == null");
       return;
     }
-    if (bRealeaseEvent) OnConnectedEvent -= new ConnectedEventHandler(connectedForSendLikeReq);
+    if (bReleaseEvent) OnConnectedEvent -= new ConnectedEventHandler(connectedForSendLikeReq);
 
     S_INFO_SENDUSERLIKE msg = new S_INFO_SENDUSERLIKE();
     msg.szID = gPTBuffer.szLoginID;
@@ -1043,10 +1043,10 @@ public class FriendsSocketProcess : MonoBehaviour
   }
 
   //-------------------------------------------------------------------------
-  void connectedForMyPageReq(bool bRealeaseEvent)
+  void connectedForMyPageReq(bool bReleaseEvent)
   {
     Debug.Log("FriendsSocketProcess:connectedForMyPageReq, call event ...");
-    if (bRealeaseEvent) OnConnectedEvent -= new ConnectedEventHandler(connectedForMyPageReq);
+    if (bReleaseEvent) OnConnectedEvent -= new ConnectedEventHandler(connectedForMyPageReq);
 
     S_INFO_MYPAGEREQ msg = new S_INFO_MYPAGEREQ();
     msg.szID   = gPTBuffer.szLoginID;
@@ -1101,10 +1101,10 @@ public class FriendsSocketProcess : MonoBehaviour
   }
 
   //-------------------------------------------------------------------------
-  void connectedForChannelCheckIn(bool bRealeaseEvent)
+  void connectedForChannelCheckIn(bool bReleaseEvent)
   {
     Debug.Log("FriendsSocketProcess:connectedForChannelCheckIn, call event ...");
-    if (bRealeaseEvent) OnConnectedEvent -= new ConnectedEventHandler(connectedForChannelCheckIn);
+    if (bReleaseEvent) OnConnectedEvent -= new ConnectedEventHandler(connectedForChannelCheckIn);
 
     S_INFO_CHECKINCHANNEL msg = new S_INFO_CHECKINCHANNEL();
     msg.szID = gPTBuffer.szLoginID;

@@ -9,7 +9,7 @@ public class GameSocketProcess : MonoBehaviour
 {
     private const int eventMaxLimited = 1024;
 
-    public delegate void ConnectedEventHandler(bool bRealease);
+    public delegate void ConnectedEventHandler(bool bRelease);
 
     public static GameSocketProcess Instance = null;
 
@@ -143,9 +143,9 @@ public class GameSocketProcess : MonoBehaviour
         }
     }
 
-    private void connectedForGameResultReq(bool bRealeaseEvent)
+    private void connectedForGameResultReq(bool bReleaseEvent)
     {
-        if (bRealeaseEvent == true)
+        if (bReleaseEvent == true)
             OnConnectedEvent -= connectedForGameResultReq;
 
         S_INFO_GAMERESULT sinfo = new S_INFO_GAMERESULT();

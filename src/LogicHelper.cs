@@ -187,7 +187,7 @@ public class LogicHelper {
 
     //고속 처리 아이템 데이터 처리
 
-    public  static string[] GetItemsFormStringData(char splitChar, string szData)
+    public  static string[] GetItemsFromStringData(char splitChar, string szData)
     {
         
         // Collects every value tagged '#<splitChar>:'. For example, "#N:abc#P:123#N:de" with 'N'

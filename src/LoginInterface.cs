@@ -42,7 +42,7 @@ public class LoginInterface : MonoBehaviour
 	void Start () 
     {
         MainHomeInterface.bAutoGameStartClick = false; 
-        MainHomeInterface.bAutoGoftBoxClick   = false; 
+        MainHomeInterface.bAutoGiftBoxClick   = false; 
         SetUIText();
         SoundBGM.Instance.PlayBGM();
 	}

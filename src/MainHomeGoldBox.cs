@@ -49,7 +49,7 @@ public class MainHomeGoldBox : MonoBehaviour
         for (int i = 0; i < INFOs.Count; i++)
         {
             GameObject go = NGUITools.AddChild(ugRoot.gameObject, pfITEM);
-            go.GetComponent<MainHomeRankingInfoItem>().SetGlodBox(INFOs[i]);
+            go.GetComponent<MainHomeRankingInfoItem>().SetGoldBox(INFOs[i]);
         }
 
         ugRoot.Reposition();

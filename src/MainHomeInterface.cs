@@ -22,7 +22,7 @@ public class MainHomeInterface : MonoBehaviour
     public UILabel ulListLoading = null;
 
     public static bool bAutoGameStartClick = false;
-    public static bool bAutoGoftBoxClick = false;
+    public static bool bAutoGiftBoxClick = false;
 
     private bool bRankingMode = true;
     private uint actionMode = 0;

@@ -413,7 +413,7 @@ public class MainHomeRankingInfoItem : MonoBehaviour
 	/// <summary>
 	/// Unlike SetUserInfo, a null argument returns without redrawing the stored message.
 	/// </summary>
-	public void SetGlodBox(stINFO_GIFTBOXMSG info)
+	public void SetGoldBox(stINFO_GIFTBOXMSG info)
 	{
 		if (info != null)
 		{

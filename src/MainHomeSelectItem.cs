@@ -130,7 +130,7 @@ public class MainHomeSelectItem : MonoBehaviour
 		return name;
 	}
 
-	int FineSlotItem(string name)
+	int FindSlotItem(string name)
 	{
 		for (int i = 0 ; i < 3 ; i ++)
 		{
@@ -171,7 +171,7 @@ public class MainHomeSelectItem : MonoBehaviour
 		{
 			if (usGameItems[nInx].spriteName.Equals("item_back") == false)
 			{
-				int nSlotIndex = FineSlotItem(usGameItems[nInx].spriteName);
+				int nSlotIndex = FindSlotItem(usGameItems[nInx].spriteName);
 				if (nSlotIndex == -1)
 				{
 					ITEM_SLOT[nEmptySlot] = usGameItems[nInx].spriteName;
@@ -281,7 +281,7 @@ public class MainHomeSelectItem : MonoBehaviour
 		
 		ulItemInfo.text = INFO.lPLAYITEMLIST[0].szITEMFUNC;
 
-		int nSlotIndex = FineSlotItem(usGameItems[0].spriteName);
+		int nSlotIndex = FindSlotItem(usGameItems[0].spriteName);
 
 		if (nSlotIndex != -1)
 		{
@@ -319,7 +319,7 @@ public class MainHomeSelectItem : MonoBehaviour
 		
 		ulItemInfo.text = INFO.lPLAYITEMLIST[1].szITEMFUNC;
 
-		int nSlotIndex = FineSlotItem(usGameItems[1].spriteName);
+		int nSlotIndex = FindSlotItem(usGameItems[1].spriteName);
 		
 		if (nSlotIndex != -1)
 		{
@@ -357,7 +357,7 @@ public class MainHomeSelectItem : MonoBehaviour
 		
 		ulItemInfo.text = INFO.lPLAYITEMLIST[2].szITEMFUNC;
 
-		int nSlotIndex = FineSlotItem(usGameItems[2].spriteName);
+		int nSlotIndex = FindSlotItem(usGameItems[2].spriteName);
 		
 		if (nSlotIndex != -1)
 		{
@@ -395,7 +395,7 @@ public class MainHomeSelectItem : MonoBehaviour
 		
 		ulItemInfo.text = INFO.lPLAYITEMLIST[3].szITEMFUNC;
 
-		int nSlotIndex = FineSlotItem(usGameItems[3].spriteName);
+		int nSlotIndex = FindSlotItem(usGameItems[3].spriteName);
 		
 		if (nSlotIndex != -1)
 		{

@@ -15,7 +15,7 @@ public class MainHomeSocketProcess : MonoBehaviour
     private const uint ActiveShopScene = 0x00000004;
     private const uint ActiveMyInfoScene = 0x00000008;
 
-    public delegate void ConnectedEventHandler(bool bRealease);
+    public delegate void ConnectedEventHandler(bool bRelease);
 
     public static MainHomeSocketProcess Instance = null;
 
@@ -264,9 +264,9 @@ public class MainHomeSocketProcess : MonoBehaviour
         ReqConnection(connectedForMainHomeReq);
     }
 
-    private void connectedForMainHomeReq(bool bRealeaseEvent)
+    private void connectedForMainHomeReq(bool bReleaseEvent)
     {
-        if (bRealeaseEvent == true)
+        if (bReleaseEvent == true)
             OnConnectedEvent -= connectedForMainHomeReq;
 
         S_INFO_MAINHOMEREQ sinfo = new S_INFO_MAINHOMEREQ();
@@ -299,9 +299,9 @@ public class MainHomeSocketProcess : MonoBehaviour
         ReqConnection(connectedForPlayItemReq);
     }
 
-    private void connectedForPlayItemReq(bool bRealeaseEvent)
+    private void connectedForPlayItemReq(bool bReleaseEvent)
     {
-        if (bRealeaseEvent == true)
+        if (bReleaseEvent == true)
             OnConnectedEvent -= connectedForPlayItemReq;
 
         S_INFO_PLAYITEMREQ sinfo = new S_INFO_PLAYITEMREQ();
@@ -327,9 +327,9 @@ public class MainHomeSocketProcess : MonoBehaviour
         ReqConnection(connectedForGameStartReq);
     }
 
-    private void connectedForGameStartReq(bool bRealeaseEvent)
+    private void connectedForGameStartReq(bool bReleaseEvent)
     {
-        if (bRealeaseEvent == true)
+        if (bReleaseEvent == true)
             OnConnectedEvent -= connectedForGameStartReq;
 
         S_INFO_GAMESTART sinfo = new S_INFO_GAMESTART();
@@ -385,9 +385,9 @@ public class MainHomeSocketProcess : MonoBehaviour
         PP_GoldBoxRec(0, 0, 1);
     }
 
-    private void connectedForGoldBoxRec(bool bRealeaseEvent)
+    private void connectedForGoldBoxRec(bool bReleaseEvent)
     {
-        if (bRealeaseEvent == true)
+        if (bReleaseEvent == true)
             OnConnectedEvent -= connectedForGoldBoxRec;
 
         S_INFO_GOLDBOXREC sinfo = new S_INFO_GOLDBOXREC();
@@ -419,9 +419,9 @@ public class MainHomeSocketProcess : MonoBehaviour
         ReqConnection(connectedForMyPageReq);
     }
 
-    private void connectedForMyPageReq(bool bRealeaseEvent)
+    private void connectedForMyPageReq(bool bReleaseEvent)
     {
-        if (bRealeaseEvent == true)
+        if (bReleaseEvent == true)
             OnConnectedEvent -= connectedForMyPageReq;
 
         S_INFO_MYPAGEREQ sinfo = new S_INFO_MYPAGEREQ();

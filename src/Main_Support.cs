@@ -501,7 +501,7 @@ public class stDELAY_TIME
 	public float fGame_AutoStart = 2.0f; // 게임 자동 시작 (서버 타임과 동일)
 
 	public float fMini_Toggle;	// 0.4f
-	public float fMIni_Blend;	// 2 * x / mini_toggle;
+	public float fMini_Blend;	// 2 * x / mini_toggle;
 
 	public float fJ_Info_Move;	// 0.2f
 	
@@ -515,7 +515,7 @@ public class stDELAY_TIME
 	public float fCard_blend;	// 0.3f
 
 	public float fChip_Move;	// 0.2f
-	public float fChip_Bland; 	// 1.0f sec
+	public float fChip_Blend; 	// 1.0f sec
 
 	public float fPlay_Betting; // 0.5f Sec
 	public float fBet_Delay;	// 0.0f Sec
@@ -524,7 +524,7 @@ public class stDELAY_TIME
 	public float fCard_jokbo;	// 0.4f
 
 	public float fR_Money;		// 1.0f
-	public float fR_Money_Bland;
+	public float fR_Money_Blend;
 	public float fR_Money_Move; // test 0.1f
 	
 	public float fR_ChipMove;	// 0.2f

@@ -96,7 +96,7 @@ public class NewsInterface : MonoBehaviour {
 	// Private
 	// ------------------------------
 
-	private void		ReserPageShowFlags() {
+	private void		ResetPageShowFlags() {
 		
 		if(pageFlag.Count == 0)	return;
 		
@@ -125,7 +125,7 @@ public class NewsInterface : MonoBehaviour {
 
 	private void		UpdatePageShow(int entry, int focus) {
 
-		ReserPageShowFlags();
+		ResetPageShowFlags();
 
 		if(entry <= 0)	return;
 

@@ -27,9 +27,9 @@ public class NewsSocketProcess : MonoBehaviour	{
 	
 	
 	// ------------------------------
-	// Defnie delegate
+	// Define delegate
 	// ------------------------------
-	public	delegate	void	ConnectedEventHandler(bool bRealease);
+	public	delegate	void	ConnectedEventHandler(bool bRelease);
 	
 	// ------------------------------
 	// Attribute
@@ -278,11 +278,11 @@ public class NewsSocketProcess : MonoBehaviour	{
 		}
 	}
 	
-	private	void	connectedForNewsReq(bool bRealeaseEvent) {
+	private	void	connectedForNewsReq(bool bReleaseEvent) {
 		
 		Debug.Log("NewsSocketProcess:connectedForNewsReq, call event ...");
 		
-		if(bRealeaseEvent == true) {
+		if(bReleaseEvent == true) {
 			OnConnectedEvent -= connectedForNewsReq;
 		}
 		
@@ -350,11 +350,11 @@ public class NewsSocketProcess : MonoBehaviour	{
 		}
 	}
 	
-	private	void	connectedForEventReq(bool bRealeaseEvent) {
+	private	void	connectedForEventReq(bool bReleaseEvent) {
 		
 		Debug.Log("NewsSocketProcess:connectedForEventReq, call event ...");
 		
-		if(bRealeaseEvent == true) {
+		if(bReleaseEvent == true) {
 			OnConnectedEvent -= connectedForEventReq;
 		}
 		
@@ -414,11 +414,11 @@ public class NewsSocketProcess : MonoBehaviour	{
 		}
 	}
 	
-	private	void	connectedForMyPageReq(bool bRealeaseEvent) {
+	private	void	connectedForMyPageReq(bool bReleaseEvent) {
 		
 		Debug.Log("NewsSocketProcess:connectedForMyPageReq, call event ...");
 		
-		if(bRealeaseEvent == true) {
+		if(bReleaseEvent == true) {
 			OnConnectedEvent -= connectedForMyPageReq;
 		}
 		

@@ -29,7 +29,7 @@ public class OptionSocketProcess : MonoBehaviour
 	
 
 	//delegate declaration
-	public delegate void ConnectedEventHandler(bool bRealease);
+	public delegate void ConnectedEventHandler(bool bRelease);
 
 	//event declaration    
 	public event ConnectedEventHandler OnConnectedEvent;
@@ -236,10 +236,10 @@ public class OptionSocketProcess : MonoBehaviour
 			PANEL_NetReconnector.Instance.MessageYesNo(LTEXTMSG.get(LTEXTMSGIDX.T_FAILED_SVR_RECONNECT), OnQA_VersionInfoReq);
 		}
 	}
-	private void connectedForVersionInfoReq(bool bRealeaseEvent)
+	private void connectedForVersionInfoReq(bool bReleaseEvent)
 	{
 		Debug.Log("OptionSocketProcess:connectedForVersionInfoReq, call event ...");
-		if(bRealeaseEvent) {
+		if(bReleaseEvent) {
 			OnConnectedEvent	-= connectedForVersionInfoReq;
 		}
 		S_INFO_VERSIONINFOREQ sData	= new S_INFO_VERSIONINFOREQ();
@@ -286,10 +286,10 @@ public class OptionSocketProcess : MonoBehaviour
 			PANEL_NetReconnector.Instance.MessageYesNo(LTEXTMSG.get(LTEXTMSGIDX.T_FAILED_SVR_RECONNECT), OnQA_MyPageReq);
 		}
 	}
-	private void connectedForMyPageReq(bool bRealeaseEvent)
+	private void connectedForMyPageReq(bool bReleaseEvent)
 	{
 		Debug.Log("OptionSocketProcess:connectedForMyPageReq, call event ...");
-		if(bRealeaseEvent) {
+		if(bReleaseEvent) {
 			OnConnectedEvent	-= connectedForMyPageReq;
 		}
 		S_INFO_MYPAGEREQ sData	= new S_INFO_MYPAGEREQ();
@@ -329,10 +329,10 @@ public class OptionSocketProcess : MonoBehaviour
 			PANEL_NetReconnector.Instance.MessageYesNo(LTEXTMSG.get(LTEXTMSGIDX.T_FAILED_SVR_RECONNECT), OnQA_SetPushMessage);
 		}
 	}
-	private void connectedForSetPushMessage(bool bRealeaseEvent)
+	private void connectedForSetPushMessage(bool bReleaseEvent)
 	{
 		Debug.Log("OptionSocketProcess:connectedForSetPushMessage, call event ...");
-		if(bRealeaseEvent) {
+		if(bReleaseEvent) {
 			OnConnectedEvent	-= connectedForSetPushMessage;
 		}
 		S_INFO_SETPUSHMESSAGE sData	= new S_INFO_SETPUSHMESSAGE();

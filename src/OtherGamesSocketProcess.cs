@@ -9,7 +9,7 @@ public class OtherGamesSocketProcess : MonoBehaviour
 {
     private const int eventMaxLimited = 1024;
 
-    public delegate void ConnectedEventHandler(bool bRealease);
+    public delegate void ConnectedEventHandler(bool bRelease);
 
     public static OtherGamesSocketProcess Instance;
 
@@ -149,10 +149,10 @@ public class OtherGamesSocketProcess : MonoBehaviour
         }
     }
 
-    void connectedForMyPageReq(bool bRealeaseEvent)
+    void connectedForMyPageReq(bool bReleaseEvent)
     {
         Debug.Log("OtherGamesSocketProcess:connectedForMyPageReq, call event ...");
-        if (bRealeaseEvent) OnConnectedEvent -= new ConnectedEventHandler(connectedForMyPageReq);
+        if (bReleaseEvent) OnConnectedEvent -= new ConnectedEventHandler(connectedForMyPageReq);
 
         S_INFO_MYPAGEREQ msg = new S_INFO_MYPAGEREQ();
         msg.szID   = gPTBuffer.szLoginID;

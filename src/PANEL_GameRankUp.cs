@@ -49,7 +49,7 @@ public class PANEL_GameRankUp : MonoBehaviour {
 	void Start () 
 	{
 		SetUIText();
-		InitializePrfabs();
+		InitializePrefabs();
 		EnableWindow(false);
 	}
 	
@@ -63,7 +63,7 @@ public class PANEL_GameRankUp : MonoBehaviour {
 		ulBtnOk.text =		LTEXTUI.get(LTEXTUIIDX.COMMON_B_OK );
 	}
 	
-	void InitializePrfabs () 
+	void InitializePrefabs () 
 	{
 		afPatternBlend = new float[ausPattern.Length];
 		for (int i = 0; i < ausPattern.Length; ++i)

@@ -15,7 +15,7 @@ public class PANEL_QAReconnect : MonoBehaviour
     public UISprite   sprWScreen         ; 
     public object argValue; 
 
-    private bool isVisiable;
+    private bool isVisible;
 
     /// <summary>
     /// One-shot callback: YES for the guest-play button, NO for the retry button.
@@ -86,12 +86,12 @@ public class PANEL_QAReconnect : MonoBehaviour
         }
         
         this.gameObject.SetActive(onOff); 
-        isVisiable = onOff;
+        isVisible = onOff;
     }
 
     public bool isEnable()
     {
-        return isVisiable;
+        return isVisible;
     }
 
     void OnGuestPlay()

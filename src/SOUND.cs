@@ -43,12 +43,12 @@ public class SOUND : MonoBehaviour
 		// Set before the channels are created so other scripts can reach this object.
 		Instance = this;
 		
-		CreateChannle();
+		CreateChannel();
 		
 		lbookingList = new List<stBOOKING>();
 	}
 
-	void CreateChannle ()
+	void CreateChannel ()
 	{
 		chSound = new AudioSource[chMax];
 		

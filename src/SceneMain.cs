@@ -1323,10 +1323,10 @@ public class SceneMain : MonoBehaviour
 	void OnStartReady (int step)
 	{
 		if (step == 0) {
-			Vector3 v3Loaction = usTReady.transform.localPosition;
+			Vector3 v3Location = usTReady.transform.localPosition;
 			// starting location
-			v3Loaction.x = 0f; v3Loaction.y = 0f;
-			usTReady.transform.localPosition = v3Loaction;
+			v3Location.x = 0f; v3Location.y = 0f;
+			usTReady.transform.localPosition = v3Location;
 			usTReady.MakePixelPerfect ();
 			Color	color = usTReady.color;
 			color.a = 1f;
@@ -1353,10 +1353,10 @@ public class SceneMain : MonoBehaviour
 	void OnStartGo (int step)
 	{
 		if (step == 0) {
-			Vector3 v3Loaction = usTGo.transform.localPosition;
+			Vector3 v3Location = usTGo.transform.localPosition;
 			// starting location
-			v3Loaction.x = 0f; v3Loaction.y = 0f;
-			usTGo.transform.localPosition = v3Loaction;
+			v3Location.x = 0f; v3Location.y = 0f;
+			usTGo.transform.localPosition = v3Location;
 			usTGo.MakePixelPerfect ();
 			Color	color = usTGo.color;
 			color.a = 1f;
@@ -1406,10 +1406,10 @@ public class SceneMain : MonoBehaviour
 			if (GameStatus != GAME_STATUS.RESULT)
 				return;
 			// show
-			Vector3 v3Loaction = usTTimeOver.transform.localPosition;
+			Vector3 v3Location = usTTimeOver.transform.localPosition;
 			// starting location
-			v3Loaction.x = 0f; v3Loaction.y = 0f;
-			usTTimeOver.transform.localPosition = v3Loaction;
+			v3Location.x = 0f; v3Location.y = 0f;
+			usTTimeOver.transform.localPosition = v3Location;
 			usTTimeOver.MakePixelPerfect ();
 			Color	color = usTTimeOver.color;
 			color.a = 1f;

@@ -8,7 +8,7 @@ using System.Collections.Generic;
 /// </summary>
 public class StoreSocketProcess : MonoBehaviour {
 
-	public delegate void ConnectedEventHandler (bool bRealease);
+	public delegate void ConnectedEventHandler (bool bRelease);
 	public event ConnectedEventHandler OnConnectedEvent;
 
 	private const int eventMaxLimited = 1024;
@@ -41,7 +41,7 @@ public class StoreSocketProcess : MonoBehaviour {
 		bSocketProcessEnable = true;
 
 		ptFunc = new ProtocolEventCall [eventMaxLimited];
-		//Allocate ReceivBuffer
+		//Allocate ReceiveBuffer
 		m_iData = new int[2];
 		m_bytebuffer = new ByteBuffer [1];
 		m_bytebuffer[0] = new ByteBuffer();
@@ -248,13 +248,13 @@ public class StoreSocketProcess : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// bRealeaseEvent is true when called from OnConnectedEvent, so the handler removes itself and
+	/// bReleaseEvent is true when called from OnConnectedEvent, so the handler removes itself and
 	/// runs once per connection; direct calls pass false.
 	/// </summary>
-	void connectedForStoreInfo (bool bRealeaseEvent)
+	void connectedForStoreInfo (bool bReleaseEvent)
 	{
 		Debug.Log("StoreSocketProcess:connectedForStoreInfo, call event ...");
-		if ( bRealeaseEvent ) OnConnectedEvent -= connectedForStoreInfo;
+		if ( bReleaseEvent ) OnConnectedEvent -= connectedForStoreInfo;
 		
 		S_INFO_SHOPINFO2 s = new S_INFO_SHOPINFO2 ();
 		s.szID = gPTBuffer.szLoginID;
@@ -300,10 +300,10 @@ public class StoreSocketProcess : MonoBehaviour {
 				LTEXTMSG.get(LTEXTMSGIDX.T_FAILED_SVR_RECONNECT), OnQA_SaveTransaction );
 		}
 	}
-	void connectedForSaveTransaction(bool bRealeaseEvent)
+	void connectedForSaveTransaction(bool bReleaseEvent)
 	{
 		Debug.Log("StoreSocketProcess:connectedForSaveTransaction, call event ...");
-		if ( bRealeaseEvent ) OnConnectedEvent -= connectedForSaveTransaction;
+		if ( bReleaseEvent ) OnConnectedEvent -= connectedForSaveTransaction;
 		
 		S_INFO_SAVETRANSACTION s = new S_INFO_SAVETRANSACTION ();
 		s.szID				= gPTBuffer.szLoginID;
@@ -336,10 +336,10 @@ public class StoreSocketProcess : MonoBehaviour {
 				LTEXTMSG.get(LTEXTMSGIDX.T_FAILED_SVR_RECONNECT), OnQA_RefreshMiniUserInfo );
 		}
 	}
-	void connectedForRefreshMiniUserInfo (bool bRealeaseEvent)
+	void connectedForRefreshMiniUserInfo (bool bReleaseEvent)
 	{
 		Debug.Log("StoreSocketProcess:connectedForRefreshMiniUserInfo, call event ...");
-		if ( bRealeaseEvent ) OnConnectedEvent -= connectedForRefreshMiniUserInfo;
+		if ( bReleaseEvent ) OnConnectedEvent -= connectedForRefreshMiniUserInfo;
 		
 		S_INFO_REFRESHMINIUSERINFO s = new S_INFO_REFRESHMINIUSERINFO ();
 		s.szID = gPTBuffer.szLoginID;
@@ -384,10 +384,10 @@ public class StoreSocketProcess : MonoBehaviour {
 				LTEXTMSG.get(LTEXTMSGIDX.T_FAILED_SVR_RECONNECT), OnQA_MyPageReq );
 		}
 	}
-	void connectedForMyPageReq (bool bRealeaseEvent)
+	void connectedForMyPageReq (bool bReleaseEvent)
 	{
 		Debug.Log("StoreSocketProcess:connectedForMyPageReq, call event ...");
-		if ( bRealeaseEvent ) OnConnectedEvent -= connectedForMyPageReq;
+		if ( bReleaseEvent ) OnConnectedEvent -= connectedForMyPageReq;
 		
 		S_INFO_MYPAGEREQ s = new S_INFO_MYPAGEREQ ();
 		s.szID = gPTBuffer.szLoginID;
@@ -444,10 +444,10 @@ public class StoreSocketProcess : MonoBehaviour {
 				LTEXTMSG.get(LTEXTMSGIDX.T_FAILED_SVR_RECONNECT), OnQA_PurchasingReq );
 		}
 	}
-	void connectedForPurchasingReq (bool bRealeaseEvent)
+	void connectedForPurchasingReq (bool bReleaseEvent)
 	{
 		Debug.Log("StoreSocketProcess:connectedForPurchasingReq, call event ...");
-		if ( bRealeaseEvent ) OnConnectedEvent -= connectedForPurchasingReq;
+		if ( bReleaseEvent ) OnConnectedEvent -= connectedForPurchasingReq;
 		
 		S_INFO_PURCHASINGREQ s = new S_INFO_PURCHASINGREQ ();
 		s.szID = gPTBuffer.szLoginID;
@@ -486,10 +486,10 @@ public class StoreSocketProcess : MonoBehaviour {
 				LTEXTMSG.get(LTEXTMSGIDX.T_FAILED_SVR_RECONNECT), OnQA_PlayItemInfoReq );
 		}
 	}
-	void connectedForPlayItemInfoReq (bool bRealeaseEvent)
+	void connectedForPlayItemInfoReq (bool bReleaseEvent)
 	{
 		Debug.Log("StoreSocketProcess:connectedForPlayItemInfoReq, call event ...");
-		if ( bRealeaseEvent ) OnConnectedEvent -= connectedForPlayItemInfoReq;
+		if ( bReleaseEvent ) OnConnectedEvent -= connectedForPlayItemInfoReq;
 		
 		S_INFO_PLAYITEMINFOREQ s = new S_INFO_PLAYITEMINFOREQ ();
 		s.szID = gPTBuffer.szLoginID;
@@ -531,10 +531,10 @@ public class StoreSocketProcess : MonoBehaviour {
 				LTEXTMSG.get(LTEXTMSGIDX.T_FAILED_SVR_RECONNECT), OnQA_IABPendingCheck );
 		}
 	}
-	void connectedForIABPendingCheck (bool bRealeaseEvent)
+	void connectedForIABPendingCheck (bool bReleaseEvent)
 	{
 		Debug.Log("StoreSocketProcess:connectedForIABPendingCheck, call event ...");
-		if ( bRealeaseEvent ) OnConnectedEvent -= connectedForIABPendingCheck;
+		if ( bReleaseEvent ) OnConnectedEvent -= connectedForIABPendingCheck;
 		
 		S_INFO_IABPENDINGCHECK s = new S_INFO_IABPENDINGCHECK ();
 		s.szID = gPTBuffer.szLoginID;
