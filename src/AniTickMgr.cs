@@ -402,11 +402,11 @@ public class AniTickMgr : MonoBehaviour
         if ((obj.activeMode & aniEx_DisY) == 0)
             y = obj.orgScaleY * obj.curScale;
 
-        Vector3 temp2 = obj.tm.localScale;
-        temp2.x = x;
-        temp2.y = y;
-        temp2.z = obj.orgScaleZ;
-        obj.tm.localScale = temp2;
+        Vector3 scale = obj.tm.localScale;
+        scale.x = x;
+        scale.y = y;
+        scale.z = obj.orgScaleZ;
+        obj.tm.localScale = scale;
     }
 
     void UpdateAniRotation(stAniTickInfo obj)

@@ -472,17 +472,17 @@ public class GameEffectManager : MonoBehaviour
 				// Sprite for cell (i, j) is placed at matrixPosX[i] and matrixPosY[j], matching
 				// the x*7+y index.
 				GameObject go = NGUITools.AddChild(upHitRoot.gameObject, pfHit);
-				UISprite temp = go.GetComponent<UISprite>();
-				temp.enabled = false;
+				UISprite sprite = go.GetComponent<UISprite>();
+				sprite.enabled = false;
 	
-				Vector3 pos = temp.transform.localPosition;
+				Vector3 pos = sprite.transform.localPosition;
 			
 				pos.x = matrixPosX[i];
 				pos.y = matrixPosY[j];
 				pos.z = 0.0f;
-				temp.transform.localPosition = pos;
+				sprite.transform.localPosition = pos;
 				
-				this.ausHit[i*7+j]= temp;
+				this.ausHit[i*7+j]= sprite;
 				this.aiHitFrame[i*7+j]=0;
 
 			}
@@ -493,17 +493,17 @@ public class GameEffectManager : MonoBehaviour
 			for (int j = 0; j < 7; j++)
 			{
 				GameObject go = NGUITools.AddChild(upHitEffectRoot.gameObject, pfHit); 
-				UISprite temp = go.GetComponent<UISprite>();
-				temp.enabled = false;
+				UISprite sprite = go.GetComponent<UISprite>();
+				sprite.enabled = false;
 
-				Vector3 pos = temp.transform.localPosition;
+				Vector3 pos = sprite.transform.localPosition;
 
 				pos.x = matrixPosX[i];
 				pos.y = matrixPosY[j];
 				pos.z = 0.0f;
-				temp.transform.localPosition = pos;
+				sprite.transform.localPosition = pos;
 
-				this.ausHitEffect[i*7+j]= temp;
+				this.ausHitEffect[i*7+j]= sprite;
 				this.aiHitEffectFrame[i*7+j]=0;
 
 			}
@@ -512,47 +512,47 @@ public class GameEffectManager : MonoBehaviour
 		for (int i = 0; i < ciMegaHitLineCount; i++)
 		{
 			GameObject go = NGUITools.AddChild(upHitEffectRoot.gameObject, pfHit);
-			UISprite temp = go.GetComponent<UISprite>();
-			temp.spriteName="effect_cross";
-			temp.MakePixelPerfect();
-			temp.enabled = false;
+			UISprite sprite = go.GetComponent<UISprite>();
+			sprite.spriteName="effect_cross";
+			sprite.MakePixelPerfect();
+			sprite.enabled = false;
 			
 			// Rotates the shared cross sprite to face its approach side, using the same modulo-4
 			// order as ShowMegaHitCrossBar.
 			if((i%4)==0) //bottom
 			{
-				temp.transform.Rotate(v3Rotate*270);
+				sprite.transform.Rotate(v3Rotate*270);
 			}
 	
 			if((i%4)==1) //top
 			{
-				temp.transform.Rotate(v3Rotate*90);
+				sprite.transform.Rotate(v3Rotate*90);
 			}
 
 			if((i%4)==3) //right
 			{
-				temp.transform.Rotate(v3Rotate*180);
+				sprite.transform.Rotate(v3Rotate*180);
 			}
 	
-			this.ausMegaHit[i]=temp;
+			this.ausMegaHit[i]=sprite;
 			
 		}
 
 		for(int i=0;i<ciMegaStarCount;i++)
 		{
 			GameObject go = NGUITools.AddChild(upHitEffectRoot.gameObject, pfHit);
-			UISprite temp = go.GetComponent<UISprite>();
-			temp.spriteName="twinkle_2";
+			UISprite sprite = go.GetComponent<UISprite>();
+			sprite.spriteName="twinkle_2";
 	
-			Vector3 vp=temp.transform.localScale;
+			Vector3 vp=sprite.transform.localScale;
 			vp.x=UnityEngine.Random.Range(30f,80f);
 			vp.y=vp.x;
-			temp.transform.localScale=vp;
-			temp.enabled =false;
+			sprite.transform.localScale=vp;
+			sprite.enabled =false;
 			
-			temp.transform.Rotate(v3Rotate*UnityEngine.Random.Range(10f,80f));
+			sprite.transform.Rotate(v3Rotate*UnityEngine.Random.Range(10f,80f));
 			
-			this.ausMegaStar[i]=temp;
+			this.ausMegaStar[i]=sprite;
 			// Spin speed per effect step, from -19 to about 20 degrees.
 			this.afMegaStarRotV[i]=UnityEngine.Random.Range(1f,40f)-20f;
 		}
@@ -562,21 +562,21 @@ public class GameEffectManager : MonoBehaviour
 		for (int i = 0; i < ciBombHitLineCount; i++)
 		{			
 			GameObject go = NGUITools.AddChild(upHitEffectRoot.gameObject, pfHit);
-			UISprite temp = go.GetComponent<UISprite>();
-			temp.spriteName="effect_cross";
-			temp.MakePixelPerfect();
-			temp.enabled = false;
+			UISprite sprite = go.GetComponent<UISprite>();
+			sprite.spriteName="effect_cross";
+			sprite.MakePixelPerfect();
+			sprite.enabled = false;
 			
 			if(i==0)
 			{
 				// Only the first bar's rotation is recorded. All bomb beams share the same prefab
 				// and are untouched at this point.
-				afBombQt[0]=temp.transform.localRotation.x;
-				afBombQt[1]=temp.transform.localRotation.y;
-				afBombQt[2]=temp.transform.localRotation.z;
-				afBombQt[3]=temp.transform.localRotation.w;
+				afBombQt[0]=sprite.transform.localRotation.x;
+				afBombQt[1]=sprite.transform.localRotation.y;
+				afBombQt[2]=sprite.transform.localRotation.z;
+				afBombQt[3]=sprite.transform.localRotation.w;
 			}
-			this.ausBombHit[i]=temp;
+			this.ausBombHit[i]=sprite;
 			
 		}
 		
@@ -584,18 +584,18 @@ public class GameEffectManager : MonoBehaviour
 		{
 			
 			GameObject go = NGUITools.AddChild(upHitEffectRoot.gameObject, pfHit);
-			UISprite temp = go.GetComponent<UISprite>();
-			temp.spriteName="twinkle_2";
+			UISprite sprite = go.GetComponent<UISprite>();
+			sprite.spriteName="twinkle_2";
 			
-			Vector3 vp=temp.transform.localScale;
+			Vector3 vp=sprite.transform.localScale;
 			vp.x=UnityEngine.Random.Range(30f,80f);
 			vp.y=vp.x;
-			temp.transform.localScale=vp;
-			temp.enabled =false;
+			sprite.transform.localScale=vp;
+			sprite.enabled =false;
 			
-			temp.transform.Rotate(v3Rotate*UnityEngine.Random.Range(10f,80f));
+			sprite.transform.Rotate(v3Rotate*UnityEngine.Random.Range(10f,80f));
 			
-			this.ausBombStar[i]=temp;
+			this.ausBombStar[i]=sprite;
 			this.afBombStarRotV[i]=UnityEngine.Random.Range(1f,40f)-20f;
 		}
 		
@@ -1385,7 +1385,7 @@ public class GameEffectManager : MonoBehaviour
 	/// </summary>
 	void ShowBombHitCrossBar(cArgBlock cArg)
 	{
-		int ib=cArg.iValue_0; 
+		int iVec=cArg.iValue_0; 
 		float x=cArg.fValue_0;
 		float y=cArg.fValue_1;
 
@@ -1406,11 +1406,11 @@ public class GameEffectManager : MonoBehaviour
 		iIndex*=2;
 
 		// Both beams store the code, which the trail stars then copy to pick their drift.
-		this.aiBombHitVec[iIndex]=ib;
-		this.aiBombHitVec[iIndex+1]=ib;
+		this.aiBombHitVec[iIndex]=iVec;
+		this.aiBombHitVec[iIndex+1]=iVec;
 
 
-		if(ib==0) 
+		if(iVec==0) 
 		{
 			qt=ausBombHit[iIndex].transform.localRotation;
 			qt.x=afBombQt[0];
@@ -1454,7 +1454,7 @@ public class GameEffectManager : MonoBehaviour
 			AniTickMgr.Instance.EnableActiveMode(iAnimTickObj,true,0x80000000);
 
 		}		
-		else if(ib==1) // top left
+		else if(iVec==1) // top left
 		{			
 			qt=ausBombHit[iIndex].transform.localRotation;
 			qt.x=afBombQt[0];
@@ -1497,7 +1497,7 @@ public class GameEffectManager : MonoBehaviour
 
 			AniTickMgr.Instance.EnableActiveMode(iAnimTickObj,true,0x80000000);
 		}
-		else if(ib==2) //top, bottom  
+		else if(iVec==2) //top, bottom  
 		{
 			qt=ausBombHit[iIndex].transform.localRotation;
 			qt.x=afBombQt[0];
@@ -1538,7 +1538,7 @@ public class GameEffectManager : MonoBehaviour
 			ausBombHit[iIndex].enabled=true;
 			AniTickMgr.Instance.EnableActiveMode(iAnimTickObj,true,0x80000000);
 		}
-		else if(ib==3) // top right
+		else if(iVec==3) // top right
 		{
 			qt=ausBombHit[iIndex].transform.localRotation;
 			qt.x=afBombQt[0];

@@ -17,7 +17,7 @@ public static class GameSocket
     public static float timer;                  // the socket processes' poll throttle
     public static int counter;                  // polls made
     public static bool m_bdisMessage;           // a "disconnected" notice is pending
-    public static bool m_bfaileMsg;             // a "connection failed" notice is pending
+    public static bool m_bfailMsg;             // a "connection failed" notice is pending
 
     private static Socket m_socket;
     private static bool m_bClosed;              // the server has closed its side

@@ -105,17 +105,17 @@ public class LoginSocketProcess : MonoBehaviour
 
 		// Same 4000 offset as SetPEHandler; unknown ids are logged and dropped without stopping
 		// later polling.
-		int i = m_iData[0] - 4000;
+		int index = m_iData[0] - 4000;
 		
-		if( i < 0 || i >= eventMaxLimited )
+		if( index < 0 || index >= eventMaxLimited )
 		{
 			Debug.Log("LoginSocketProcess:SocketProcess, #ERROR ID=" + m_iData[0]); 
 			return; 
 		}
 
-		if( ptFunc[i] != null)
+		if( ptFunc[index] != null)
 		{
-			ptFunc[i]();
+			ptFunc[index]();
 		}
 		else 
 		{

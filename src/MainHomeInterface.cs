@@ -300,12 +300,12 @@ public class MainHomeInterface : MonoBehaviour
 
     public void UpdateGameHeartInfo()
     {
-        HEART_INFO tt = gPTBuffer.GameHeartInfo;
+        HEART_INFO heartInfo = gPTBuffer.GameHeartInfo;
 
         // Only five slots are drawn. Hearts beyond the maximum appear only as the "+n" text.
         for (int i = 0; i < 5; ++i)
         {
-            if (i < tt.iCurGameCount && i < tt.iMaxGameCount)
+            if (i < heartInfo.iCurGameCount && i < heartInfo.iMaxGameCount)
             {
                 usHeart[i].spriteName = "heart";
                 usHeart[i].enabled = true;
@@ -318,18 +318,18 @@ public class MainHomeInterface : MonoBehaviour
 
         // Cleared first so the countdown runs only in the below-max case with time left.
         bCheckHeartTime = false;
-        if (tt.iCurGameCount == tt.iMaxGameCount)
+        if (heartInfo.iCurGameCount == heartInfo.iMaxGameCount)
         {
             ulHeartMax.text = LTEXTUI.get(LTEXTUIIDX.COMMON_T_HEART_MAX);
         }
-        else if (tt.iCurGameCount > tt.iMaxGameCount)
+        else if (heartInfo.iCurGameCount > heartInfo.iMaxGameCount)
         {
-            int plusCount = tt.iCurGameCount - tt.iMaxGameCount;
+            int plusCount = heartInfo.iCurGameCount - heartInfo.iMaxGameCount;
             ulHeartMax.text = "+" + plusCount.ToString();
         }
         else
         {
-            if (tt.iChargeTime > 0)
+            if (heartInfo.iChargeTime > 0)
             {
                 bCheckHeartTime = true;
                 fCheckHeartTime = 0.0f;

@@ -163,18 +163,18 @@ public class MainHomeSelectItem : MonoBehaviour
 	/// Fills the first free slot only if the item has a real sprite and isn't already in a slot, so
 	/// one item can't take two slots.
 	/// </summary>
-	void SetPlayItemToSlot(int nInx)
+	void SetPlayItemToSlot(int nItemIndex)
 	{
 		int nEmptySlot = GetEmptySlot();
 		
 		if (nEmptySlot != -1)
 		{
-			if (usGameItems[nInx].spriteName.Equals("item_back") == false)
+			if (usGameItems[nItemIndex].spriteName.Equals("item_back") == false)
 			{
-				int nSlotIndex = FindSlotItem(usGameItems[nInx].spriteName);
+				int nSlotIndex = FindSlotItem(usGameItems[nItemIndex].spriteName);
 				if (nSlotIndex == -1)
 				{
-					ITEM_SLOT[nEmptySlot] = usGameItems[nInx].spriteName;
+					ITEM_SLOT[nEmptySlot] = usGameItems[nItemIndex].spriteName;
 					
 					UpdateSlot();
 				}

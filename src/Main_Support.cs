@@ -150,7 +150,7 @@ public class ListLine
 public struct Point
 	{
 
-		private bool _isNothing;
+		private bool _isSet;
 
 		public float x;
 		public float y;
@@ -158,7 +158,7 @@ public struct Point
 		public Point(float x1,float y1)
 		{
 			// Set only by this constructor, so default(Point) has it false.
-			_isNothing = true;
+			_isSet = true;
 			this.x = x1;
 			this.y = y1;
 		}
@@ -186,7 +186,7 @@ public struct Point
 		/// </summary>
 		public bool IsNothing {
 			get {
-				return !_isNothing;
+				return !_isSet;
 			}	
 		}
 		/// <summary>
@@ -468,10 +468,10 @@ public class stMAKEROOM
 		lItemList.Clear();
 	}
 	/// <summary>
-	/// The ante and the item list are reset only when ball is true. Otherwise they are kept for the
+	/// The ante and the item list are reset only when bAll is true. Otherwise they are kept for the
 	/// next room.
 	/// </summary>
-	public void clear(bool ball) 
+	public void clear(bool bAll) 
 	{
 		szName = string.Empty;
 		szPrivateNo = string.Empty;
@@ -486,7 +486,7 @@ public class stMAKEROOM
 		nRule5 = 0;
 		bisCreated = false;
 		bIpblock = false;
-		if(ball) {
+		if(bAll) {
 			csANTE.clear();
 			item_clear();
 		}

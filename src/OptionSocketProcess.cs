@@ -102,14 +102,14 @@ public class OptionSocketProcess : MonoBehaviour
 
 		// m_iData[0] is the packet id. m_bytebuffer is reused for every packet, so handlers parse
 		// it before the next poll.
-		int nVal		= m_iData[0] - 4000;
-		if(nVal < 0 || nVal >= eventMaxLimited) {
+		int index		= m_iData[0] - 4000;
+		if(index < 0 || index >= eventMaxLimited) {
 			Debug.Log("OptionSocketProcess:SocketProcess, #ERROR ID="+m_iData[0]);
 			return;
 		}
 
-		if(ptFunc[nVal] != null) {
-			ptFunc[nVal]();
+		if(ptFunc[index] != null) {
+			ptFunc[index]();
 		} else {
 			IK ik	= (IK)m_iData[0];
 			Debug.Log("SOCKET : IK.CODE = "+ik+",  have no func");

@@ -37,8 +37,8 @@ public class PANEL_GameRankUp : MonoBehaviour {
 	private float fAniCharX;
 	private float fAniCharY;
 
-	private float fRootPanelX;
-	private float fRootPanelY;
+	private float fAniCharOffsetX;
+	private float fAniCharOffsetY;
 
 
 	void Awake () 
@@ -79,8 +79,8 @@ public class PANEL_GameRankUp : MonoBehaviour {
 
 		// A random offset of -20 to 19 so the floating character starts drifting to a different
 		// height each time.
-		fRootPanelX = Random.Range(0, 40) - (float) 20;
-		fRootPanelY = Random.Range(0, 40) - (float) 20;
+		fAniCharOffsetX = Random.Range(0, 40) - (float) 20;
+		fAniCharOffsetY = Random.Range(0, 40) - (float) 20;
 		
 		fAniCharX = usAniChar.transform.localPosition.x;
 		fAniCharY = usAniChar.transform.localPosition.y;
@@ -105,7 +105,7 @@ public class PANEL_GameRankUp : MonoBehaviour {
 		Vector3 newPos = usAniChar.transform.localPosition;
 		// The character moves 0.5 per step toward its base height plus the offset, clamped to
 		// avoid overshoot, then picks a new offset of -15 to 14 on arrival.
-		float fY = fAniCharY + fRootPanelY;
+		float fY = fAniCharY + fAniCharOffsetY;
 		if (newPos.y < fY)
 		{
 			newPos.y += 0.5f;
@@ -124,7 +124,7 @@ public class PANEL_GameRankUp : MonoBehaviour {
 		}
 		if (newPos.y == fY)
 		{
-			fRootPanelY = Random.Range(0, 30) - (float) 15;
+			fAniCharOffsetY = Random.Range(0, 30) - (float) 15;
 		}
 		usAniChar.transform.localPosition = newPos;
 
@@ -376,8 +376,8 @@ public class PANEL_GameRankUp : MonoBehaviour {
 			stINFO_RANKINFO stInfo = gPTBuffer.INFO_CONNECT.lRANKLIST[i];
 			// Scores are stored as high and low halves and joined into one 64-bit value before
 			// comparing.
-			long iTmp = gPTBuffer.__INT64(stInfo.nPOINT_H, stInfo.nPOINT_L);
-			if (iTmp < score)
+			long nPoint = gPTBuffer.__INT64(stInfo.nPOINT_H, stInfo.nPOINT_L);
+			if (nPoint < score)
 			{
 				return stInfo;
 			}

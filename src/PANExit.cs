@@ -100,7 +100,7 @@ public class PANExit: MonoBehaviour
             // do not carry into the next session.
             GameSocket.End();
             GameSocket.m_bdisMessage = false;
-            GameSocket.m_bfaileMsg = false;
+            GameSocket.m_bfailMsg = false;
             gPTBuffer.SceneLogin(); 
         }
     }

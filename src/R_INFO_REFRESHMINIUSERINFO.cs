@@ -1,5 +1,5 @@
 /// <summary>
-/// INFO_REFRESMINIUSERINFO: the player's coins and cash, then the hearts (current, max, seconds to
+/// INFO_REFRESHMINIUSERINFO: the player's coins and cash, then the hearts (current, max, seconds to
 /// the next one).
 /// </summary>
 public class R_INFO_REFRESHMINIUSERINFO

@@ -1,5 +1,5 @@
 /// <summary>
-/// Asks for the player's cash, coins and hearts, sent under INFO_REFRESMINIUSERINFO: ID, password
+/// Asks for the player's cash, coins and hearts, sent under INFO_REFRESHMINIUSERINFO: ID, password
 /// (szSID), language and game code.
 /// </summary>
 public class S_INFO_REFRESHMINIUSERINFO
@@ -16,6 +16,6 @@ public class S_INFO_REFRESHMINIUSERINFO
         PKMAKER.make_String(stream, szSID);
         PKMAKER.make_Long(stream, nLANG);
         PKMAKER.make_String(stream, szGAMECODE);
-        GameSocket.WritePacket((int)IK.INFO_REFRESMINIUSERINFO, stream.array(), stream._nAddPos);
+        GameSocket.WritePacket((int)IK.INFO_REFRESHMINIUSERINFO, stream.array(), stream._nAddPos);
     }
 }

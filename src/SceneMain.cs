@@ -232,19 +232,19 @@ public class SceneMain : MonoBehaviour
 				if (fShowHintCount < cfShowHintDelay)
 					return;
 			}
-			// While blocks scroll or the power effect plays, no position is looked up. iMP stays
+			// While blocks scroll or the power effect plays, no position is looked up. iMatrixPos stays
 			// -1 and the check is retried.
-			int iMP = -1;
+			int iMatrixPos = -1;
 			if (!BlockScrollManager.Instance.isUpdateScrollMove ()
 				&& !GameEffectManager.Instance.isShowPowerMegaEffect ()) {
-				iMP = BlockScrollManager.Instance.GetHitablePos ();
+				iMatrixPos = BlockScrollManager.Instance.GetHitablePos ();
 				// no value, make <HIT> block !
-				if (iMP == -1) {
+				if (iMatrixPos == -1) {
 					BlockScrollManager.Instance.CreateBubbleSync ();
 				}
 			}
-			SetShowHint (iMP);
-			if (iMP == -1) {	// again
+			SetShowHint (iMatrixPos);
+			if (iMatrixPos == -1) {	// again
 				fShowHintCount -= 0.1f;
 				bCheckHint = true;
 				bShowHint = false;

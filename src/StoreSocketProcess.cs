@@ -79,7 +79,7 @@ public class StoreSocketProcess : MonoBehaviour {
 		SetPEHandler( (int)IK.REQERR, new ProtocolEventCall(_rec_ReqError));
 		
 		SetPEHandler( (int)IK.INFO_SHOPINFOREQ, new ProtocolEventCall(_rec_Info_ShopInfo));
-		SetPEHandler( (int)IK.INFO_REFRESMINIUSERINFO, new ProtocolEventCall(_rec_RefreshMiniUserInfo));
+		SetPEHandler( (int)IK.INFO_REFRESHMINIUSERINFO, new ProtocolEventCall(_rec_RefreshMiniUserInfo));
 		SetPEHandler( (int)IK.INFO_MYPAGEREQ, new ProtocolEventCall(_rec_Info_MyPageReq));
 		SetPEHandler( (int)IK.INFO_PURCHASINGREQ, new ProtocolEventCall(_rec_Info_PurchasingReq));
 		SetPEHandler( (int)IK.INFO_PLAYITEMINFOREQ, new ProtocolEventCall(_rec_Info_PlayItemInfoReq));
@@ -110,13 +110,13 @@ public class StoreSocketProcess : MonoBehaviour {
 		
 		// Uses the same 4000 offset as SetPEHandler, so a reply reaches the handler registered for
 		// its ID.
-		int protocolID = m_iData[0]-4000;
-		if ( protocolID>=eventMaxLimited || protocolID<0 ) {
+		int index = m_iData[0]-4000;
+		if ( index>=eventMaxLimited || index<0 ) {
 			Debug.Log("StoreSocketProcess:SocketProcess, #ERROR ID="+m_iData[0]);
 			return;
 		}
-		else if ( ptFunc[ protocolID ]!=null ) { 
-			ptFunc[ protocolID ]();
+		else if ( ptFunc[ index ]!=null ) { 
+			ptFunc[ index ]();
 		} else {
 			IK k = (IK)m_iData[0];
 			Debug.Log("SOCKET : IK.CODE = " + k + ",  have no func");

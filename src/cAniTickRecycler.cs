@@ -22,20 +22,20 @@ public class cAniTickRecycler {
 	/// </summary>
 	public stAniTickInfo nextFree {
 		get {
-			stAniTickInfo temp = null;
+			stAniTickInfo result = null;
 			for ( int i = 0; i < objectList.Count; i++ ) {
 				if ( objectList [i].active==false ) {
-					temp = objectList [i];
+					result = objectList [i];
 					break;
 				}
 			}
 			
-			if ( temp == null ) {
-				temp = new stAniTickInfo ();
-				objectList.Add( temp );
+			if ( result == null ) {
+				result = new stAniTickInfo ();
+				objectList.Add( result );
 			}
-			temp.active = true;
-			return temp;
+			result.active = true;
+			return result;
 		}
 	}
 

@@ -56,11 +56,11 @@ public class webAppInfos : MonoBehaviour
         yield return www;
 
         Dictionary<string, string> values = webServerSet.ParseAnswer(www);
-        string count;
-        values.TryGetValue("count", out count);
-        int num;
-        int.TryParse(count, out num);
-        for ( int i = 0; i < num; i++ )
+        string szCount;
+        values.TryGetValue("count", out szCount);
+        int nCount;
+        int.TryParse(szCount, out nCount);
+        for ( int i = 0; i < nCount; i++ )
         {
             string[] fields = values["app" + i].Split('|');
             APP_STATE info = new APP_STATE();

@@ -10,7 +10,7 @@ namespace GameServer
         private void InitStore()
         {
             handlers[(int)IK.INFO_SHOPINFOREQ] = ShopInfo;
-            handlers[(int)IK.INFO_REFRESMINIUSERINFO] = RefreshMiniUserInfo;
+            handlers[(int)IK.INFO_REFRESHMINIUSERINFO] = RefreshMiniUserInfo;
             handlers[(int)IK.INFO_PURCHASINGREQ] = PurchasingReq;
             handlers[(int)IK.INFO_PLAYITEMINFOREQ] = PlayItemInfoReq;
         }
@@ -74,7 +74,7 @@ namespace GameServer
         private void RefreshMiniUserInfo(Request q)
         {
             Record a = MainHomeAccount(q);
-            ByteBuffer r = q.Reply((int)IK.INFO_REFRESMINIUSERINFO);
+            ByteBuffer r = q.Reply((int)IK.INFO_REFRESHMINIUSERINFO);
             WriteCoinCash(r, a);
             WriteHearts(r, a);
         }
