@@ -122,7 +122,7 @@ public class BlockScrollManager : MonoBehaviour
 
 
 	private const float				cfFPS = 0.021276595f;
-	private const float				cfAutoFPSValanceLimit = 0.031914894f;
+	private const float				cfAutoFPSBalanceLimit = 0.031914894f;
 
 	private bool[]					bSaveScrollStates;
 
@@ -511,8 +511,8 @@ public class BlockScrollManager : MonoBehaviour
 		}
 		else
 		{
-			int index = pos/7;
-        	int line = pos%7;
+			int x = pos/7;
+        	int y = pos%7;
 
             if(chkItem.STATUS == BLOCK_MODE.MEGA)
 			{
@@ -520,7 +520,7 @@ public class BlockScrollManager : MonoBehaviour
 				chkItem.bDestroyed = true;
 
 				chkItem.iHitLevel = 3;
-				ApplyMegaHit(index, line, iReadyHitOrder);
+				ApplyMegaHit(x, y, iReadyHitOrder);
 
 				chkItem.STATUS = BLOCK_MODE.NONE;
 				chkItem.hitSpecialMain = BLOCK_MODE.MEGA;
@@ -538,7 +538,7 @@ public class BlockScrollManager : MonoBehaviour
 				chkItem.bDestroyed = true;
 
 				chkItem.iHitLevel = 2;
-				ApplyPowerBlockHit(index, line, iReadyHitOrder);
+				ApplyPowerBlockHit(x, y, iReadyHitOrder);
 
 				chkItem.STATUS = BLOCK_MODE.NONE;
 				chkItem.hitSpecialMain = BLOCK_MODE.POWER;
@@ -668,9 +668,9 @@ public class BlockScrollManager : MonoBehaviour
 	{
 		int x = spotGemItem.iMatrixX;
 		int y = spotGemItem.iMatrixY;
-		int num = spotGemItem.iIndex;
+		int spotIndex = spotGemItem.iIndex;
 		// Index 7 is not a normal colour and never matches.
-		if (num == 7)											return 0;
+		if (spotIndex == 7)											return 0;
 
 		int retValue = 0;										//return val
 
@@ -681,7 +681,7 @@ public class BlockScrollManager : MonoBehaviour
 		for (int i = y + 1; i < 7; i++)
 		{
 			gemItem = matrixGems[pos + i];
-			if (gemItem.bEnableTouch && !gemItem.bDestroyed && gemItem.iIndex == num)
+			if (gemItem.bEnableTouch && !gemItem.bDestroyed && gemItem.iIndex == spotIndex)
 				count++;
 			else
 				break;
@@ -689,7 +689,7 @@ public class BlockScrollManager : MonoBehaviour
 		for (int i = y - 1; i >= 0; i--)
 		{
 			gemItem = matrixGems[pos + i];
-			if (gemItem.bEnableTouch && !gemItem.bDestroyed && gemItem.iIndex == num)
+			if (gemItem.bEnableTouch && !gemItem.bDestroyed && gemItem.iIndex == spotIndex)
 				count++;
 			else
 				break;
@@ -701,7 +701,7 @@ public class BlockScrollManager : MonoBehaviour
 		for (int i = x + 1; i < 7; i++)
 		{
 			gemItem = matrixGems[i * 7 + y];
-			if (gemItem.bEnableTouch && !gemItem.bDestroyed && gemItem.iIndex == num)
+			if (gemItem.bEnableTouch && !gemItem.bDestroyed && gemItem.iIndex == spotIndex)
 				count++;
 			else
 				break;
@@ -709,7 +709,7 @@ public class BlockScrollManager : MonoBehaviour
 		for (int i = x - 1; i >= 0; i--)
 		{
 			gemItem = matrixGems[i * 7 + y];
-			if (gemItem.bEnableTouch && !gemItem.bDestroyed && gemItem.iIndex == num)
+			if (gemItem.bEnableTouch && !gemItem.bDestroyed && gemItem.iIndex == spotIndex)
 				count++;
 			else
 				break;
@@ -722,12 +722,12 @@ public class BlockScrollManager : MonoBehaviour
 
 
 
-	private void AddCheckHitBlockLinkList(int iV, int blockIndex, int iN, int iSPos, int iHitCount)
+	private void AddCheckHitBlockLinkList(int iVector, int blockIndex, int iRowOrCol, int iStartPos, int iHitCount)
 	{
-		CHBLink[iCheckHitBlockLinkCount].iVector					= iV;
+		CHBLink[iCheckHitBlockLinkCount].iVector					= iVector;
 		CHBLink[iCheckHitBlockLinkCount].iBlockIndex				= blockIndex;
-		CHBLink[iCheckHitBlockLinkCount].iRowOrCol					= iN;
-		CHBLink[iCheckHitBlockLinkCount].iStartPos					= iSPos;
+		CHBLink[iCheckHitBlockLinkCount].iRowOrCol					= iRowOrCol;
+		CHBLink[iCheckHitBlockLinkCount].iStartPos					= iStartPos;
 		CHBLink[iCheckHitBlockLinkCount].iHitCount					= iHitCount;
 		CHBLink[iCheckHitBlockLinkCount].iChainLinkIndex			= -1;
 		CHBLink[iCheckHitBlockLinkCount].iSpotPos					= -1;
@@ -736,30 +736,30 @@ public class BlockScrollManager : MonoBehaviour
 		iCheckHitBlockLinkCount++;
 	}
 
-	private void SearchCheckHitBlockLinkList(int iV, int blockIndex, int iN, int iSPos, int iHitCount)
+	private void SearchCheckHitBlockLinkList(int iVector, int blockIndex, int iRowOrCol, int iStartPos, int iHitCount)
 	{
 		for (int c = 0; c < iCheckHitBlockLinkCount; c++)
 		{
-			if(CHBLink[c].iVector	== iV			)									continue;
+			if(CHBLink[c].iVector	== iVector			)									continue;
 			if(CHBLink[c].iBlockIndex	!= blockIndex	)									continue;
-			if(CHBLink[c].iStartPos	> iN			)									continue;
+			if(CHBLink[c].iStartPos	> iRowOrCol			)									continue;
 			// These four checks mean the column run's fixed coordinate lies inside the row run's
 			// span and the other way round, which is a true crossing cell.
-			if(iN							>= (CHBLink[c].iStartPos+CHBLink[c].iHitCount))			continue;
-			if(iSPos				> CHBLink[c].iRowOrCol)									continue;
-			if(CHBLink[c].iRowOrCol >= (iSPos+iHitCount))							continue;
+			if(iRowOrCol							>= (CHBLink[c].iStartPos+CHBLink[c].iHitCount))			continue;
+			if(iStartPos				> CHBLink[c].iRowOrCol)									continue;
+			if(CHBLink[c].iRowOrCol >= (iStartPos+iHitCount))							continue;
 
 			// The earlier row entry takes the combined count and the cross point; the new column
 			// entry is added with a total of 0 so it is not counted twice.
 			CHBLink[c].iTotalHitCount	= CHBLink[c].iHitCount + iHitCount;
 			CHBLink[c].iChainLinkIndex	= iCheckHitBlockLinkCount;
-			CHBLink[c].iSpotPos			= iN;
-			AddCheckHitBlockLinkList(iV, blockIndex, iN, iSPos, iHitCount);
+			CHBLink[c].iSpotPos			= iRowOrCol;
+			AddCheckHitBlockLinkList(iVector, blockIndex, iRowOrCol, iStartPos, iHitCount);
 			CHBLink[iCheckHitBlockLinkCount - 1].iTotalHitCount	= 0;
 			return;
 		}
 
-		AddCheckHitBlockLinkList(iV, blockIndex, iN, iSPos, iHitCount);
+		AddCheckHitBlockLinkList(iVector, blockIndex, iRowOrCol, iStartPos, iHitCount);
 	}
 
 	private bool PickFocusSpecialHitBlockLink(int x, int y)
@@ -999,8 +999,7 @@ public class BlockScrollManager : MonoBehaviour
 		GameBlockItem delItem;
 		if (readyHitList.Count > 0)
 		{
-			hitCount = readyHitList.Count - 1;
-			for (int k = hitCount; k >= 0; k--)
+			for (int k = readyHitList.Count - 1; k >= 0; k--)
 			{
 				chkItem = readyHitList[k];
 				// Mega or power items that were untouchable when a bubble hit them wait in
@@ -1317,7 +1316,7 @@ public class BlockScrollManager : MonoBehaviour
 		return hitGemCount;
 	}
 
-	private int HitSearchOnInitalize()
+	private int HitSearchOnInitialize()
 	{
 		int hitGemCount = 0;
 		int hitCount = 0;
@@ -1517,7 +1516,7 @@ public class BlockScrollManager : MonoBehaviour
 
 
 
-	private void PeekGemIndexFromeMatrixUpRight(int[] aiBuf, int nBlock, int line)
+	private void PeekGemIndexFromMatrixUpRight(int[] aiBuf, int nBlock, int line)
 	{
 		int pos = nBlock * 7 + line;
 		aiBuf[0] = matrixGems[pos++].iIndex;
@@ -1531,7 +1530,7 @@ public class BlockScrollManager : MonoBehaviour
 	}
 
 	//소함수
-	private void PeekGemIndexFromeMatrixRightUp(int[] aiBuf, int nBlock, int line)
+	private void PeekGemIndexFromMatrixRightUp(int[] aiBuf, int nBlock, int line)
 	{
 		int pos = nBlock * 7 + line;
 		aiBuf[0] = matrixGems[pos].iIndex;
@@ -1546,7 +1545,7 @@ public class BlockScrollManager : MonoBehaviour
 		aiBuf[5] = matrixGems[pos + 1].iIndex;
 	}
 
-	private void PeekGemIndexFromeMatrixHline(int[] aiBuf, int nBlock, int line)
+	private void PeekGemIndexFromMatrixHline(int[] aiBuf, int nBlock, int line)
 	{
 		int pos = nBlock * 7 + line;
 
@@ -1557,7 +1556,7 @@ public class BlockScrollManager : MonoBehaviour
 		}
 	}
 
-	private void PeekGemIndexFromeMatrixVline(int[] aiBuf, int nBlock, int line)
+	private void PeekGemIndexFromMatrixVline(int[] aiBuf, int nBlock, int line)
 	{
 		int pos = nBlock * 7 + line;
 		for (int i = 0; i < 4; i++)
@@ -1577,7 +1576,7 @@ public class BlockScrollManager : MonoBehaviour
 		{
 			for (int j = 0; j < 5; j++)
 			{
-				PeekGemIndexFromeMatrixUpRight(aiCheckGemIndexs, i, j);
+				PeekGemIndexFromMatrixUpRight(aiCheckGemIndexs, i, j);
 				int ret = GetIndexHitableFrom3x2(aiCheckGemIndexs);
 				if (ret != -1)
 				{
@@ -1594,7 +1593,7 @@ public class BlockScrollManager : MonoBehaviour
 		{
 			for (int j = 0; j < 6; j++)
 			{
-				PeekGemIndexFromeMatrixRightUp(aiCheckGemIndexs, i, j);
+				PeekGemIndexFromMatrixRightUp(aiCheckGemIndexs, i, j);
 				int ret = GetIndexHitableFrom3x2(aiCheckGemIndexs);
 				if (0 <= ret)
 				{
@@ -1611,7 +1610,7 @@ public class BlockScrollManager : MonoBehaviour
 		{
 			for (int j = 0; j < 7; j++)
 			{
-				PeekGemIndexFromeMatrixHline(aiCheckGemIndexs, i, j);
+				PeekGemIndexFromMatrixHline(aiCheckGemIndexs, i, j);
 				int ret = GetIndexHitableFrom4(aiCheckGemIndexs);
 				if (ret != -1)
 				{
@@ -1626,7 +1625,7 @@ public class BlockScrollManager : MonoBehaviour
 		{
 			for (int j = 0; j < 4; j++)
 			{
-				PeekGemIndexFromeMatrixVline(aiCheckGemIndexs, i, j);
+				PeekGemIndexFromMatrixVline(aiCheckGemIndexs, i, j);
 				int ret = GetIndexHitableFrom4(aiCheckGemIndexs);
 				if (ret != -1)
 				{
@@ -1846,8 +1845,8 @@ public class BlockScrollManager : MonoBehaviour
 
 	private int SearchHitablePosOfBest(int x, int y)
 	{
-		int num = x * 7 + y;
-		int c = matrixGems[num].iIndex;
+		int pos = x * 7 + y;
+		int spotIndex = matrixGems[pos].iIndex;
 
 		// Looks from the hint cell for three of its colour in the next four of its line, then for
 		// a side piece that can swap in. The cell itself is returned when nothing more exact is
@@ -1857,8 +1856,8 @@ public class BlockScrollManager : MonoBehaviour
 			int count = 0;
 			for (int i = x; i < x + 4; i++)
 			{
-				num = i * 7 + y;
-				if (matrixGems[num].iIndex == c)
+				pos = i * 7 + y;
+				if (matrixGems[pos].iIndex == spotIndex)
 				{
 					count++;
 				}
@@ -1868,76 +1867,76 @@ public class BlockScrollManager : MonoBehaviour
 			{
 				if (y < 6)
 				{
-					num = (x + 1) * 7 + y;
-					if (matrixGems[num].iIndex != c)
+					pos = (x + 1) * 7 + y;
+					if (matrixGems[pos].iIndex != spotIndex)
 					{
-						num = (x + 1) * 7 + y + 1;
-						if (matrixGems[num].iIndex == c)
+						pos = (x + 1) * 7 + y + 1;
+						if (matrixGems[pos].iIndex == spotIndex)
 						{
 							if (y < 5)
 							{
-								num = (x + 1) * 7 + y + 2;
-								if (matrixGems[num].iIndex != c)
+								pos = (x + 1) * 7 + y + 2;
+								if (matrixGems[pos].iIndex != spotIndex)
 									return ((x + 1) * 7) + y + 1;
 							}
 							else
-								return num;
+								return pos;
 						}
 					}
 					else
 					{
-						num = (x + 2) * 7 + y;
-						if (matrixGems[num].iIndex != c)
+						pos = (x + 2) * 7 + y;
+						if (matrixGems[pos].iIndex != spotIndex)
 						{
-							num = (x + 2) * 7 + y + 1;
-							if (matrixGems[num].iIndex == c)
+							pos = (x + 2) * 7 + y + 1;
+							if (matrixGems[pos].iIndex == spotIndex)
 							{
 								if (y < 5)
 								{
-									num = (x + 2) * 7 + y + 2;
-									if (matrixGems[num].iIndex != c)
+									pos = (x + 2) * 7 + y + 2;
+									if (matrixGems[pos].iIndex != spotIndex)
 										return ((x + 2) * 7) + y + 1;
 								}
 								else
-									return num;
+									return pos;
 							}
 						}
 					}
 				}
 				if (y > 0)
 				{
-					num = (x + 1) * 7 + y;
-					if (matrixGems[num].iIndex != c)
+					pos = (x + 1) * 7 + y;
+					if (matrixGems[pos].iIndex != spotIndex)
 					{
-						num = (x + 1) * 7 + y - 1;
-						if (matrixGems[num].iIndex == c)
+						pos = (x + 1) * 7 + y - 1;
+						if (matrixGems[pos].iIndex == spotIndex)
 						{
 							if (y > 1)
 							{
-								num = (x + 1) * 7 + y - 2;
-								if (matrixGems[num].iIndex != c)
+								pos = (x + 1) * 7 + y - 2;
+								if (matrixGems[pos].iIndex != spotIndex)
 									return ((x + 1) * 7) + y - 1;
 							}
 							else
-								return num;
+								return pos;
 						}
 					}
 					else
 					{
-						num = (x + 2) * 7 + y;
-						if (matrixGems[num].iIndex != c)
+						pos = (x + 2) * 7 + y;
+						if (matrixGems[pos].iIndex != spotIndex)
 						{
-							num = (x + 2) * 7 + y - 1;
-							if (matrixGems[num].iIndex == c)
+							pos = (x + 2) * 7 + y - 1;
+							if (matrixGems[pos].iIndex == spotIndex)
 							{
 								if (y > 1)
 								{
-									num = (x + 2) * 7 + y - 2;
-									if (matrixGems[num].iIndex != c)
+									pos = (x + 2) * 7 + y - 2;
+									if (matrixGems[pos].iIndex != spotIndex)
 										return ((x + 2) * 7) + y - 1;
 								}
 								else
-									return num;
+									return pos;
 							}
 						}
 					}
@@ -1950,8 +1949,8 @@ public class BlockScrollManager : MonoBehaviour
 			int count = 0;
 			for (int i = x - 3; i < x + 1; i++)
 			{
-				num = i * 7 + y;
-				if (matrixGems[num].iIndex == c)
+				pos = i * 7 + y;
+				if (matrixGems[pos].iIndex == spotIndex)
 				{
 					count++;
 				}
@@ -1960,76 +1959,76 @@ public class BlockScrollManager : MonoBehaviour
 			{
 				if (y < 6)
 				{
-					num = (x - 1) * 7 + y;
-					if (matrixGems[num].iIndex != c)
+					pos = (x - 1) * 7 + y;
+					if (matrixGems[pos].iIndex != spotIndex)
 					{
-						num = (x - 1) * 7 + y + 1;
-						if (matrixGems[num].iIndex == c)
+						pos = (x - 1) * 7 + y + 1;
+						if (matrixGems[pos].iIndex == spotIndex)
 						{
 							if (y < 5)
 							{
-								num = (x - 1) * 7 + y + 2;
-								if (matrixGems[num].iIndex != c)
+								pos = (x - 1) * 7 + y + 2;
+								if (matrixGems[pos].iIndex != spotIndex)
 									return ((x - 1) * 7) + y + 1;
 							}
 							else
-								return num;
+								return pos;
 						}
 					}
 					else
 					{
-						num = (x - 2) * 7 + y;
-						if (matrixGems[num].iIndex != c)
+						pos = (x - 2) * 7 + y;
+						if (matrixGems[pos].iIndex != spotIndex)
 						{
-							num = (x - 2) * 7 + y + 1;
-							if (matrixGems[num].iIndex == c)
+							pos = (x - 2) * 7 + y + 1;
+							if (matrixGems[pos].iIndex == spotIndex)
 							{
 								if (y < 5)
 								{
-									num = (x - 2) * 7 + y + 2;
-									if (matrixGems[num].iIndex != c)
+									pos = (x - 2) * 7 + y + 2;
+									if (matrixGems[pos].iIndex != spotIndex)
 										return ((x - 2) * 7) + y + 1;
 								}
 								else
-									return num;
+									return pos;
 							}
 						}
 					}
 				}
 				if (y > 0)
 				{
-					num = (x - 1) * 7 + y;
-					if (matrixGems[num].iIndex != c)
+					pos = (x - 1) * 7 + y;
+					if (matrixGems[pos].iIndex != spotIndex)
 					{
-						num = (x - 1) * 7 + y - 1;
-						if (matrixGems[num].iIndex == c)
+						pos = (x - 1) * 7 + y - 1;
+						if (matrixGems[pos].iIndex == spotIndex)
 						{
 							if (y > 1)
 							{
-								num = (x - 1) * 7 + y - 2;
-								if (matrixGems[num].iIndex != c)
+								pos = (x - 1) * 7 + y - 2;
+								if (matrixGems[pos].iIndex != spotIndex)
 									return ((x - 1) * 7) + y - 1;
 							}
 							else
-								return num;
+								return pos;
 						}
 					}
 					else
 					{
-						num = (x - 2) * 7 + y;
-						if (matrixGems[num].iIndex != c)
+						pos = (x - 2) * 7 + y;
+						if (matrixGems[pos].iIndex != spotIndex)
 						{
-							num = (x - 2) * 7 + y - 1;
-							if (matrixGems[num].iIndex == c)
+							pos = (x - 2) * 7 + y - 1;
+							if (matrixGems[pos].iIndex == spotIndex)
 							{
 								if (y > 1)
 								{
-									num = (x - 2) * 7 + y - 2;
-									if (matrixGems[num].iIndex != c)
+									pos = (x - 2) * 7 + y - 2;
+									if (matrixGems[pos].iIndex != spotIndex)
 										return ((x - 2) * 7) + y - 1;
 								}
 								else
-									return num;
+									return pos;
 							}
 						}
 					}
@@ -2042,8 +2041,8 @@ public class BlockScrollManager : MonoBehaviour
 			int count = 0;
 			for (int i = y; i < y + 4; i++)
 			{
-				num = x * 7 + i;
-				if (matrixGems[num].iIndex == c)
+				pos = x * 7 + i;
+				if (matrixGems[pos].iIndex == spotIndex)
 				{
 					count++;
 				}
@@ -2052,76 +2051,76 @@ public class BlockScrollManager : MonoBehaviour
 			{
 				if (x < 6)
 				{
-					num = x * 7 + y + 1;
-					if (matrixGems[num].iIndex != c)
+					pos = x * 7 + y + 1;
+					if (matrixGems[pos].iIndex != spotIndex)
 					{
-						num = (x + 1) * 7 + y + 1;
-						if (matrixGems[num].iIndex == c)
+						pos = (x + 1) * 7 + y + 1;
+						if (matrixGems[pos].iIndex == spotIndex)
 						{
 							if (x < 5)
 							{
-								num = (x + 2) * 7 + y + 1;
-								if (matrixGems[num].iIndex != c)
+								pos = (x + 2) * 7 + y + 1;
+								if (matrixGems[pos].iIndex != spotIndex)
 									return ((x + 1) * 7) + y + 1;
 							}
 							else
-								return num;
+								return pos;
 						}
 					}
 					else
 					{
-						num = x * 7 + y + 2;
-						if (matrixGems[num].iIndex != c)
+						pos = x * 7 + y + 2;
+						if (matrixGems[pos].iIndex != spotIndex)
 						{
-							num = (x + 1) * 7 + y + 2;
-							if (matrixGems[num].iIndex == c)
+							pos = (x + 1) * 7 + y + 2;
+							if (matrixGems[pos].iIndex == spotIndex)
 							{
 								if (x < 5)
 								{
-									num = (x + 2) * 7 + y + 2;
-									if (matrixGems[num].iIndex != c)
+									pos = (x + 2) * 7 + y + 2;
+									if (matrixGems[pos].iIndex != spotIndex)
 										return ((x + 1) * 7) + y + 2;
 								}
 								else
-									return num;
+									return pos;
 							}
 						}
 					}
 				}
 				if (x > 0)
 				{
-					num = x * 7 + y + 1;
-					if (matrixGems[num].iIndex != c)
+					pos = x * 7 + y + 1;
+					if (matrixGems[pos].iIndex != spotIndex)
 					{
-						num = (x - 1) * 7 + y + 1;
-						if (matrixGems[num].iIndex == c)
+						pos = (x - 1) * 7 + y + 1;
+						if (matrixGems[pos].iIndex == spotIndex)
 						{
 							if (x > 1)
 							{
-								num = (x - 2) * 7 + y + 1;
-								if (matrixGems[num].iIndex != c)
+								pos = (x - 2) * 7 + y + 1;
+								if (matrixGems[pos].iIndex != spotIndex)
 									return ((x - 1) * 7) + y + 1;
 							}
 							else
-								return num;
+								return pos;
 						}
 					}
 					else
 					{
-						num = x * 7 + y + 2;
-						if (matrixGems[num].iIndex != c)
+						pos = x * 7 + y + 2;
+						if (matrixGems[pos].iIndex != spotIndex)
 						{
-							num = (x - 1) * 7 + y + 2;
-							if (matrixGems[num].iIndex == c)
+							pos = (x - 1) * 7 + y + 2;
+							if (matrixGems[pos].iIndex == spotIndex)
 							{
 								if (x > 1)
 								{
-									num = (x - 2) * 7 + y + 2;
-									if (matrixGems[num].iIndex != c)
+									pos = (x - 2) * 7 + y + 2;
+									if (matrixGems[pos].iIndex != spotIndex)
 										return ((x - 1) * 7) + y + 2;
 								}
 								else
-									return num;
+									return pos;
 							}
 						}
 					}
@@ -2133,8 +2132,8 @@ public class BlockScrollManager : MonoBehaviour
 			int count = 0;
 			for (int i = y - 3; i < y + 1; i++)
 			{
-				num = x * 7 + i;
-				if (matrixGems[num].iIndex == c)
+				pos = x * 7 + i;
+				if (matrixGems[pos].iIndex == spotIndex)
 				{
 					count++;
 				}
@@ -2143,76 +2142,76 @@ public class BlockScrollManager : MonoBehaviour
 			{
 				if (x < 6)
 				{
-					num = x * 7 + y - 1;
-					if (matrixGems[num].iIndex != c)
+					pos = x * 7 + y - 1;
+					if (matrixGems[pos].iIndex != spotIndex)
 					{
-						num = (x + 1) * 7 + y - 1;
-						if (matrixGems[num].iIndex == c)
+						pos = (x + 1) * 7 + y - 1;
+						if (matrixGems[pos].iIndex == spotIndex)
 						{
 							if (x < 5)
 							{
-								num = (x + 2) * 7 + y - 1;
-								if (matrixGems[num].iIndex != c)
+								pos = (x + 2) * 7 + y - 1;
+								if (matrixGems[pos].iIndex != spotIndex)
 									return ((x + 1) * 7) + y - 1;
 							}
 							else
-								return num;
+								return pos;
 						}
 					}
 					else
 					{
-						num = x * 7 + y - 2;
-						if (matrixGems[num].iIndex != c)
+						pos = x * 7 + y - 2;
+						if (matrixGems[pos].iIndex != spotIndex)
 						{
-							num = (x + 1) * 7 + y - 2;
-							if (matrixGems[num].iIndex == c)
+							pos = (x + 1) * 7 + y - 2;
+							if (matrixGems[pos].iIndex == spotIndex)
 							{
 								if (x < 5)
 								{
-									num = (x + 2) * 7 + y - 2;
-									if (matrixGems[num].iIndex != c)
+									pos = (x + 2) * 7 + y - 2;
+									if (matrixGems[pos].iIndex != spotIndex)
 										return ((x + 1) * 7) + y - 2;
 								}
 								else
-									return num;
+									return pos;
 							}
 						}
 					}
 				}
 				if (x > 0)
 				{
-					num = x * 7 + y - 1;
-					if (matrixGems[num].iIndex != c)
+					pos = x * 7 + y - 1;
+					if (matrixGems[pos].iIndex != spotIndex)
 					{
-						num = (x - 1) * 7 + y - 1;
-						if (matrixGems[num].iIndex == c)
+						pos = (x - 1) * 7 + y - 1;
+						if (matrixGems[pos].iIndex == spotIndex)
 						{
 							if (x > 1)
 							{
-								num = (x - 2) * 7 + y - 1;
-								if (matrixGems[num].iIndex != c)
+								pos = (x - 2) * 7 + y - 1;
+								if (matrixGems[pos].iIndex != spotIndex)
 									return ((x - 1) * 7) + y - 1;
 							}
 							else
-								return num;
+								return pos;
 						}
 					}
 					else
 					{
-						num = x * 7 + y - 2;
-						if (matrixGems[num].iIndex != c)
+						pos = x * 7 + y - 2;
+						if (matrixGems[pos].iIndex != spotIndex)
 						{
-							num = (x - 1) * 7 + y - 2;
-							if (matrixGems[num].iIndex == c)
+							pos = (x - 1) * 7 + y - 2;
+							if (matrixGems[pos].iIndex == spotIndex)
 							{
 								if (x > 1)
 								{
-									num = (x - 2) * 7 + y - 2;
-									if (matrixGems[num].iIndex != c)
+									pos = (x - 2) * 7 + y - 2;
+									if (matrixGems[pos].iIndex != spotIndex)
 										return ((x - 1) * 7) + y - 2;
 								}
 								else
-									return num;
+									return pos;
 							}
 						}
 					}
@@ -2306,7 +2305,7 @@ public class BlockScrollManager : MonoBehaviour
 				break;
 			}
 
-			if (pos < 48)
+			if (pos < ciMatrixCount - 1)
 			{
 				pos++;
 			}
@@ -2328,7 +2327,7 @@ public class BlockScrollManager : MonoBehaviour
 		pickedBlockList = new List<GameBlockItem>();
 		specialList = new List<cShowSpecialInfo>();
 		readyHitList = new List<GameBlockItem>();
-		bSaveScrollStates = new bool[7];
+		bSaveScrollStates = new bool[ciMatrixBlocks];
 
 
 		//---
@@ -2381,7 +2380,7 @@ public class BlockScrollManager : MonoBehaviour
 
 		// Shuffles the whole board again until it has no ready-made match and at least one
 		// possible move. There is no cap on tries.
-		for (int iSafeCheckMax = HitSearchOnInitalize(); ((iUpdateRefreshHitCount == 0) || (0 < iSafeCheckMax)); iSafeCheckMax = HitSearchOnInitalize())
+		for (int iInitialHitCount = HitSearchOnInitialize(); ((iUpdateRefreshHitCount == 0) || (0 < iInitialHitCount)); iInitialHitCount = HitSearchOnInitialize())
 		{
 			for (int i = 0; i < 7; i++)
 			{
@@ -2395,7 +2394,7 @@ public class BlockScrollManager : MonoBehaviour
 			//---
 			iUpdateRefreshHitCount = GetMatrixHitable();
 
-			// HitSearchOnInitalize leaves levels and destroyed flags set, so they are cleared
+			// HitSearchOnInitialize leaves levels and destroyed flags set, so they are cleared
 			// before the next test.
 			ResetBlockHitLevel();
 		}
@@ -2439,7 +2438,7 @@ public class BlockScrollManager : MonoBehaviour
 		pickedBlockList = new List<GameBlockItem>();
 		specialList = new List<cShowSpecialInfo>();
 		readyHitList = new List<GameBlockItem>();
-		bSaveScrollStates = new bool[7];
+		bSaveScrollStates = new bool[ciMatrixBlocks];
 
 		int index = GetRandomBlockIndex();
 		Vector3 pos;
@@ -2476,7 +2475,7 @@ public class BlockScrollManager : MonoBehaviour
 		//---
 		iUpdateRefreshHitCount = GetMatrixHitable();
 
-		for (int iSafeCheckMax = HitSearchOnInitalize(); ((iUpdateRefreshHitCount == 0) || (0 < iSafeCheckMax)); iSafeCheckMax = HitSearchOnInitalize())
+		for (int iInitialHitCount = HitSearchOnInitialize(); ((iUpdateRefreshHitCount == 0) || (0 < iInitialHitCount)); iInitialHitCount = HitSearchOnInitialize())
 		{
 			for (int i = 0; i < 7; i++)
 			{
@@ -2515,13 +2514,11 @@ public class BlockScrollManager : MonoBehaviour
 	{
 		for (int i = 0; i < 7; i++)
 		{
-			Vector2 pos = GetMatrixPositionXY(i, 0);
-			matrixPosX[i] = pos.x;
+			matrixPosX[i] = GetMatrixPositionXY(i, 0).x;
 		}
 		for (int i = 0; i < 7; i++)
 		{
-			Vector2 pos = GetMatrixPositionXY(0, i);
-			matrixPosY[i] = pos.y;
+			matrixPosY[i] = GetMatrixPositionXY(0, i).y;
 		}
 	}
 
@@ -2558,8 +2555,7 @@ public class BlockScrollManager : MonoBehaviour
 
 			for (int c = 0, n = specialList.Count; c < n; c++)
 			{
-				int index = specialList[a].aiMatrixPos[0] / 7;
-				if (index == nBlock)
+				if (specialList[a].aiMatrixPos[0] / 7 == nBlock)
 				{
 					cShowSpecialInfo cso = specialList[a];
 					specialList.Remove(cso);
@@ -2790,66 +2786,66 @@ public class BlockScrollManager : MonoBehaviour
 	private int ApplyMegaHit(int x, int y, int iReadyHitOrder)
 	{
 		int score = 0;
-		GameBlockItem taegetItem = null;
+		GameBlockItem targetItem = null;
 
 
 		for (int c = y + 1; c < 7; c++)
 		{
-			taegetItem = matrixGems[x * 7 + c];
+			targetItem = matrixGems[x * 7 + c];
 			// Skips pieces that are falling or already showing destruction, and all bubble-class
 			// pieces.
-			if (!taegetItem.bScrollLock && !taegetItem.bShowDestroyed && taegetItem.STATUS < BLOCK_MODE.BUBBLE)
+			if (!targetItem.bScrollLock && !targetItem.bShowDestroyed && targetItem.STATUS < BLOCK_MODE.BUBBLE)
 			{
-				taegetItem.bEnableTouch = false;
-				taegetItem.bDestroyed = true;
-				taegetItem.iHitLevel = 4;
+				targetItem.bEnableTouch = false;
+				targetItem.bDestroyed = true;
+				targetItem.iHitLevel = 4;
 				// The blast spreads one cell per 0.085s step out from the mega piece, both ways
 				// along its row and column.
-				taegetItem.fDestroyEffectDelay = (c - y) * cfMegaHitStepDelay;
+				targetItem.fDestroyEffectDelay = (c - y) * cfMegaHitStepDelay;
 				score++;
-				taegetItem.iReadyHitEffectOrder = iReadyHitOrder;
+				targetItem.iReadyHitEffectOrder = iReadyHitOrder;
 			}
 		}
 
 		for (int c = 0; c < y; c++)
 		{
-			taegetItem = matrixGems[x * 7 + c];
-			if (!taegetItem.bScrollLock && !taegetItem.bShowDestroyed && taegetItem.STATUS < BLOCK_MODE.BUBBLE)
+			targetItem = matrixGems[x * 7 + c];
+			if (!targetItem.bScrollLock && !targetItem.bShowDestroyed && targetItem.STATUS < BLOCK_MODE.BUBBLE)
 			{
-				taegetItem.bEnableTouch = false;
-				taegetItem.bDestroyed = true;
-				taegetItem.iHitLevel = 4;
-				taegetItem.fDestroyEffectDelay = (y - c) * cfMegaHitStepDelay;
+				targetItem.bEnableTouch = false;
+				targetItem.bDestroyed = true;
+				targetItem.iHitLevel = 4;
+				targetItem.fDestroyEffectDelay = (y - c) * cfMegaHitStepDelay;
 				score++;
-				taegetItem.iReadyHitEffectOrder = iReadyHitOrder;
+				targetItem.iReadyHitEffectOrder = iReadyHitOrder;
 			}
 		}
 
 		for (int c = 0; c < x; c++)
 		{
-			taegetItem = matrixGems[c * 7 + y];
-			if (!taegetItem.bScrollLock && !taegetItem.bShowDestroyed && taegetItem.STATUS < BLOCK_MODE.BUBBLE)
+			targetItem = matrixGems[c * 7 + y];
+			if (!targetItem.bScrollLock && !targetItem.bShowDestroyed && targetItem.STATUS < BLOCK_MODE.BUBBLE)
 			{
-				taegetItem.bEnableTouch = false;
-				taegetItem.bDestroyed = true;
-				taegetItem.iHitLevel = 4;
-				taegetItem.fDestroyEffectDelay = (x - c) * cfMegaHitStepDelay;
+				targetItem.bEnableTouch = false;
+				targetItem.bDestroyed = true;
+				targetItem.iHitLevel = 4;
+				targetItem.fDestroyEffectDelay = (x - c) * cfMegaHitStepDelay;
 				score++;
-				taegetItem.iReadyHitEffectOrder = iReadyHitOrder;
+				targetItem.iReadyHitEffectOrder = iReadyHitOrder;
 			}
 		}
 
 		for (int c = x + 1; c < 7; c++)
 		{
-			taegetItem = matrixGems[c * 7 + y];
-			if (!taegetItem.bScrollLock && !taegetItem.bShowDestroyed && taegetItem.STATUS < BLOCK_MODE.BUBBLE)
+			targetItem = matrixGems[c * 7 + y];
+			if (!targetItem.bScrollLock && !targetItem.bShowDestroyed && targetItem.STATUS < BLOCK_MODE.BUBBLE)
 			{
-				taegetItem.bEnableTouch = false;
-				taegetItem.bDestroyed = true;
-				taegetItem.iHitLevel = 4;
-				taegetItem.fDestroyEffectDelay = (c - x) * cfMegaHitStepDelay;
+				targetItem.bEnableTouch = false;
+				targetItem.bDestroyed = true;
+				targetItem.iHitLevel = 4;
+				targetItem.fDestroyEffectDelay = (c - x) * cfMegaHitStepDelay;
 				score++;
-				taegetItem.iReadyHitEffectOrder = iReadyHitOrder;
+				targetItem.iReadyHitEffectOrder = iReadyHitOrder;
 			}
 		}
 
@@ -2870,7 +2866,7 @@ public class BlockScrollManager : MonoBehaviour
 		int megaHitCount = 0;
 		int peekHitCount = 0;
 		cArrayBlockInfo cabi = cabRecycler.nextFree;
-		GameBlockItem taeget;
+		GameBlockItem target;
 		bool bRecycle = true;
 		// Loops until no mega or power piece with a hit level is left, so chain reactions run
 		// through; each round raises the effect order by one so later blasts show later.
@@ -2882,12 +2878,12 @@ public class BlockScrollManager : MonoBehaviour
 			//-----sel
 			for (int c = 0; c < specialBlockList.Count; c++)
 			{
-				taeget = specialBlockList[c];
-				if (taeget.STATUS == BLOCK_MODE.MEGA || taeget.STATUS == BLOCK_MODE.POWER)
+				target = specialBlockList[c];
+				if (target.STATUS == BLOCK_MODE.MEGA || target.STATUS == BLOCK_MODE.POWER)
 				{
-					if (taeget.iHitLevel > 0)
+					if (target.iHitLevel > 0)
 					{
-						cabi.aBlockItem[cabi.iCount] = taeget;
+						cabi.aBlockItem[cabi.iCount] = target;
 						cabi.iCount++;
 					}
 				}
@@ -2897,34 +2893,34 @@ public class BlockScrollManager : MonoBehaviour
 
 			for (int c = 0; c < cabi.iCount; c++)
 			{
-				taeget = cabi.aBlockItem[c];
-				if (taeget.STATUS == BLOCK_MODE.MEGA)
+				target = cabi.aBlockItem[c];
+				if (target.STATUS == BLOCK_MODE.MEGA)
 				{
-					taeget.bEnableTouch = false;
-					taeget.bDestroyed = true;
+					target.bEnableTouch = false;
+					target.bDestroyed = true;
 
-					taeget.iHitLevel = 4;
-					ApplyMegaHit(taeget.iMatrixX, taeget.iMatrixY, iReadyHitOrder);
+					target.iHitLevel = 4;
+					ApplyMegaHit(target.iMatrixX, target.iMatrixY, iReadyHitOrder);
 
-					taeget.STATUS = BLOCK_MODE.NONE;
-					taeget.hitSpecialMain = BLOCK_MODE.MEGA;
+					target.STATUS = BLOCK_MODE.NONE;
+					target.hitSpecialMain = BLOCK_MODE.MEGA;
 
-					DelSpecialBlockList(taeget);
+					DelSpecialBlockList(target);
 					bRecycle = true;
 					megaHitCount++;
 
 				}
-				else if (taeget.STATUS == BLOCK_MODE.POWER)
+				else if (target.STATUS == BLOCK_MODE.POWER)
 				{
-					taeget.bEnableTouch = false;
-					taeget.bDestroyed = true;
+					target.bEnableTouch = false;
+					target.bDestroyed = true;
 
-					taeget.iHitLevel = 3;
-					ApplyPowerBlockHit(taeget.iMatrixX, taeget.iMatrixY, iReadyHitOrder);
-					taeget.STATUS = BLOCK_MODE.NONE;
-					taeget.hitSpecialMain = BLOCK_MODE.POWER;
+					target.iHitLevel = 3;
+					ApplyPowerBlockHit(target.iMatrixX, target.iMatrixY, iReadyHitOrder);
+					target.STATUS = BLOCK_MODE.NONE;
+					target.hitSpecialMain = BLOCK_MODE.POWER;
 
-					DelSpecialBlockList(taeget);
+					DelSpecialBlockList(target);
 					bRecycle = true;
 					powerHitCount++;
 
@@ -2965,9 +2961,9 @@ public class BlockScrollManager : MonoBehaviour
 		int x = focusBlock.iMatrixX;
 		int y = focusBlock.iMatrixY;
 
-		int line;
+		int blockPos;
 		int horzCount;
-		int curBlockIndex;
+		int iCountBackup;
 
 		{
 			int n = focusBlock.iIndex;
@@ -2980,13 +2976,13 @@ public class BlockScrollManager : MonoBehaviour
 				return 0;
 			}
 
-			line = x*7;
+			blockPos = x*7;
 			for (int i = y + 1; i < 7; i++)
 			{
-				item = matrixGems[line+i];
+				item = matrixGems[blockPos+i];
 				if ((0 < item.iHitLevel) && (item.iIndex == n))
 				{
-					sInfo.aiMatrixPos[sInfo.iCount] = line+i;
+					sInfo.aiMatrixPos[sInfo.iCount] = blockPos+i;
 					sInfo.iCount++;
 				}
 				else
@@ -2994,10 +2990,10 @@ public class BlockScrollManager : MonoBehaviour
 			}
 			for (int i = y - 1; 0 <= i; i--)
 			{
-				item = matrixGems[line+i];
+				item = matrixGems[blockPos+i];
 				if ((0 < item.iHitLevel) && (item.iIndex == n))
 				{
-					sInfo.aiMatrixPos[sInfo.iCount] = line+i;
+					sInfo.aiMatrixPos[sInfo.iCount] = blockPos+i;
 					sInfo.iCount++;
 				}
 				else
@@ -3005,11 +3001,11 @@ public class BlockScrollManager : MonoBehaviour
 			}
 
 			// The focus cell alone counts as 1. A row of fewer than 3 is dropped, and the column
-			// below is dropped the same way by restoring curBlockIndex.
+			// below is dropped the same way by restoring iCountBackup.
 			if(sInfo.iCount < 3)//3개 연결에 실패할 경우 Pos정보 리세트
 				sInfo.iCount = 1;
 
-			curBlockIndex = sInfo.iCount;//초기화를 대비한 백업
+			iCountBackup = sInfo.iCount;//초기화를 대비한 백업
 			horzCount = 1;
 			for (int i = x + 1; i < 7; i++)
 			{
@@ -3037,7 +3033,7 @@ public class BlockScrollManager : MonoBehaviour
 			}
 
 			if (horzCount < 3)
-				sInfo.iCount = curBlockIndex;
+				sInfo.iCount = iCountBackup;
 		}
 
 		// Only a combined group of more than 3 cells is kept to make a special piece; anything
@@ -3498,10 +3494,10 @@ public class BlockScrollManager : MonoBehaviour
 		return -1;
 	}
 
-	private void ChangeRejectObjectIndex(int iMtrixPos, int iIndex)
+	private void ChangeRejectObjectIndex(int iMatrixPos, int iIndex)
 	{
-		rejectMatrix[iMtrixPos] = iIndex;
-		matrixGems[iMtrixPos].SetItemIndex(iIndex, 1);
+		rejectMatrix[iMatrixPos] = iIndex;
+		matrixGems[iMatrixPos].SetItemIndex(iIndex, 1);
 	}
 
 	//----check---
@@ -3564,9 +3560,9 @@ public class BlockScrollManager : MonoBehaviour
 							// A mega hit holds the fall for 24 ticks. A bomb first hit holds it
 							// for 40 and any other first hit for 18. One tick is 0.021276595s
 							// (1/47s), so 24 ticks is about 0.51s.
-							if(maxFloatDelay < 0.021276595f *24)
+							if(maxFloatDelay < cfFPS *24)
 							{
-								maxFloatDelay = 0.021276595f *24;
+								maxFloatDelay = cfFPS *24;
 							}
 						}
 					}
@@ -3591,12 +3587,12 @@ public class BlockScrollManager : MonoBehaviour
 
 						if(item.iHitLevel >= 6)
 						{
-							if(maxFloatDelay  < 0.021276595f	 *40)
-								maxFloatDelay = 0.021276595f	 *40;
+							if(maxFloatDelay  < cfFPS	 *40)
+								maxFloatDelay = cfFPS	 *40;
 						}else
 						{
-							if(maxFloatDelay  < 0.021276595f	 *18)
-								maxFloatDelay = 0.021276595f	 *18;
+							if(maxFloatDelay  < cfFPS	 *18)
+								maxFloatDelay = cfFPS	 *18;
 						}
 					}
 
@@ -3641,8 +3637,8 @@ public class BlockScrollManager : MonoBehaviour
 							Instance.AddSpecialBlockList(item);
 							AniTickMgr.Instance.UTIL_TimeCallBack(this.gameObject, "SetPowerMegaCreateShow", item, 0.18f);
 
-							if (maxFloatDelay  < 0.021276595f)
-								maxFloatDelay = 0.021276595f;
+							if (maxFloatDelay  < cfFPS)
+								maxFloatDelay = cfFPS;
 							
 							if(item.fScrollDelay < maxFloatDelay)
 								item.fScrollDelay = maxFloatDelay;
@@ -3655,9 +3651,9 @@ public class BlockScrollManager : MonoBehaviour
 							item.iReadyHitOnTouchTrueStep = 2;
 					}
 
-					if (maxFloatDelay <  0.021276595f)
+					if (maxFloatDelay <  cfFPS)
 					{
-						maxFloatDelay = 0.021276595f;
+						maxFloatDelay = cfFPS;
 					}
 				}
 				item.fDestroyEffectDelay = 0;
@@ -3688,28 +3684,28 @@ public class BlockScrollManager : MonoBehaviour
 
 			//scroll down
 			count++;
-			int chgevIndex = mPos + target;
-			GameBlockItem chgItem = matrixGems[chgevIndex];
+			int chgPos = mPos + target;
+			GameBlockItem chgItem = matrixGems[chgPos];
 			if(!isEffect)
 			{
 				if (target == 6)
 				{
 					// The new top piece takes the speed of the one under it, slowed by 6%, so
 					// falling pieces keep their spacing.
-					moveStepY =  matrixGems[chgevIndex -  1].fStepY;
+					moveStepY =  matrixGems[chgPos -  1].fStepY;
 					if(0 < moveStepY)
 						moveStepY *= 1.00f-0.06f;
 				}
 				else
 				{
-					moveStepY = matrixGems[chgevIndex + 1].fStepY;
+					moveStepY = matrixGems[chgPos + 1].fStepY;
 				}
 				if (moveStepY == 0)
 					moveStepY = cfBlockMoveStepY;
 			}
 			// Shifts every item above the cleared cell down one slot in the array; the cleared
 			// item is then reused as the new piece at the top (line 6).
-			for (int i = chgevIndex + 1; i < mPos + 7; i++)
+			for (int i = chgPos + 1; i < mPos + 7; i++)
 			{
 				matrixGems[i - 1] = matrixGems[i];
 				item = matrixGems[i - 1];
@@ -3985,20 +3981,20 @@ public class BlockScrollManager : MonoBehaviour
 		bool bStepSeek = false;
 		float maxY = 0;
 
-		int line = nBlock * 7;
+		int blockPos = nBlock * 7;
 		{
 			int i;
-			float	homeY, currentY, currentX;
+			float	homeX, homeY, currentY, currentX;
 			GameBlockItem item;
 			for (int c = 0; c < 7; c++)
 			{
-				i = line + c;
+				i = blockPos + c;
 				item = matrixGems[i];
 				pos = item.transform.localPosition;
 
 				if (item.bScrollLock)
 				{
-					item.fScrollDelay -= (0.021276595f);
+					item.fScrollDelay -= cfFPS;
 					if (item.fScrollDelay <= 0)
 					{
 						item.bScrollLock = false;
@@ -4064,12 +4060,12 @@ public class BlockScrollManager : MonoBehaviour
 
 				if (item.fStepX != 0)
 				{
-					homeY = matrixPosX[nBlock];
+					homeX = matrixPosX[nBlock];
 					currentX = pos.x;
 					bStepSeek = true;
-					if (homeY < currentX)
+					if (homeX < currentX)
 					{
-						if (homeY < currentX - item.fStepX)
+						if (homeX < currentX - item.fStepX)
 						{
 							pos.x = currentX - item.fStepX;
 							item.transform.localPosition = pos;
@@ -4083,14 +4079,14 @@ public class BlockScrollManager : MonoBehaviour
 						}
 						else
 						{
-							pos.x = homeY;
+							pos.x = homeX;
 							item.transform.localPosition = pos;
 							item.fStepX = 0;
 						}
 					}
-					else if (homeY > currentX)
+					else if (homeX > currentX)
 					{
-						if (homeY > currentX + item.fStepX)
+						if (homeX > currentX + item.fStepX)
 						{
 							pos.x = currentX + item.fStepX;
 							item.transform.localPosition = pos;
@@ -4104,14 +4100,14 @@ public class BlockScrollManager : MonoBehaviour
 						}
 						else
 						{
-							pos.x = homeY;
+							pos.x = homeX;
 							item.transform.localPosition = pos;
 							item.fStepX = 0;
 						}
 					}
 					else
 					{
-						pos.x = homeY;
+						pos.x = homeX;
 						item.transform.localPosition = pos;
 						item.fStepX = 0;
 					}
@@ -4348,19 +4344,15 @@ public class BlockScrollManager : MonoBehaviour
 
 
 		
-		bool picked = false;
-
 		// Test-swaps the two pieces and swaps them back to count the matches it would make. It
 		// returns 0 when the move has no match or no neighbour.
 		int peekHitCount = GetPeekHitableCount(nVector, spotItem);
-		if (peekHitCount == 0)
-			picked = true;
 
-		if (picked)
+		if (peekHitCount == 0)
 		{
 			// A failed drag gets a second try: the neighbour the finger leaned toward is tested in
 			// the same direction, and a match there moves that piece.
-			GameBlockItem nextItem = PickedBlockRevice(spotItem, nVector);
+			GameBlockItem nextItem = PickedBlockRevise(spotItem, nVector);
 			if (nextItem != null)
 			{
 				spotItem = nextItem;
@@ -4377,31 +4369,31 @@ public class BlockScrollManager : MonoBehaviour
 	{
 		int result = 0;
 
-		int reserve = 1;
-		// reserve is the opposite direction, used to undo the test swap.
-		if (nVector == 1)		reserve = 3;//down
-		else if (nVector == 2)	reserve = 4;//right
-		else if (nVector == 3)	reserve = 1;//up
-		else if (nVector == 4)	reserve = 2;//left
+		int reverse = 1;
+		// reverse is the opposite direction, used to undo the test swap.
+		if (nVector == 1)		reverse = 3;//down
+		else if (nVector == 2)	reverse = 4;//right
+		else if (nVector == 3)	reverse = 1;//up
+		else if (nVector == 4)	reverse = 2;//left
 
 		GameBlockItem item = PeekChangeGem(nVector, srcItem);
 		if (item != null)
 		{
 			result = PeekHitSearchOnSpot(srcItem);
 			result += PeekHitSearchOnSpot(item);
-			PeekChangeGem(reserve, srcItem);
+			PeekChangeGem(reverse, srcItem);
 		}
 
 		return result;
 	}
 
-	private GameBlockItem PickedBlockRevice(GameBlockItem srcItem, int nVector)
+	private GameBlockItem PickedBlockRevise(GameBlockItem srcItem, int nVector)
 	{
-		int reserve = 1;
-		if (nVector == 1)		reserve = 3;//down
-		else if (nVector == 2)	reserve = 4;//right
-		else if (nVector == 3)	reserve = 1;//up
-		else if (nVector == 4)	reserve = 2;//left
+		int reverse = 1;
+		if (nVector == 1)		reverse = 3;//down
+		else if (nVector == 2)	reverse = 4;//right
+		else if (nVector == 3)	reverse = 1;//up
+		else if (nVector == 4)	reverse = 2;//left
 
 		if(nVector == 1)//down
 		{
@@ -4415,7 +4407,7 @@ public class BlockScrollManager : MonoBehaviour
 				}
 			}else if(isBlockDownPicked())
 			{
-				GameBlockItem item = GetVectorGem(reserve, srcItem);
+				GameBlockItem item = GetVectorGem(reverse, srcItem);
 				if (item != null)
 				{
 					if (GetPeekHitableCount(nVector, item) > 0)
@@ -4426,7 +4418,7 @@ public class BlockScrollManager : MonoBehaviour
 		{
 			if(isBlockUpPicked())
 			{
-				GameBlockItem item = GetVectorGem(reserve, srcItem);
+				GameBlockItem item = GetVectorGem(reverse, srcItem);
 				if (item != null)
 				{
 					if (GetPeekHitableCount(nVector, item) > 0)
@@ -4453,7 +4445,7 @@ public class BlockScrollManager : MonoBehaviour
 				}
 			}else if(isBlockRightPicked())
 			{
-				GameBlockItem item = GetVectorGem(reserve, srcItem);
+				GameBlockItem item = GetVectorGem(reverse, srcItem);
 				if (item != null)
 				{
 					if (GetPeekHitableCount(nVector, item) > 0)
@@ -4464,7 +4456,7 @@ public class BlockScrollManager : MonoBehaviour
 		{
 			if(isBlockLeftPicked())
 			{
-				GameBlockItem item = GetVectorGem(reserve, srcItem);
+				GameBlockItem item = GetVectorGem(reverse, srcItem);
 				if (item != null)
 				{
 					if (GetPeekHitableCount(nVector, item) > 0)
@@ -4656,7 +4648,7 @@ public class BlockScrollManager : MonoBehaviour
 		
 		// If the frame came more than about 1.5 ticks late, the tick clock moves to now and skips
 		// the missed ticks rather than running them all at once.
-		if(fAppFpsTick + cfAutoFPSValanceLimit < tick)
+		if(fAppFpsTick + cfAutoFPSBalanceLimit < tick)
 		{
 			fAppFpsTick = tick + cfFPS;
 		}else
@@ -4667,8 +4659,7 @@ public class BlockScrollManager : MonoBehaviour
 			if (bCheckHit)
 			{
 				bCheckHit = false;
-				int hit = HitSearch();
-				if (hit > 0)
+				if (HitSearch() > 0)
 				{
 					// A match after a player swap resets the picked list and does not count a
 					// turn; cascade matches add one to hitTurnCount.
@@ -4979,7 +4970,7 @@ public class BlockScrollManager : MonoBehaviour
 			return;
 
 		// Colours 0..6 map to sound IDs 9..15.
-		iBlock += 9;
+		iBlock += (int)SOUNDIDX.VS_BS_0;
 		SOUND.Instance.play(0, (SOUNDIDX)iBlock, 0f, false);
 	}
 }
