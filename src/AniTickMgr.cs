@@ -73,11 +73,11 @@ public class AniTickMgr : MonoBehaviour
                 {
                     UpdateAniObject(si);
 
-                    // 0x90000000 is exactly aniAutoDel plus aniRender: the entry is dropped only
+                    // The entry is dropped only when exactly aniAutoDel and aniRender remain, that is
                     // once every animation, timer, alarm and turn bit has cleared and auto-delete
                     // was asked for. Any flag still set, including an exAction bit that no updater
                     // clears, keeps it in the list.
-                    if (si.activeMode == 0x90000000)
+                    if (si.activeMode == (aniAutoDel | aniRender))
                     {
                         if (si.uSubFuncMode != 0)
                             OnSubFuncService(si);
@@ -102,8 +102,8 @@ public class AniTickMgr : MonoBehaviour
 
     void UpdateAniObject(stAniTickInfo obj)
     {
-        // While the delay runs, no animation steps and no alarm fire; with the mask 0xDFFFFFFF
-        // only bit 0x20000000 drops afterwards.
+        // While the delay runs, no animation steps and no alarm fire; afterwards only
+        // aniTimerStart is cleared.
         if ((obj.activeMode & aniTimerStart) != 0)
         {
             // 타이머 대기상태일때
@@ -114,12 +114,12 @@ public class AniTickMgr : MonoBehaviour
             obj.timerStartTick = 0.0f;
             // Clears aniTimerStart only; the frame timer then starts counting on this same update,
             // so the first step can run in the frame the delay runs out.
-            obj.activeMode &= 0xDFFFFFFF;   // aniTimerStart OFF
+            obj.activeMode &= ~aniTimerStart;   // aniTimerStart OFF
             if ((obj.activeMode & aniAlarmSprON) != 0)
             {
                 if (obj.spr != null)
                     obj.spr.enabled = true;
-                obj.activeMode &= (uint)0xFFFFBFFF;  // aniAlarmSprON OFF
+                obj.activeMode &= ~aniAlarmSprON;  // aniAlarmSprON OFF
             }
         }
         obj.frameTick += Time.deltaTime;
@@ -148,7 +148,7 @@ public class AniTickMgr : MonoBehaviour
         // user callback ( call with out error ) via send message
         if ((obj.activeMode & aniAlarmFlag) != 0)
         {
-            obj.activeMode &= (uint)0xFFFF7FFF;  // aniAlarmFlag OFF
+            obj.activeMode &= ~aniAlarmFlag;  // aniAlarmFlag OFF
             if (obj.nID == null)
                 obj.target.SendMessage(obj.receiveEvent);
             else
@@ -180,7 +180,7 @@ public class AniTickMgr : MonoBehaviour
         {
             obj.curPosX = obj.orgPosX;			// 위치 복귀
             obj.curPosY = obj.orgPosY;			// 위치 복귀
-            obj.activeMode &= 0xFFFFFFFE;		// 해당기능 종료
+            obj.activeMode &= ~aniMoveFlag;		// 해당기능 종료
         }
         else
         {
@@ -237,7 +237,7 @@ public class AniTickMgr : MonoBehaviour
             {
                 obj.curPosX = obj.orgPosX;			// 위치 복귀
                 obj.curPosY = obj.orgPosY;			// 위치 복귀
-                obj.activeMode &= 0xFFFFFFFE;		// 해당기능 종료
+                obj.activeMode &= ~aniMoveFlag;		// 해당기능 종료
                 obj.activeMode &= ~aniEx_OneTurn;		// 해당기능 종료
             }
         }
@@ -262,7 +262,7 @@ public class AniTickMgr : MonoBehaviour
         {
             obj.curPosX = obj.orgPosX;			// 위치 복귀
             obj.curPosY = obj.orgPosY;			// 위치 복귀
-            obj.activeMode &= 0xFFFFFFFE;		// 해당기능 종료
+            obj.activeMode &= ~aniMoveFlag;		// 해당기능 종료
             obj.activeMode &= ~aniEx_Graby;		// 해당기능 종료
         }
         else

@@ -528,12 +528,12 @@ public class BlockScrollManager : MonoBehaviour
 				// Chains into any mega or power piece caught by the blast, one effect order later.
 				ApplyPowerMegaHit(iReadyHitOrder + 1);
 				
-				SOUND.Instance.play(2, SOUNDIDX.VS_HIT_MEGA, 0f, false);
+				SOUND.Instance.play(SOUNDCH.EFFECT_VOICE, SOUNDIDX.VS_HIT_MEGA, 0f, false);
 				return true;
 			}
 			if(chkItem.STATUS == BLOCK_MODE.POWER)
 			{
-				SOUND.Instance.play(2, SOUNDIDX.VS_HIT_POWER, 0f, false);
+				SOUND.Instance.play(SOUNDCH.EFFECT_VOICE, SOUNDIDX.VS_HIT_POWER, 0f, false);
 				chkItem.bEnableTouch = false;
 				chkItem.bDestroyed = true;
 
@@ -2931,13 +2931,13 @@ public class BlockScrollManager : MonoBehaviour
 		cabRecycler.freeObject(cabi);
 
 		if (megaHitCount > 0)
-			SOUND.Instance.play(2, SOUNDIDX.VS_HIT_MEGA, 0f, false);
+			SOUND.Instance.play(SOUNDCH.EFFECT_VOICE, SOUNDIDX.VS_HIT_MEGA, 0f, false);
 		else if (powerHitCount > 0)
-			SOUND.Instance.play(2, SOUNDIDX.VS_HIT_POWER, 0f, false);
+			SOUND.Instance.play(SOUNDCH.EFFECT_VOICE, SOUNDIDX.VS_HIT_POWER, 0f, false);
 
 		// peekHitCount is never raised, so the bubble sound here never plays.
 		if (peekHitCount > 0)
-			SOUND.Instance.play(2, SOUNDIDX.VS_HIT_BUBBLE, 0f, false);
+			SOUND.Instance.play(SOUNDCH.EFFECT_VOICE, SOUNDIDX.VS_HIT_BUBBLE, 0f, false);
 
 	}
 
@@ -3084,7 +3084,7 @@ public class BlockScrollManager : MonoBehaviour
 			return;
 		}
 
-		SOUND.Instance.play(2, SOUNDIDX.VS_BLOCK_MOVE, 0f, false);
+		SOUND.Instance.play(SOUNDCH.EFFECT_VOICE, SOUNDIDX.VS_BLOCK_MOVE, 0f, false);
 		
 		SceneMain.Instance.EnableShowHintMark(false);
 
@@ -4887,7 +4887,7 @@ public class BlockScrollManager : MonoBehaviour
 			if (target.bEnableTouch && !target.bScrollLock && !target.bEnableLock && !target.bDestroyed && target.iHitLevel == 0 && target.fStepY == 0 && target.STATUS == BLOCK_MODE.NORMAL)
 			{
 				GameEffectManager.Instance.ShowCreateBubble(matrixPosX[pos / 7], matrixPosY[pos % 7]);
-				SOUND.Instance.play(2, SOUNDIDX.VS_CRE_BUBBLE, 0f, false);
+				SOUND.Instance.play(SOUNDCH.EFFECT_VOICE, SOUNDIDX.VS_CRE_BUBBLE, 0f, false);
 				target.EnableBackFocus(true, BLOCK_MODE.BUBBLE, 0);
 				AddSpecialBlockList(target);
 				return true;

@@ -546,8 +546,7 @@ public class FacebookMain : MonoBehaviour
 
     bool FB_isValid()
     {
-        bool bRes       = false;
-        bRes = FacebookAndroid.isSessionValid();
+        bool bRes       = FacebookAndroid.isSessionValid();
         // Every validity check replaces the message label text.
         ulMessage.text  = "Is session valid?: " + bRes;
 
@@ -711,7 +710,6 @@ public class FacebookMain : MonoBehaviour
         UIButton[] uiList   = upFriends.gameObject.GetComponentsInChildren<UIButton>();
         
         UILabel uiTX;
-        UITexture uiTexture  =null;
 
 
         for (int i = 0, idx = uiList.Length; i < idx; i++)
@@ -721,8 +719,7 @@ public class FacebookMain : MonoBehaviour
             {
                 if (name.Equals (uiTX.text))
                 {               
-                    uiTexture = uiList[i].gameObject.GetComponentInChildren<UITexture>();
-                    return uiTexture;
+                    return uiList[i].gameObject.GetComponentInChildren<UITexture>();
                 }
             }
         }
@@ -736,7 +733,6 @@ public class FacebookMain : MonoBehaviour
         UIButton[] uiList   = upPhoneBooks.gameObject.GetComponentsInChildren<UIButton>();
 
         UILabel uiTX;
-        UITexture uiTexture  =null;
         
         
         for (int i = 0, idx = uiList.Length; i < idx; i++)
@@ -747,8 +743,7 @@ public class FacebookMain : MonoBehaviour
 
                 if (name.Equals (uiTX.text))
                 {                           
-                    uiTexture = uiList[i].gameObject.GetComponentInChildren<UITexture>();
-                    return uiTexture;
+                    return uiList[i].gameObject.GetComponentInChildren<UITexture>();
                 }
             }
         }

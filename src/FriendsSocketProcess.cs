@@ -84,7 +84,7 @@ public class FriendsSocketProcess : MonoBehaviour
     // Codes are stored relative to INFO_CONNECTED, so INFO_CONNECTED itself takes slot 0 and
     // INFO_CONNECTED + 7 takes slot 7. Anything below it, or at INFO_CONNECTED + 1024 and above,
     // is rejected.
-    index -= (int)IK.INFO_CONNECTED; // 4000;
+    index -= (int)IK.INFO_CONNECTED;
     if (index < 0 || index >= eventMaxLimited)
     {
       Debug.Log("FriendsSocketProcess:SetPEHandler, #ERROR index = " + index);
@@ -157,7 +157,7 @@ public class FriendsSocketProcess : MonoBehaviour
     // The same offset as SetPEHandler maps the reply code to its slot. GetPacket fills m_iData[0]
     // with the code and m_bytebuffer with the body, and the handler reads that body straight away,
     // before the next poll reuses the buffer.
-    int idx = m_iData[0] - (int)IK.INFO_CONNECTED; // 4000;
+    int idx = m_iData[0] - (int)IK.INFO_CONNECTED;
     if (idx < 0 || idx >= eventMaxLimited)
     {
       Debug.Log("FriendsSocketProcess:SocketProcess, #ERROR ID=" + m_iData[0]);

@@ -40,7 +40,7 @@ public class cShowSpecialInfo
 	{
 		active = false;
 		
-		aiMatrixPos = new int[49];
+		aiMatrixPos = new int[BlockScrollManager.ciMatrixCount];
 	}
 	
 	/// <summary>
@@ -62,8 +62,7 @@ public class cShowSpecialInfoRecycler
 		objectList = new List<cShowSpecialInfo>(totalObjectsAtStart);
 		for (int i = 0; i < totalObjectsAtStart; ++i)
 		{
-			cShowSpecialInfo newObject = new cShowSpecialInfo();
-			objectList.Add(newObject);
+			objectList.Add(new cShowSpecialInfo());
 		}
 	}
 	

@@ -15,7 +15,7 @@ public class cArrayBlockInfo
 	{
 		active = false;
 
-		aBlockItem = new GameBlockItem[49];
+		aBlockItem = new GameBlockItem[BlockScrollManager.ciMatrixCount];
 	}
 
 	/// <summary>
@@ -36,8 +36,7 @@ public class cArrayBlockInfoRecycler
 		objectList = new List<cArrayBlockInfo>(totalObjectsAtStart);
 		for (int i = 0; i < totalObjectsAtStart; ++i)
 		{
-			cArrayBlockInfo newObject = new cArrayBlockInfo();
-			objectList.Add(newObject);
+			objectList.Add(new cArrayBlockInfo());
 		}
 	}
 	

@@ -14,7 +14,7 @@ public class GameEffectManager : MonoBehaviour
 	/// <summary>
 	/// One slot per cell of the 7x7 board. A cell (x, y) always maps to index x*7+y.
 	/// </summary>
-	private const int ciMatrixCount=7*7;
+	private const int ciMatrixCount=BlockScrollManager.ciMatrixCount;
 	/// <summary>
 	/// Five mega cross bars of four beams each. Beam i*4+k comes in from above, below, left or
 	/// right for k = 0..3.
@@ -28,7 +28,7 @@ public class GameEffectManager : MonoBehaviour
 	/// Effect step length, about 0.037 s. Update advances effects at most once per step (about 27
 	/// per second), whatever the frame rate.
 	/// </summary>
-	private const float cfEffectFPS=(float)1/27f;
+	private const float cfEffectFPS=1f/27f;
 
 	public static GameEffectManager Instance;
 
@@ -695,7 +695,7 @@ public class GameEffectManager : MonoBehaviour
 					{
 						vp.x=150f;									
 						vp.y=150f;
-						SOUND.Instance.play(3, SOUNDIDX.VS_HIT_BUBBLE, 0f, false);
+						SOUND.Instance.play(SOUNDCH.EFFECT2_VOICE, SOUNDIDX.VS_HIT_BUBBLE, 0f, false);
 						// Lifts the sprite above its neighbours while it pops. ShowHitStart takes
 						// the 1000 back off.
 						ausHit[pos].depth+=1000;
@@ -712,7 +712,7 @@ public class GameEffectManager : MonoBehaviour
 					{
 						vp.x=168f;									
 						vp.y=168f;
-						SOUND.Instance.play(3, SOUNDIDX.VS_HIT_BUBBLE, 0f, false);
+						SOUND.Instance.play(SOUNDCH.EFFECT2_VOICE, SOUNDIDX.VS_HIT_BUBBLE, 0f, false);
 						ausHit[pos].depth+=1000;
 					}
 					else
@@ -785,20 +785,17 @@ public class GameEffectManager : MonoBehaviour
 	}
 	string MakeBubbleSpriteName(int index)
 	{
-		string sMake="BB_"+(index + 1).ToString();
-		return sMake;
+		return "BB_"+(index + 1).ToString();
 	}
 	
 	string MakeBlockSpriteName(int index,int face)
 	{
-		string sMake="B"+index.ToString()+"_"+face.ToString();
-		return sMake;
+		return "B"+index.ToString()+"_"+face.ToString();
 	}
 	
 	string MakeBlockEffectSpriteName(int index)
 	{
-		string sMake="E_"+index.ToString();
-		return sMake;
+		return "E_"+index.ToString();
 	}
 
 	#endregion
@@ -902,11 +899,11 @@ public class GameEffectManager : MonoBehaviour
 			//sound...   
 		if(ssInfo.iCount>4)
 		{
-			SOUND.Instance.play(2, SOUNDIDX.VS_CRE_MEGA, 0f, false);
+			SOUND.Instance.play(SOUNDCH.EFFECT_VOICE, SOUNDIDX.VS_CRE_MEGA, 0f, false);
 		}
 		else
 		{
-			SOUND.Instance.play(2, SOUNDIDX.VS_CRE_POWER, 0f, false);
+			SOUND.Instance.play(SOUNDCH.EFFECT_VOICE, SOUNDIDX.VS_CRE_POWER, 0f, false);
 		}
 		
 			// The entry stays in showSList, and isShowPowerMegaEffect stays true, until this
@@ -942,7 +939,7 @@ public class GameEffectManager : MonoBehaviour
 
 		AniTickMgr.Instance.SetAniScale(iAni,5,1.4f,AniTickMgr.Instance.aniEx_OneTurn);
 		AniTickMgr.Instance.SetAniBlend(iAni,this.usBubbleMark,10,1,0.1f,0);
-		AniTickMgr.Instance.EnableActiveMode(iAni,true,0x80000000);
+		AniTickMgr.Instance.EnableActiveMode(iAni,true,AniTickMgr.aniAutoDel);
 
 		AniTickMgr.Instance.UTIL_TimeCallBack(this.gameObject,"OnBubbleMarkOff",null,0.2f);
 	}
@@ -1134,7 +1131,7 @@ public class GameEffectManager : MonoBehaviour
 		
 		ausMegaHit[iIndex].enabled=true;
 
-		AniTickMgr.Instance.EnableActiveMode(iAnimTickObj,true,0x80000000);
+		AniTickMgr.Instance.EnableActiveMode(iAnimTickObj,true,AniTickMgr.aniAutoDel);
 			
 		iIndex++;
 		vp=ausMegaHit[iIndex].transform.localPosition;
@@ -1146,7 +1143,7 @@ public class GameEffectManager : MonoBehaviour
 		
 		ausMegaHit[iIndex].enabled=true;	
 
-		AniTickMgr.Instance.EnableActiveMode(iAnimTickObj,true,0x80000000);
+		AniTickMgr.Instance.EnableActiveMode(iAnimTickObj,true,AniTickMgr.aniAutoDel);
 
 		iIndex++;
 		vp=ausMegaHit[iIndex].transform.localPosition;
@@ -1157,7 +1154,7 @@ public class GameEffectManager : MonoBehaviour
 		AniTickMgr.Instance.SetAniMove(iAnimTickObj,30,x,y,0);
 		
 		ausMegaHit[iIndex].enabled=true;
-		AniTickMgr.Instance.EnableActiveMode(iAnimTickObj,true,0x80000000);
+		AniTickMgr.Instance.EnableActiveMode(iAnimTickObj,true,AniTickMgr.aniAutoDel);
 
 		iIndex++;
 		vp=ausMegaHit[iIndex].transform.localPosition;
@@ -1168,7 +1165,7 @@ public class GameEffectManager : MonoBehaviour
 		AniTickMgr.Instance.SetAniMove(iAnimTickObj,30,x,y,0);
 		
 		ausMegaHit[iIndex].enabled=true;	
-		AniTickMgr.Instance.EnableActiveMode(iAnimTickObj,true,0x80000000);
+		AniTickMgr.Instance.EnableActiveMode(iAnimTickObj,true,AniTickMgr.aniAutoDel);
 
 		bMegaShow=true;
 
@@ -1429,7 +1426,7 @@ public class GameEffectManager : MonoBehaviour
 		
 			ausBombHit[iIndex].enabled=true;
 		
-			AniTickMgr.Instance.EnableActiveMode(iAnimTickObj,true,0x80000000);
+			AniTickMgr.Instance.EnableActiveMode(iAnimTickObj,true,AniTickMgr.aniAutoDel);
 
 			//rotate
 			iIndex++;
@@ -1451,7 +1448,7 @@ public class GameEffectManager : MonoBehaviour
 						
 			ausBombHit[iIndex].enabled=true;
 		
-			AniTickMgr.Instance.EnableActiveMode(iAnimTickObj,true,0x80000000);
+			AniTickMgr.Instance.EnableActiveMode(iAnimTickObj,true,AniTickMgr.aniAutoDel);
 
 		}		
 		else if(iVec==1) // top left
@@ -1474,7 +1471,7 @@ public class GameEffectManager : MonoBehaviour
 						
 			ausBombHit[iIndex].enabled=true;
 		
-			AniTickMgr.Instance.EnableActiveMode(iAnimTickObj,true,0x80000000);
+			AniTickMgr.Instance.EnableActiveMode(iAnimTickObj,true,AniTickMgr.aniAutoDel);
 
 			//rotate
 			iIndex++;
@@ -1495,7 +1492,7 @@ public class GameEffectManager : MonoBehaviour
 						
 			ausBombHit[iIndex].enabled=true;
 
-			AniTickMgr.Instance.EnableActiveMode(iAnimTickObj,true,0x80000000);
+			AniTickMgr.Instance.EnableActiveMode(iAnimTickObj,true,AniTickMgr.aniAutoDel);
 		}
 		else if(iVec==2) //top, bottom  
 		{
@@ -1516,7 +1513,7 @@ public class GameEffectManager : MonoBehaviour
 			AniTickMgr.Instance.SetAniMove(iAnimTickObj,30,x,y,0);
 			
 			ausBombHit[iIndex].enabled=true;
-			AniTickMgr.Instance.EnableActiveMode(iAnimTickObj,true,0x80000000);
+			AniTickMgr.Instance.EnableActiveMode(iAnimTickObj,true,AniTickMgr.aniAutoDel);
 
 			//rotate
 			iIndex++;
@@ -1536,7 +1533,7 @@ public class GameEffectManager : MonoBehaviour
 			AniTickMgr.Instance.SetAniMove(iAnimTickObj,30,x,y,0);
 			
 			ausBombHit[iIndex].enabled=true;
-			AniTickMgr.Instance.EnableActiveMode(iAnimTickObj,true,0x80000000);
+			AniTickMgr.Instance.EnableActiveMode(iAnimTickObj,true,AniTickMgr.aniAutoDel);
 		}
 		else if(iVec==3) // top right
 		{
@@ -1556,7 +1553,7 @@ public class GameEffectManager : MonoBehaviour
 			AniTickMgr.Instance.SetAniMove(iAnimTickObj,30,x,y,0);
 			
 			ausBombHit[iIndex].enabled=true;
-			AniTickMgr.Instance.EnableActiveMode(iAnimTickObj,true,0x80000000);
+			AniTickMgr.Instance.EnableActiveMode(iAnimTickObj,true,AniTickMgr.aniAutoDel);
 			
 			//rotate
 			iIndex++;
@@ -1576,7 +1573,7 @@ public class GameEffectManager : MonoBehaviour
 			AniTickMgr.Instance.SetAniMove(iAnimTickObj,30,x,y,0);
 			
 			ausBombHit[iIndex].enabled=true;	
-			AniTickMgr.Instance.EnableActiveMode(iAnimTickObj,true,0x80000000);
+			AniTickMgr.Instance.EnableActiveMode(iAnimTickObj,true,AniTickMgr.aniAutoDel);
 		}
 
 		bBombShow=true;

@@ -48,7 +48,7 @@ public class GameSocketProcess : MonoBehaviour
 
     private void SetPEHandler(int index, ProtocolEventCall pEvent)
     {
-        ptFunc[index - 4000] = pEvent;
+        ptFunc[index - (int)IK.CONNECTED] = pEvent;
     }
 
     private void SocketProcess()
@@ -63,7 +63,7 @@ public class GameSocketProcess : MonoBehaviour
         if (GameSocket.GetPacket(m_iData, m_bytebuffer) == false)
             return;
 
-        int index = m_iData[0] - 4000;
+        int index = m_iData[0] - (int)IK.CONNECTED;
         if (index < 0 || index >= eventMaxLimited)
         {
             Debug.Log("GameSocketProcess:SocketProcess, #ERROR ID=" + m_iData[0]);

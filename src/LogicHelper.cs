@@ -227,7 +227,7 @@ public class LogicHelper {
         for(int i = 0; i < szData.Length; i++)
         {
             
-            if((char)szData[i]== '#')
+            if(szData[i]== '#')
             {
                 // A '#' always ends the current value, so values can never contain '#'.
                 bStart  = false;
@@ -255,11 +255,11 @@ public class LogicHelper {
                 }
                 
             }                
-            else if( (char)szData[i]== ':' && i >= 2)
+            else if( szData[i]== ':' && i >= 2)
             {
                 // Every other ':' also lands in this branch and is dropped, so colons never reach
                 // a value.
-                if((char)szData[i-2]== '#')
+                if(szData[i-2]== '#')
                 {
                     if(bStart == true)    
                         bValue = true;

@@ -46,7 +46,7 @@ public class LoginSocketProcess : MonoBehaviour
 	{	
 		// Ids arrive with a 4000 offset; for example 4012 lands in slot 12. Ids outside the range
 		// are logged and not registered.
-		index -= 4000; //  서버분기 값임을 나타낸다. 
+		index -= (int)IK.CONNECTED; //  서버분기 값임을 나타낸다. 
         if ( index < 0 || index >= eventMaxLimited )
         {
             Debug.Log("LoginSocketProcess:SetPEHandler, #ERROR index = " + index); 
@@ -70,10 +70,10 @@ public class LoginSocketProcess : MonoBehaviour
 			ptFunc[i] = null;
 		}
 
-        SetPEHandler(4000		        ,new ProtocolEventCall(_rec_Connected	        ));	
-        SetPEHandler(4001	        ,new ProtocolEventCall(_rec_ConnectEnd	        ));	
-        SetPEHandler(4003	        ,new ProtocolEventCall(_rec_ConnectRequest	    ));	
-        SetPEHandler(4012		        ,new ProtocolEventCall(_rec_ReqError	        ));	
+        SetPEHandler((int)IK.CONNECTED		        ,new ProtocolEventCall(_rec_Connected	        ));	
+        SetPEHandler((int)IK.CONNECTEDEND	        ,new ProtocolEventCall(_rec_ConnectEnd	        ));	
+        SetPEHandler((int)IK.CONNECTREQ	        ,new ProtocolEventCall(_rec_ConnectRequest	    ));	
+        SetPEHandler((int)IK.REQERR		        ,new ProtocolEventCall(_rec_ReqError	        ));	
     }
 
     //  차후 패킷을 받아 처리할때 사용 
@@ -105,7 +105,7 @@ public class LoginSocketProcess : MonoBehaviour
 
 		// Same 4000 offset as SetPEHandler; unknown ids are logged and dropped without stopping
 		// later polling.
-		int index = m_iData[0] - 4000;
+		int index = m_iData[0] - (int)IK.CONNECTED;
 		
 		if( index < 0 || index >= eventMaxLimited )
 		{

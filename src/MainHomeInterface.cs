@@ -191,13 +191,13 @@ public class MainHomeInterface : MonoBehaviour
             // = 108.75 wide, and frame 19 gives 78.75.
             if (iStartAppleFrame < 10)
             {
-                scale.x = 75f + 75f * (iStartAppleFrame / ((float)20));
-                scale.y = 71f + 71f * (iStartAppleFrame / ((float)20));
+                scale.x = 75f + 75f * (iStartAppleFrame / 20f);
+                scale.y = 71f + 71f * (iStartAppleFrame / 20f);
             }
             else
             {
-                scale.x = 75f + 75f * ((20 - iStartAppleFrame) / ((float)20));
-                scale.y = 71f + 71f * ((20 - iStartAppleFrame) / ((float)20));
+                scale.x = 75f + 75f * ((20 - iStartAppleFrame) / 20f);
+                scale.y = 71f + 71f * ((20 - iStartAppleFrame) / 20f);
             }
 
             usStartApple.transform.localScale = scale;
@@ -279,7 +279,7 @@ public class MainHomeInterface : MonoBehaviour
 
         bStartAppleAni = true;
 
-        SOUND.Instance.play(1, SOUNDIDX.NS_START_GAME, 0.0f, false);
+        SOUND.Instance.play(SOUNDCH.SYSTEM_VOICE, SOUNDIDX.NS_START_GAME, 0.0f, false);
     }
 
     public bool isRankingMode()

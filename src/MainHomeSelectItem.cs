@@ -207,9 +207,9 @@ public class MainHomeSelectItem : MonoBehaviour
 	void SetSelectedItem(int index, bool bSelected)
 	{
 		if (bSelected == true)
-			SOUND.Instance.play(1, SOUNDIDX.NS_ITEM_ADD, 0f);
+			SOUND.Instance.play(SOUNDCH.SYSTEM_VOICE, SOUNDIDX.NS_ITEM_ADD, 0f);
 		else
-			SOUND.Instance.play(1, SOUNDIDX.NS_ITEM_DEL, 0f);
+			SOUND.Instance.play(SOUNDCH.SYSTEM_VOICE, SOUNDIDX.NS_ITEM_DEL, 0f);
 
 		usGameItemFocus[index].enabled = bSelected;
 	}

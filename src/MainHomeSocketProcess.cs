@@ -73,7 +73,7 @@ public class MainHomeSocketProcess : MonoBehaviour
 
     private void SetPEHandler(int index, ProtocolEventCall pEvent)
     {
-        ptFunc[index - 4000] = pEvent;
+        ptFunc[index - (int)IK.CONNECTED] = pEvent;
     }
 
     private void SocketProcess()
@@ -88,7 +88,7 @@ public class MainHomeSocketProcess : MonoBehaviour
         if (GameSocket.GetPacket(m_iData, m_bytebuffer) == false)
             return;
 
-        int index = m_iData[0] - 4000;
+        int index = m_iData[0] - (int)IK.CONNECTED;
         if (index < 0 || index >= eventMaxLimited)
         {
             Debug.Log("MainHomeSocketProcess:SocketProcess, #ERROR ID=" + m_iData[0]);

@@ -131,7 +131,7 @@ public class NewsInterface : MonoBehaviour {
 
 		// Centres the markers 50 apart around 0. With 3 entries the start is -50, giving -50, 0
 		// and 50.
-		float fStartPos	= -(((float)(entry - 1) * 50f) / 2f);
+		float fStartPos	= -(((entry - 1) * 50f) / 2f);
 		for(int ii=0; ii<entry; ii++) {
 
 			GameObject goNew	= NGUITools.AddChild(upRoot.gameObject, pfITEM);

@@ -71,7 +71,7 @@ public class NewsSocketProcess : MonoBehaviour	{
 
 		// Protocol IDs start at 4000, so the slot is id - 4000. Valid IDs are 4000 to 5023, and
 		// 4029 maps to slot 29.
-		index -= 4000;	
+		index -= (int)IK.CONNECTED;	
 		if (index < 0 || index >= eventMaxLimited) {
 			Debug.Log("NewsSocketProcess:SetPEHandler, #ERROR index = " + index);
 			return false;	
@@ -87,12 +87,12 @@ public class NewsSocketProcess : MonoBehaviour	{
 		// Slots left null are logged as having no handler when their packet arrives.
 		for (int i=0; i<eventMaxLimited; i++) { ptFunc[i] = null; }
 		
-		SetPEHandler(4000, _rec_Connected);
-		SetPEHandler(4001, _rec_ConnectEnd);
-		SetPEHandler(4012, _rec_ReqError);
-		SetPEHandler(4029, _rec_Info_NewsReq);
-		SetPEHandler(4031, _rec_Info_EventReq);
-		SetPEHandler(4017, _rec_Info_MyPageReq);
+		SetPEHandler((int)IK.CONNECTED, _rec_Connected);
+		SetPEHandler((int)IK.CONNECTEDEND, _rec_ConnectEnd);
+		SetPEHandler((int)IK.REQERR, _rec_ReqError);
+		SetPEHandler((int)IK.NEWSREQ, _rec_Info_NewsReq);
+		SetPEHandler((int)IK.EVENTREQ, _rec_Info_EventReq);
+		SetPEHandler((int)IK.INFO_MYPAGEREQ, _rec_Info_MyPageReq);
 	}
 	
 	void Update() {
@@ -118,7 +118,7 @@ public class NewsSocketProcess : MonoBehaviour	{
 		if (GameSocket.GetPacket(m_iData, m_bytebuffer) == false) return;
 		
 		// Must use the same 4000 offset as SetPEHandler.
-		int	index = m_iData[0] - 4000;
+		int	index = m_iData[0] - (int)IK.CONNECTED;
 		if (index < 0 || index >= eventMaxLimited) {
 			Debug.Log("NewsSocketProcess:SocketProcess, #ERROR ID=" + m_iData[0]);
 			return;	

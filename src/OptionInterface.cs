@@ -153,8 +153,7 @@ public class OptionInterface : MonoBehaviour
 		SetSwitchPush(Config.getInt(CONFIGIDX.OPTION_PUSH)==1?true:false);
 
 		// Volume is stored as an int in thousandths of the slider range, e.g. 750 → 0.75.
-		float fV	= Config.getInt(CONFIGIDX.OPTION_VOLUME)/1000.0f;
-		uslSound.sliderValue	= fV;
+		uslSound.sliderValue	= Config.getInt(CONFIGIDX.OPTION_VOLUME)/1000.0f;
 		// The mark stays hidden until the version reply reports nINDEX == 1.
 		EnableVersionMark(false);
 

@@ -54,7 +54,7 @@ public class OptionSocketProcess : MonoBehaviour
 	{
 		// Ids are offset by 4000, e.g. 4039 → slot 39. Out-of-range ids are logged and skipped,
 		// and callers ignore the result.
-		index	-= 4000;
+		index	-= (int)IK.CONNECTED;
 		if(index < 0 || index >= eventMaxLimited) {
 			Debug.Log("OptionSocketProcess:SetPEHandler, #ERROR index = "+index);
 			return false;
@@ -70,13 +70,13 @@ public class OptionSocketProcess : MonoBehaviour
 			ptFunc[i]	= null;
 		}
 		//register
-		SetPEHandler(4000,	new ProtocolEventCall(_rec_Connected));
-		SetPEHandler(4001,	new ProtocolEventCall(_rec_ConnectEnd));
-		SetPEHandler(4012,	new ProtocolEventCall(_rec_ReqError));
+		SetPEHandler((int)IK.CONNECTED,	new ProtocolEventCall(_rec_Connected));
+		SetPEHandler((int)IK.CONNECTEDEND,	new ProtocolEventCall(_rec_ConnectEnd));
+		SetPEHandler((int)IK.REQERR,	new ProtocolEventCall(_rec_ReqError));
 		//command ok
-		SetPEHandler(4039,	new ProtocolEventCall(_rec_Info_VersionInfoReq));
-		SetPEHandler(4017,	new ProtocolEventCall(_rec_Info_MyPageReq));
-		SetPEHandler(4080,	new ProtocolEventCall(_rec_Info_SetPushMessage));
+		SetPEHandler((int)IK.VERSIONINFOREQ,	new ProtocolEventCall(_rec_Info_VersionInfoReq));
+		SetPEHandler((int)IK.INFO_MYPAGEREQ,	new ProtocolEventCall(_rec_Info_MyPageReq));
+		SetPEHandler((int)IK.SETPUSHMESSAGE,	new ProtocolEventCall(_rec_Info_SetPushMessage));
 	}
 	// Update is called once per frame
 	void Update ()
@@ -102,7 +102,7 @@ public class OptionSocketProcess : MonoBehaviour
 
 		// m_iData[0] is the packet id. m_bytebuffer is reused for every packet, so handlers parse
 		// it before the next poll.
-		int index		= m_iData[0] - 4000;
+		int index		= m_iData[0] - (int)IK.CONNECTED;
 		if(index < 0 || index >= eventMaxLimited) {
 			Debug.Log("OptionSocketProcess:SocketProcess, #ERROR ID="+m_iData[0]);
 			return;
@@ -365,7 +365,7 @@ public class OptionSocketProcess : MonoBehaviour
 			if(PEData.nSETVALUE == 0 && gPTBuffer.isPlatformAndroid()) {
 				JavaCallTest.Instance.RegPushMsg(false);
 			}
-		} else { // ( 设置失败时返回的设置值 is 取反 )
+		} else { // ( on failure the value sent back is the inverse of the setting )
 			// E.g. nSETVALUE 1 stores 0. The switch is not redrawn on this path.
 			Config.setInt(CONFIGIDX.OPTION_PUSH, PEData.nSETVALUE==1?0:1);
 		}

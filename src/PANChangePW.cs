@@ -111,8 +111,8 @@ public class PANChangePW : MonoBehaviour {
 			
 			SetBlendWallScreen(0f);
 			AniTickMgr.Instance.AddAniObject(sprWScreen.gameObject);
-			AniTickMgr.Instance.SetAniBlend(sprWScreen.gameObject, sprWScreen, 30, 0.0f, 0.7f);
-			AniTickMgr.Instance.EnableActiveMode(sprWScreen.gameObject, true, 0x80000000u);
+			AniTickMgr.Instance.SetAniBlend(sprWScreen.gameObject, sprWScreen, (int)ANITICK_BLEND.B60, 0.0f, 0.7f);
+			AniTickMgr.Instance.EnableActiveMode(sprWScreen.gameObject, true, AniTickMgr.aniAutoDel);
 			
 			// Both the input value and its label are cleared, so nothing from the previous opening
 			// stays visible.

@@ -70,7 +70,7 @@ public class PANEL_GameRankUp : MonoBehaviour {
 		{
 			// Each pattern gets a random target alpha in 0 to 0.999; anything above 0.7 is raised
 			// to full opacity so patterns spend more time fully lit.
-			afPatternBlend[i] = Random.Range(0, 1000) / (float) 1000;
+			afPatternBlend[i] = Random.Range(0, 1000) / 1000f;
 			if (afPatternBlend[i] > 0.7f)
 			{
 				afPatternBlend[i] = 1f;
@@ -79,8 +79,8 @@ public class PANEL_GameRankUp : MonoBehaviour {
 
 		// A random offset of -20 to 19 so the floating character starts drifting to a different
 		// height each time.
-		fAniCharOffsetX = Random.Range(0, 40) - (float) 20;
-		fAniCharOffsetY = Random.Range(0, 40) - (float) 20;
+		fAniCharOffsetX = Random.Range(0, 40) - 20f;
+		fAniCharOffsetY = Random.Range(0, 40) - 20f;
 		
 		fAniCharX = usAniChar.transform.localPosition.x;
 		fAniCharY = usAniChar.transform.localPosition.y;
@@ -124,7 +124,7 @@ public class PANEL_GameRankUp : MonoBehaviour {
 		}
 		if (newPos.y == fY)
 		{
-			fAniCharOffsetY = Random.Range(0, 30) - (float) 15;
+			fAniCharOffsetY = Random.Range(0, 30) - 15f;
 		}
 		usAniChar.transform.localPosition = newPos;
 
@@ -140,7 +140,7 @@ public class PANEL_GameRankUp : MonoBehaviour {
 				newColor.a += 0.08f;
 				if (newColor.a >= afPatternBlend[i])
 				{
-					afPatternBlend[i] = Random.Range(0, 1000) / (float) 1000;
+					afPatternBlend[i] = Random.Range(0, 1000) / 1000f;
 					if (afPatternBlend[i] > 0.7f)
 					{
 						afPatternBlend[i] = 1f;
@@ -152,7 +152,7 @@ public class PANEL_GameRankUp : MonoBehaviour {
 				newColor.a -= 0.08f;
 				if (newColor.a <= afPatternBlend[i])
 				{
-					afPatternBlend[i] = Random.Range(0, 1000) / (float) 1000;
+					afPatternBlend[i] = Random.Range(0, 1000) / 1000f;
 					if (afPatternBlend[i] > 0.7f)
 					{
 						afPatternBlend[i] = 1f;

@@ -40,8 +40,7 @@ public class R_CARDINFO {
 		szUSERID = string.Empty;
 		nSTEP = 0;
 		for(int i=0; i<lCARD.Count; i++) {
-			stCARDINFO unit = lCARD[i];
-			unit.clear();
+			lCARD[i].clear();
 		}
 		lCARD.Clear();
 	}

@@ -47,8 +47,7 @@ public class R_GAMESTATEDATA {
 		nTIME			= 0;
 		szSUNID			= string.Empty;
 		for(int i=0; i<lUSERCARD.Count; i++) {
-			stCARDDATA unit = lUSERCARD[i];
-			unit.clear();
+			lUSERCARD[i].clear();
 		}
 		lUSERCARD.Clear();
 	}

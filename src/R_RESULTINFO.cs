@@ -66,8 +66,7 @@ public class R_RESULTINFO {
 		
 		// Each entry is cleared before the list itself is emptied.
 		for(int i=0; i<lRESULT.Count; i++) {
-			stRESULTPART unit = lRESULT[i];
-			unit.clear();
+			lRESULT[i].clear();
 		}
 		lRESULT.Clear();
 	}

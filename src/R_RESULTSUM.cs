@@ -49,8 +49,7 @@ public class R_RESULTSUM {
 	public void clear() 
 	{
 		for(int i=0; i<lRESULT.Count; i++) {
-			stRESULTSUM unit = lRESULT[i];
-			unit.clear();
+			lRESULT[i].clear();
 		}
 		lRESULT.Clear();
 	}

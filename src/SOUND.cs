@@ -261,7 +261,7 @@ public class SOUND : MonoBehaviour
 			stBOOKING unit = new stBOOKING();
 			unit.m_ch			= ch;
 			unit.m_delay		= delay;
-			unit.m_idx			= (SOUNDIDX)_idx;
+			unit.m_idx			= idx;
 			unit.m_loop			= loop;
 
 			lock(lbookingList)
@@ -361,8 +361,7 @@ public class SOUND : MonoBehaviour
 			// Slots that are already filled, for example by idle loading, are skipped.
 			if(_clip[i] == null)
 			{
-				AudioClip item = (AudioClip)Resources.Load(GetGameSoundPath((SOUNDIDX)i));
-				_clip[i] = item;
+				_clip[i] = (AudioClip)Resources.Load(GetGameSoundPath((SOUNDIDX)i));
 			}
 		}
 	}
@@ -429,8 +428,7 @@ public class SOUND : MonoBehaviour
 		{
 			if(_clip[i] == null)
 			{
-				AudioClip item = (AudioClip)Resources.Load(GetGameSoundPath((SOUNDIDX)i));
-				_clip[i] = item;
+				_clip[i] = (AudioClip)Resources.Load(GetGameSoundPath((SOUNDIDX)i));
 				// Returns after one load to keep each frame's work small.
 				return;
 			}

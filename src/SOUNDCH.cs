@@ -1,6 +1,6 @@
 /// <summary>
-/// SOUND's channels by use. Effects also play on channels 0, 2 and 3 directly, and play stops a channel
-/// first, so the music has a channel of its own.
+/// SOUND's channels by use. The block sounds play on channel 0, which has no name, and play stops a
+/// channel first, so the music has a channel of its own.
 /// </summary>
 public class SOUNDCH
 {

@@ -33,8 +33,7 @@ public class S_CARDINFO {
 		// The card count goes before the cards. It can be zero.
 		PKMAKER.make_Long(stream, num);
 		for(int i=0; i<num; i++) {
-			stCARDINFO unit = lCARD[i];
-			unit.get(stream);
+			lCARD[i].get(stream);
 		}
 
 		// Command 1550, sent with the number of bytes written.
@@ -49,8 +48,7 @@ public class S_CARDINFO {
 		szUSERID = string.Empty;
 		nSTEP = 0;
 		for(int i=0; i<lCARD.Count; i++) {
-			stCARDINFO unit = lCARD[i];
-			unit.clear();
+			lCARD[i].clear();
 		}
 		lCARD.Clear();
 	}

@@ -33,9 +33,8 @@ public class S_KICKOUT {
 		int num = lUID.Count;
 		PKMAKER.make_Long(stream, num);
 		for(int i=0; i<num; i++) {
-			stUSERIDLIST unit = lUID[i];
 			// get writes each entry into the stream.
-			unit.get(stream);
+			lUID[i].get(stream);
 		}
 		PKMAKER.make_Long(stream, nITEMSEQ);
 		PKMAKER.make_Long(stream, nITEMCODE);
@@ -49,8 +48,7 @@ public class S_KICKOUT {
 	}
 	public void clear() {
 		for(int i=0; i<lUID.Count; i++) {
-			stUSERIDLIST unit = lUID[i];
-			unit.clear();
+			lUID[i].clear();
 		}
 		lUID.Clear();
 		nITEMSEQ = 0;

@@ -417,7 +417,7 @@ public class SceneMain : MonoBehaviour
 		ausHitScore = new UISprite[ciHitScoreMax];
 		for (int loop=0; loop < ciHitScoreMax; loop++) {
 			GameObject	go = NGUITools.AddChild (upCombo.gameObject, pfCombo);
-			UISprite	usp = (UISprite)go.GetComponent<UISprite>();
+			UISprite	usp = go.GetComponent<UISprite>();
 			usp.enabled = false;
 			ausHitScore[loop] = usp;
 		}
@@ -721,7 +721,7 @@ public class SceneMain : MonoBehaviour
 		}
 		// Volume is the option value divided by 1000. EnableFever later replaces it with the scene
 		// sound volume.
-		audioFeverBgm.volume = ((float)Config.getInt (CONFIGIDX.OPTION_VOLUME)) / 1000f;
+		audioFeverBgm.volume = Config.getInt (CONFIGIDX.OPTION_VOLUME) / 1000f;
         asFeverAni = new String[3];
         asFeverAni[0] = "fever_f0"; asFeverAni[1] = "fever_f1";
         asFeverAni[2] = "fever_f2";
@@ -884,7 +884,7 @@ public class SceneMain : MonoBehaviour
 			usGageBar.enabled = false;
             return;
 		} else {
-            v3Scale.x = 200f * (((float)per) / 100f);
+            v3Scale.x = 200f * (per / 100f);
 		}
         usGageBar.transform.localScale = v3Scale;
         usGageBar.enabled = true;
@@ -1118,7 +1118,7 @@ public class SceneMain : MonoBehaviour
 		ausScore = new UISprite[iScoreMax];
 		for (int loop=0; loop < iScoreMax; loop++) {
 			GameObject	go = NGUITools.AddChild (upScore.gameObject, pfScoreItem);
-			UISprite	usp = (UISprite)go.GetComponent<UISprite>();
+			UISprite	usp = go.GetComponent<UISprite>();
 			usp.enabled = false;
 			ausScore[loop] = usp;
 		}
@@ -1158,8 +1158,7 @@ public class SceneMain : MonoBehaviour
 				ausScore[loop].spriteName = ("score_");
 				fWidth = 14f + 4.666666f;
 			} else {
-				int ic = (int)(msScore[jloop] - '0');
-				ausScore[loop].spriteName = ("score_" + ic);
+				ausScore[loop].spriteName = ("score_" + (msScore[jloop] - '0'));
 				fWidth = cfScoreWidth;
 			}
 			ausScore[loop].MakePixelPerfect ();
@@ -1198,7 +1197,7 @@ public class SceneMain : MonoBehaviour
 		} else {
 			int levelupCount = (iComboLevel > iComboLimit) ? iComboLimit : iComboLevel;
 			int	added = (iScoreBase * levelupCount);
-			iGameScore += added + ((int)(added * ((float)iScorePer / 100f)));
+			iGameScore += added + ((int)(added * (iScorePer / 100f)));
 		}
 		Update_GameScore ();
 		return iGameScore;

@@ -167,9 +167,7 @@ public class StorePPCardSMS : MonoBehaviour
 		R_INFO_SHOPINFO Info = StoreInterface.INFO;
 		if (Info == null) return;
 
-		int szcashsmscnt = Info.lSMSONCASH.Count;
-
-		Debug.Log("StorePPCardSMS:UpdateInfo, sms cash count=" + szcashsmscnt);
+		Debug.Log("StorePPCardSMS:UpdateInfo, sms cash count=" + Info.lSMSONCASH.Count);
 	}
 
 	private void ResetInfo()

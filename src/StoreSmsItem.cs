@@ -43,9 +43,6 @@ public class StoreSmsItem : MonoBehaviour
 
 		// Centres the price label and currency sprite as a pair: the label shifts left by half the
 		// sprite width, and the sprite sits at the label's right edge.
-		float txsize = (ulVnd.relativeSize.x * ulVnd.transform.localScale.x)
-		               + usVnd.transform.localScale.x;
-
 		ulVnd.transform.localPosition = new Vector3(
 			-usVnd.transform.localScale.x / 2.0f,
 			ulVnd.transform.localPosition.y,

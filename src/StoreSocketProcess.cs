@@ -57,7 +57,7 @@ public class StoreSocketProcess : MonoBehaviour {
 	{
 		// Protocol IDs start at 4000, so slot 0 holds ID 4000 and slot 1023 holds ID 5023;
 		// anything outside that range is rejected and logged.
-		index -= 4000;
+		index -= (int)IK.CONNECTED;
 		if ( index<0 || index>=eventMaxLimited ) {
 			Debug.Log("StoreSocketProcess:SetPEHandler, #ERROR index = "+index);
 			return false;
@@ -110,7 +110,7 @@ public class StoreSocketProcess : MonoBehaviour {
 		
 		// Uses the same 4000 offset as SetPEHandler, so a reply reaches the handler registered for
 		// its ID.
-		int index = m_iData[0]-4000;
+		int index = m_iData[0]-(int)IK.CONNECTED;
 		if ( index>=eventMaxLimited || index<0 ) {
 			Debug.Log("StoreSocketProcess:SocketProcess, #ERROR ID="+m_iData[0]);
 			return;

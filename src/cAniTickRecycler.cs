@@ -11,8 +11,7 @@ public class cAniTickRecycler {
 	public cAniTickRecycler (int totalObjectsAtStart) {
 		objectList = new List<stAniTickInfo>( totalObjectsAtStart );
 		for ( int i = 0; i < totalObjectsAtStart; i++ ) {
-			stAniTickInfo temp = new stAniTickInfo ();
-			objectList.Add( temp );
+			objectList.Add( new stAniTickInfo () );
 		}
 	}
 

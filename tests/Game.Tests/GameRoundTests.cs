@@ -54,7 +54,7 @@ public class GameRoundTests : GameTest
     {
         if (Board.isUpdateScrollMove())
             return false;
-        for (int p = 0; p < 49; p++)
+        for (int p = 0; p < BlockScrollManager.ciMatrixCount; p++)
         {
             GameBlockItem item = Board.GetMatrixBlockItem(p);
             Vector3 pos = item.transform.localPosition;
@@ -83,7 +83,7 @@ public class GameRoundTests : GameTest
         Assert.Contains("[text_go]", Player.Command("show"));
         Assert.Equal(GAME_STATUS.READY, Scene.GameStatus);
         Assert.True(WaitFor(() => Scene.GameStatus == GAME_STATUS.PLAYING, 1.5f));
-        Assert.Equal(49, Board.upRoot.GetComponentsInChildren<GameBlockItem>().Length);
+        Assert.Equal(BlockScrollManager.ciMatrixCount, Board.upRoot.GetComponentsInChildren<GameBlockItem>().Length);
         Assert.True(Settled());
         Assert.Equal("timeNumber_6", Scene.usTimerMin.spriteName);
         Assert.Equal("timeNumber_0", Scene.usTimerSec.spriteName);
@@ -190,7 +190,7 @@ public class GameRoundTests : GameTest
         Assert.True(WaitFor(() => (bubble = Find(BLOCK_MODE.BUBBLE)) != null, 0.5f));
         int colour = bubble.iBubbleIndex;
         int count = 0;
-        for (int p = 0; p < 49; p++)
+        for (int p = 0; p < BlockScrollManager.ciMatrixCount; p++)
             if (Board.GetMatrixBlockItem(p).iIndex == colour)
                 count++;
         Player.Command("press " + (bubble.iMatrixX - 3) * 90 + " " + (bubble.iMatrixY - 3) * 90);
@@ -210,7 +210,7 @@ public class GameRoundTests : GameTest
 
     static GameBlockItem Find(BLOCK_MODE mode)
     {
-        for (int p = 0; p < 49; p++)
+        for (int p = 0; p < BlockScrollManager.ciMatrixCount; p++)
             if (Board.GetMatrixBlockItem(p).STATUS == mode)
                 return Board.GetMatrixBlockItem(p);
         return null;
